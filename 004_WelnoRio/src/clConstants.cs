@@ -1,0 +1,20 @@
+namespace WelnoRio
+{
+	/// <summary>
+	/// Integer codes used in place of enums. Compare values against these constants rather than raw
+	/// numbers.
+	/// </summary>
+	public struct clConstants
+	{
+		public const int BUTTONCOLUMN_TYPE_SELECT = 0;
+		public const int BUTTONCOLUMN_TYPE_DELETE = 1;
+
+		public const int DATATYPE_INT = 0;
+		public const int DATATYPE_LONG = 1;
+		public const int DATATYPE_FLOAT = 2;
+		public const int DATATYPE_DOUBLE = 3;
+		public const int DATATYPE_STRING = 4;
+		public const int DATATYPE_DATETIME = 5;
+		public const int DATATYPE_BOOLEAN = 6;
+	}
+}
