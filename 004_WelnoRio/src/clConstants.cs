@@ -17,4 +17,13 @@ namespace WelnoRio
 		public const int DATATYPE_DATETIME = 5;
 		public const int DATATYPE_BOOLEAN = 6;
 	}
+
+	/// <summary>
+	/// The column data type that changes how a bound column is drawn (a checkbox); its code is the one
+	/// that callers pass for a boolean column.
+	/// </summary>
+	public enum DataType
+	{
+		Bool = clConstants.DATATYPE_BOOLEAN
+	}
 }

@@ -895,7 +895,7 @@ namespace WelnoRio
                                                     string value = dsGridData.Tables[0].Rows[iData].ItemArray.GetValue(iValue).ToString();
                                                     for (int i = 0; i < tableField.Values.Get(iField).DependingField.Values.Count; i++)
                                                     {
-                                                        if (dsGridData.Tables[0].Rows[iData].ItemArray.GetValue(iColumn).ToString() == tableField.Values.Get(iField).DependingField.Values.Get(i).DatabaseValue)
+                                                        if (value == tableField.Values.Get(iField).DependingField.Values.Get(i).DatabaseValue)
                                                         {
                                                             if (tableField.Values.Get(iField).DependingField.Values.Get(i).ModifiedValue == "{FormatedDate}")
                                                             {
@@ -1149,7 +1149,7 @@ namespace WelnoRio
                                                 string value = dsOrigin.Tables[0].Rows[iData].ItemArray.GetValue(iValue).ToString();
                                                 for (int i = 0; i < tableField.Values.Get(iField).DependingField.Values.Count; i++)
                                                 {
-                                                    if (dsOrigin.Tables[0].Rows[iData].ItemArray.GetValue(iColumn).ToString() == tableField.Values.Get(iField).DependingField.Values.Get(i).DatabaseValue)
+                                                    if (value == tableField.Values.Get(iField).DependingField.Values.Get(i).DatabaseValue)
                                                     {
                                                         if (tableField.Values.Get(iField).DependingField.Values.Get(i).ModifiedValue == "{FormatedDate}")
                                                         {
