@@ -1351,7 +1351,7 @@ namespace LPWebFrontend
 						break;
 				}
 				FillLabels();
-				lpwebfrontend.dsReport=dgReport.GridData;
+				lpwebfrontend.dsReport=dgReport != null ? dgReport.GridData : null;
 				lpwebfrontend.sReportName=lpwebfrontend.sCurrentReportName;
 			} //!IsPostBack
 			else
@@ -1452,7 +1452,7 @@ namespace LPWebFrontend
 			
 			lpwebfrontend.sSearchCondition=sSearchCondition;
 			dgReport.BindGrid();
-			lpwebfrontend.dsReport=dgReport.GridData;
+			lpwebfrontend.dsReport=dgReport != null ? dgReport.GridData : null;
 			
 			if (lpwebfrontend.iReport != REPORT_NO)
 				LabelGridHeader.Text=ReportName + " (" + ((DataTable)dgReport.GridData.Tables[0]).Rows.Count + ")";

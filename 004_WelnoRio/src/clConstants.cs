@@ -26,4 +26,12 @@ namespace WelnoRio
 	{
 		Bool = clConstants.DATATYPE_BOOLEAN
 	}
+
+	/// <summary>
+	/// Column types for AddBoundColumn's datatype: a label column is shown as text.
+	/// </summary>
+	public struct BoundColumnType
+	{
+		public const int Label = clConstants.DATATYPE_STRING;
+	}
 }
