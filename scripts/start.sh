@@ -9,6 +9,9 @@ project=$PWD
 root=$(realpath "${1:-002_LPWebFrontend/web}")
 WEB_PORT=${WEB_PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9001}
+# one site at a time: the stand-ins' ports are fixed by the sites' web.config
+exec 9>/tmp/lpweb.lock
+flock -w 900 9 || { echo "another site is running" >&2; exit 1; }
 run=$(mktemp -d /tmp/lpweb.XXXXXX)
 [ -n "${SKIP_BUILD:-}" ] || { bash scripts/install.sh && dotnet build Enterprise.slnx -nologo -v q; } >&2
 pids=()
