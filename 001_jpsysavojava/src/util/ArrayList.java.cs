@@ -166,9 +166,10 @@ namespace jp.sysavo.java.util
 		/// </summary>
 		public virtual System.Object MemberwiseClone()
 		{
-			// The copy shares the element objects, since Clone is shallow, and its modCount starts
-			// at 0.
-			ArrayList newList = new ArrayList();
+			// The copy keeps this list's class and shares the element objects, since Clone is
+			// shallow, and its modCount starts at 0.
+			ArrayList newList = (ArrayList)base.MemberwiseClone();
+			newList.modCount = 0;
             newList.col = (System.Collections.ArrayList)this.col.Clone();
 			return newList;
 		}
@@ -323,9 +324,8 @@ namespace jp.sysavo.java.util
 			// modCount rises once for the whole batch, even when c is empty. The result is true
 			// only when c had elements.
 			modCount++;
-			Iterator it = c.iterator();
-			while(it.hasNext())
-				col.Add(it.next());
+			// c's elements are taken first, so adding a list to itself ends.
+			col.AddRange(c.toArray());
 			return (c.size() != 0);
 		}
 		
@@ -348,7 +348,8 @@ namespace jp.sysavo.java.util
 			// rising indices keeps c's order: [a,b] inserted at 1 into [x,y] gives [x,a,b,y].
 			modCount++;
 			int next_index = index;
-			Iterator it = c.iterator();
+			// A copy of c is walked, so c may be this list.
+			Iterator it = new ArrayList(c).iterator();
 			while(it.hasNext()){
 				@add(next_index, it.next());
 				next_index++;
@@ -385,7 +386,13 @@ namespace jp.sysavo.java.util
 		}
 
 		public override int GetHashCode() {
-			return col.GetHashCode();
+			int h = 1;
+			Iterator it = iterator();
+			while (it.hasNext()) {
+				object e = it.next();
+				h = unchecked(31 * h + (e == null ? 0 : e is string ? com.ms.vjsharp.lang.StringImpl.hashCode((string)e) : e.GetHashCode()));
+			}
+			return h;
 		}
 
 		/// <summary>
@@ -691,6 +698,13 @@ namespace jp.sysavo.java.util
 				checkMod();
 				return subSize;
 			}
+			// The members that read or write the list's own storage go through the view.
+			public override bool @add(object o) { @add(size(), o); return true; }
+			public override void clear() { removeRange(0, size()); }
+			public override int indexOf(object elem) { return new ArrayList((Collection)this).indexOf(elem); }
+			public override int lastIndexOf(object elem) { return new ArrayList((Collection)this).lastIndexOf(elem); }
+			public override object[] toArray() { return new ArrayList((Collection)this).toArray(); }
+			public override object[] toArray(object[] array) { return new ArrayList((Collection)this).toArray(array); }
 
 			private ArrayList backingList;
 			private int offset;

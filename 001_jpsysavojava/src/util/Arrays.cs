@@ -2,7 +2,6 @@ namespace jp.sysavo.java.util
 {
 	using System;
 	using Iterator = jp.sysavo.java.util.Iterator;
-	using Comparator	= jp.sysavo.java.util.Comparator;
 	using System.Collections;
 	
 	/// <summary>

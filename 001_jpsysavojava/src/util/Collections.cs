@@ -1,11 +1,7 @@
 namespace jp.sysavo.java.util
 {
 	
-	using Collection	= jp.sysavo.java.util.Collection;
-	using Iterator		= jp.sysavo.java.util.Iterator;
 	using List			= jp.sysavo.java.util.List;
-	using Set			= jp.sysavo.java.util.Set;
-	using NoSuchElementException = jp.sysavo.java.util.NoSuchElementException;
 	using NegativeArraySizeException = global::java.lang.NegativeArraySizeException;
 	using Class			= global::java.lang.Class;
 	using Array			= global::java.lang.reflect.Array;

@@ -199,7 +199,11 @@ namespace jp.sysavo.java.util
 			}
 			public virtual Boolean remove(Object o)
 			{
-				return this.__Hashtable.remove(o) != null;
+				// The first entry whose value equals o goes.
+				foreach (System.Collections.DictionaryEntry e in this.__Hashtable.map)
+					if (Object.Equals(o, e.Value))
+						return this.__Hashtable.remove(e.Key) != null;
+				return false;
 			}
 			public virtual void clear()
 			{
@@ -332,10 +336,9 @@ namespace jp.sysavo.java.util
 				ObjectImpl.getClass(arg0);
 				__empty_Iter();
 				this.type = type;
-				// The iterator walks the backing .NET table directly. That enumerator throws
-				// InvalidOperationException if the table is changed while it is open, which next
-				// and remove translate.
-				this.enumerator = arg0.map.GetEnumerator();
+				// The iterator walks a copy of the backing .NET table, so replacing a value leaves it
+				// valid; a new or removed key shows through modCount (checkForComodification).
+				this.enumerator = ((System.Collections.Hashtable)arg0.map.Clone()).GetEnumerator();
 				// The enumerator is advanced once up front, so hasNextItem always says whether
 				// enumerator.Entry holds an element that next has not yet returned.
 				this.hasNextItem = enumerator.MoveNext();
@@ -347,6 +350,7 @@ namespace jp.sysavo.java.util
 			}
 			public virtual Object next()
 			{
+				checkForComodification();
 				if (!this.hasNextItem)
 					throw new NoSuchElementException();
 				try
@@ -372,8 +376,7 @@ namespace jp.sysavo.java.util
 				} 
 				catch (System.InvalidOperationException)
 				{
-					// The .NET enumerator reports a change to the table during the walk this way.
-					// It is rethrown as the Java-style exception callers expect.
+					// Rethrown as the Java-style exception callers expect.
 					throw new ConcurrentModificationException();
 				}
 			}
@@ -624,7 +627,9 @@ namespace jp.sysavo.java.util
 			System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public override Object MemberwiseClone()
 		{
-			Hashtable localHashtable = new Hashtable();
+			Hashtable localHashtable = (Hashtable)base.MemberwiseClone();
+			localHashtable.keySet_Renamed = null;
+			localHashtable.values_Renamed = null;
 			localHashtable.map = (System.Collections.Hashtable)this.map.Clone();
 			return localHashtable;
 		}
@@ -910,7 +915,7 @@ namespace jp.sysavo.java.util
 		/// <seealso cref="setProperty"></seealso>
 		public override String getProperty(String key)
 		{
-			return (String)base.get(key);
+			return base.get(key) as String;
 		}
 		/// <summary>
 		/// Uses the specified default value if the value cannot be found

@@ -1,7 +1,6 @@
 namespace jp.sysavo.java.util
 {
-	using JavaInterfaces = com.ms.vjsharp.cor.JavaInterfaces;
-	using Comparator		= jp.sysavo.java.util.Comparator;
+	using JavaInterfaces = com.ms.vjsharp.cor.JavaInterfacesAttribute;
 	using ClassCastException = global::java.lang.ClassCastException;
 	
 	/// <summary>

@@ -215,7 +215,9 @@ namespace jp.sysavo.java.util {
 
             public virtual bool remove(object o) {
                 int num;
-                if (owner.remove(o) == null) {
+                // The first entry whose value equals o goes.
+                int i = owner.map.IndexOfValue(o);
+                if (i < 0 || owner.remove(owner.map.GetKey(i)) == null) {
                     num = 0;
                 } else {
                     num = 1;
@@ -518,7 +520,16 @@ namespace jp.sysavo.java.util {
         [JavaFlags(32772)]
         public virtual object MemberwiseClone() {
             ObjectImpl.clone(this);
-            return base.MemberwiseClone();
+            // The copy gets its own table and views, so changing it leaves this map alone.
+            TreeMap t = (TreeMap)base.MemberwiseClone();
+            t.map = new SortedList(map, comp);
+            t.m_keySet = null;
+            t.m_values = null;
+            return t;
+        }
+
+        object System.ICloneable.Clone() {
+            return MemberwiseClone();
         }
 
         [JavaFlags(32769)]

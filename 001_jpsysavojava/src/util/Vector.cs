@@ -20,8 +20,8 @@ namespace jp.sysavo.java.util {
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         public override void copyInto(object[] anArray) {
-            for (int i = 0; i < anArray.Length; i++) {
-                this.add(anArray[i]);
+            for (int i = 0; i < this.size(); i++) {
+                anArray[i] = this.get(i);
             }
         }
         /// <summary>

@@ -4,11 +4,11 @@ namespace jp.sysavo.java.awt.font
 	public class TextAttribute
 	{
 		[com.ms.vjsharp.cor.JavaFlags(25)]
-		public static TextAttribute RUN_DIRECTION;
+		public static TextAttribute RUN_DIRECTION = new TextAttribute("run_direction");
 		[com.ms.vjsharp.cor.JavaFlags(25)]
-		public static global::java.lang.Boolean RUN_DIRECTION_LTR;
+		public static global::java.lang.Boolean RUN_DIRECTION_LTR = global::java.lang.Boolean.FALSE;
 		[com.ms.vjsharp.cor.JavaFlags(25)]
-		public static global::java.lang.Boolean RUN_DIRECTION_RTL;
+		public static global::java.lang.Boolean RUN_DIRECTION_RTL = global::java.lang.Boolean.TRUE;
 		public TextAttribute()
 		{
 		}

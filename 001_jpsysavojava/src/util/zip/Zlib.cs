@@ -9,6 +9,8 @@ namespace jp.sysavo.java.util.zip
     [JavaFlags(0x20)]
     public partial class Zlib
     {
+        // The native calls go to the system's zlib by its file name (Debian's zlib1g), which Mono
+        // loads as it is, with no mapping.
         public const int MAX_WBITS = 15;
         public const int Z_ASCII = 1;
         public const int Z_BEST_COMPRESSION = 9;
@@ -51,7 +53,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflate(helper2, flushOpt);
+            int num = nativeDeflate(addr(strm), flushOpt);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -59,8 +61,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflate", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflate([In, Out] ZStream.ZStreamHelper strm, int flushOpt);
+        [DllImport("libz.so.1", EntryPoint="deflate", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflate(System.IntPtr strm, int flushOpt);
 
         [PInvokeHelperName("deflateEnd<PInvokeHelper>zlib"), JavaFlags(0x109)]
         public static int deflateEnd(ZStream strm)
@@ -76,7 +78,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflateEnd(helper2);
+            int num = nativeDeflateEnd(addr(strm));
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -84,8 +86,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflateEnd", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflateEnd([In, Out] ZStream.ZStreamHelper strm);
+        [DllImport("libz.so.1", EntryPoint="deflateEnd", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflateEnd(System.IntPtr strm);
 
         public static int deflateInit2(ZStream strm, int level, int method, int bits, int memlevel, int strategy)
         {
@@ -106,7 +108,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflateInit2(helper2, level, method, bits, memlevel, strategy, JavaStructMarshalHelper.marshalToSystemString(version), sizeofZStream);
+            int num = nativeDeflateInit2(addr(strm), level, method, bits, memlevel, strategy, JavaStructMarshalHelper.marshalToSystemString(version), sizeofZStream);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -114,8 +116,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflateInit2_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflateInit2([In, Out] ZStream.ZStreamHelper strm, int level, int method, int bits, int memlevel, int strategy, string version, int sizeofZStream);
+        [DllImport("libz.so.1", EntryPoint="deflateInit2_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflateInit2(System.IntPtr strm, int level, int method, int bits, int memlevel, int strategy, string version, int sizeofZStream);
 
         [JavaFlags(0x108), PInvokeHelperName("deflateInit_<PInvokeHelper>zlib")]
         public static int deflateInit_(ZStream strm, int level, string version, int sizeofZStream)
@@ -131,7 +133,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflateInit(helper2, level, JavaStructMarshalHelper.marshalToSystemString(version), sizeofZStream);
+            int num = nativeDeflateInit(addr(strm), level, JavaStructMarshalHelper.marshalToSystemString(version), sizeofZStream);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -139,8 +141,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflateInit_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflateInit([In, Out] ZStream.ZStreamHelper strm, int level, string version, int sizeofZStream);
+        [DllImport("libz.so.1", EntryPoint="deflateInit_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflateInit(System.IntPtr strm, int level, string version, int sizeofZStream);
 
         [JavaFlags(0x109), PInvokeHelperName("deflateParams<PInvokeHelper>zlib")]
         public static int deflateParams(ZStream strm, int level, int strategy)
@@ -156,7 +158,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflateParams(helper2, level, strategy);
+            int num = nativeDeflateParams(addr(strm), level, strategy);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -164,8 +166,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflateParams", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflateParams([In, Out] ZStream.ZStreamHelper strm, int level, int strategy);
+        [DllImport("libz.so.1", EntryPoint="deflateParams", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflateParams(System.IntPtr strm, int level, int strategy);
 
         [JavaFlags(0x109), PInvokeHelperName("deflateReset<PInvokeHelper>zlib")]
         public static int deflateReset(ZStream strm)
@@ -181,7 +183,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflateReset(helper2);
+            int num = nativeDeflateReset(addr(strm));
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -189,8 +191,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflateReset", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflateReset([In, Out] ZStream.ZStreamHelper strm);
+        [DllImport("libz.so.1", EntryPoint="deflateReset", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflateReset(System.IntPtr strm);
 
         [JavaFlags(0x109), PInvokeHelperName("deflateSetDictionary<PInvokeHelper>zlib")]
         public static int deflateSetDictionary(ZStream strm, [In, Out] sbyte[] dict, int len)
@@ -206,7 +208,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeDeflateSetDictionary(helper2, dict, len);
+            int num = nativeDeflateSetDictionary(addr(strm), dict, len);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -214,8 +216,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="deflateSetDictionary", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeDeflateSetDictionary([In, Out] ZStream.ZStreamHelper strm, [In, Out] sbyte[] dict, int len);
+        [DllImport("libz.so.1", EntryPoint="deflateSetDictionary", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeDeflateSetDictionary(System.IntPtr strm, [In, Out] sbyte[] dict, int len);
 
         [PInvokeHelperName("inflate<PInvokeHelper>zlib"), JavaFlags(0x109)]
         public static int inflate(ZStream strm, int flushOpt)
@@ -231,7 +233,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeInflate(helper2, flushOpt);
+            int num = nativeInflate(addr(strm), flushOpt);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -239,8 +241,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="inflate", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeInflate([In, Out] ZStream.ZStreamHelper strm, int flushOpt);
+        [DllImport("libz.so.1", EntryPoint="inflate", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeInflate(System.IntPtr strm, int flushOpt);
 
         public static int inflateInit(ZStream strm)
         {
@@ -266,7 +268,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeInflateInit2(helper2, bits, JavaStructMarshalHelper.marshalToSystemString(version), stream_size);
+            int num = nativeInflateInit2(addr(strm), bits, JavaStructMarshalHelper.marshalToSystemString(version), stream_size);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -274,8 +276,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="inflateInit2_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeInflateInit2([In, Out] ZStream.ZStreamHelper strm, int bits, string version, int stream_size);
+        [DllImport("libz.so.1", EntryPoint="inflateInit2_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeInflateInit2(System.IntPtr strm, int bits, string version, int stream_size);
 
         [PInvokeHelperName("inflateInit_<PInvokeHelper>zlib"), JavaFlags(0x109)]
         public static int inflateInit_(ZStream strm, string version, int stream_size)
@@ -291,7 +293,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeInflateInit(helper2, JavaStructMarshalHelper.marshalToSystemString(version), stream_size);
+            int num = nativeInflateInit(addr(strm), JavaStructMarshalHelper.marshalToSystemString(version), stream_size);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -299,8 +301,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="inflateInit_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeInflateInit([In, Out] ZStream.ZStreamHelper strm, string version, int stream_size);
+        [DllImport("libz.so.1", EntryPoint="inflateInit_", CharSet=CharSet.Ansi), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeInflateInit(System.IntPtr strm, string version, int stream_size);
 
         [JavaFlags(0x109), PInvokeHelperName("inflateReset<PInvokeHelper>zlib")]
         public static int inflateReset(ZStream strm)
@@ -316,7 +318,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeInflateReset(helper2);
+            int num = nativeInflateReset(addr(strm));
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -324,8 +326,8 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="inflateReset", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeInflateReset([In, Out] ZStream.ZStreamHelper strm);
+        [DllImport("libz.so.1", EntryPoint="inflateReset", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeInflateReset(System.IntPtr strm);
 
         [JavaFlags(0x109), PInvokeHelperName("inflateSetDictionary<PInvokeHelper>zlib")]
         public static int inflateSetDictionary(ZStream strm, [In, Out] sbyte[] dictionary, int dictLength)
@@ -341,7 +343,7 @@ namespace jp.sysavo.java.util.zip
                 helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
             }
             ZStream.ZStreamHelper helper2 = helper;
-            int num = nativeInflateSetDictionary(helper2, dictionary, dictLength);
+            int num = nativeInflateSetDictionary(addr(strm), dictionary, dictLength);
             if (strm != null)
             {
                 strm.copyToJavaStruct(helper2);
@@ -349,10 +351,39 @@ namespace jp.sysavo.java.util.zip
             return num;
         }
 
-        [DllImport("zlib", EntryPoint="inflateSetDictionary", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
-        private static extern int nativeInflateSetDictionary([In, Out] ZStream.ZStreamHelper strm, [In, Out] sbyte[] dictionary, int dictLength);
+        [DllImport("libz.so.1", EntryPoint="inflateSetDictionary", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeInflateSetDictionary(System.IntPtr strm, [In, Out] sbyte[] dictionary, int dictLength);
 
-        [DllImport("zlib", EntryPoint="zlibVersion", CharSet=CharSet.Auto, PreserveSig=true), JavaFlags(0x109)]
-        public static extern int zlibVersion();
+        public static string zlibVersion()
+        {
+            return Marshal.PtrToStringAnsi(nativeZlibVersion());
+        }
+
+        // zlib returns a pointer to its own static string, which must not be freed.
+        [DllImport("libz.so.1", EntryPoint="zlibVersion", CharSet=CharSet.Auto, PreserveSig=true), JavaFlags(0x109)]
+        private static extern System.IntPtr nativeZlibVersion();
+
+        [PInvokeHelperName("inflateEnd<PInvokeHelper>zlib"), JavaFlags(0x109)]
+        public static int inflateEnd(ZStream strm)
+        {
+            ZStream.ZStreamHelper helper2 = (strm == null) ? null : (ZStream.ZStreamHelper)strm.getUrtStruct();
+            int num = nativeInflateEnd(addr(strm));
+            if (strm != null)
+            {
+                strm.copyToJavaStruct(helper2);
+            }
+            return num;
+        }
+
+        [DllImport("libz.so.1", EntryPoint="inflateEnd", CharSet=CharSet.Auto), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x810a)]
+        private static extern int nativeInflateEnd(System.IntPtr strm);
+
+        /// <summary>
+        /// The stream's native copy, filled from its fields; zlib needs the same address on every call.
+        /// </summary>
+        private static System.IntPtr addr(ZStream strm)
+        {
+            return (strm == null) ? System.IntPtr.Zero : strm.getAddr();
+        }
     }
 }

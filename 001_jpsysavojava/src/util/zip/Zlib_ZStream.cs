@@ -28,25 +28,25 @@ namespace jp.sysavo.java.util.zip
             [NonSerialized, JavaFlags(0x8082), EditorBrowsable(EditorBrowsableState.Never)]
             private int _status_field;
             [JavaFlags(0)]
-            public int msg;
+            public IntPtr msg;
             [JavaFlags(0)]
-            public int next_in;
+            public IntPtr next_in;
             [JavaFlags(0)]
-            public int next_out;
+            public IntPtr next_out;
             [JavaFlags(0)]
-            public int opaque;
+            public IntPtr opaque;
             [JavaFlags(0)]
             public int reserved;
             [JavaFlags(0)]
-            public int state;
+            public IntPtr state;
             [JavaFlags(0)]
             public int total_in;
             [JavaFlags(0)]
             public int total_out;
             [JavaFlags(0)]
-            public int zalloc;
+            public IntPtr zalloc;
             [JavaFlags(0)]
-            public int zfree;
+            public IntPtr zfree;
 
             public ZStream()
             {
@@ -80,6 +80,9 @@ namespace jp.sysavo.java.util.zip
                 }
                 this._status_field = 1;
                 ZStreamHelper helper = (ZStreamHelper)_new_data;
+                // After a call, zlib's own copy of the stream is read back first.
+                if (!this._addr_of_struct_fld.Equals(IntPtr.Zero))
+                    Marshal.PtrToStructure(this._addr_of_struct_fld, helper);
                 this._helper_struct.adler = helper.adler;
                 this._helper_struct.avail_in = helper.avail_in;
                 this._helper_struct.avail_out = helper.avail_out;
@@ -94,7 +97,7 @@ namespace jp.sysavo.java.util.zip
                 this._helper_struct.total_out = helper.total_out;
                 this._helper_struct.zalloc = helper.zalloc;
                 this._helper_struct.zfree = helper.zfree;
-                this.adler = this._helper_struct.adler;
+                this.adler = (int)(long)this._helper_struct.adler;
                 this.avail_in = this._helper_struct.avail_in;
                 this.avail_out = this._helper_struct.avail_out;
                 this.data_type = this._helper_struct.data_type;
@@ -102,22 +105,29 @@ namespace jp.sysavo.java.util.zip
                 this.next_in = this._helper_struct.next_in;
                 this.next_out = this._helper_struct.next_out;
                 this.opaque = this._helper_struct.opaque;
-                this.reserved = this._helper_struct.reserved;
+                this.reserved = (int)(long)this._helper_struct.reserved;
                 this.state = this._helper_struct.state;
-                this.total_in = this._helper_struct.total_in;
-                this.total_out = this._helper_struct.total_out;
+                this.total_in = (int)(long)this._helper_struct.total_in;
+                this.total_out = (int)(long)this._helper_struct.total_out;
                 this.zalloc = this._helper_struct.zalloc;
                 this.zfree = this._helper_struct.zfree;
                 this._status_field = 0;
             }
 
+            ~ZStream()
+            {
+                if (!this._addr_of_struct_fld.Equals(IntPtr.Zero))
+                    Marshal.FreeHGlobal(this._addr_of_struct_fld);
+            }
+
             [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001)]
             public virtual IntPtr getAddr()
             {
+                // zlib keeps the stream's address in its state and checks it on every call, so the
+                // native copy lives at one address for the stream's life.
                 if (this._addr_of_struct_fld.Equals(IntPtr.Zero))
                 {
-                    this._gc_handle_fld = GCHandle.Alloc(this._helper_struct, GCHandleType.Pinned);
-                    this._addr_of_struct_fld = this._gc_handle_fld.AddrOfPinnedObject();
+                    this._addr_of_struct_fld = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ZStreamHelper)));
                 }
                 Marshal.StructureToPtr(this._helper_struct, this._addr_of_struct_fld, false);
                 return this._addr_of_struct_fld;
@@ -129,7 +139,7 @@ namespace jp.sysavo.java.util.zip
                 if (this._status_field == 0)
                 {
                     this._status_field = 1;
-                    this._helper_struct.adler = this.adler;
+                    this._helper_struct.adler = (IntPtr)this.adler;
                     this._helper_struct.avail_in = this.avail_in;
                     this._helper_struct.avail_out = this.avail_out;
                     this._helper_struct.data_type = this.data_type;
@@ -137,10 +147,10 @@ namespace jp.sysavo.java.util.zip
                     this._helper_struct.next_in = this.next_in;
                     this._helper_struct.next_out = this.next_out;
                     this._helper_struct.opaque = this.opaque;
-                    this._helper_struct.reserved = this.reserved;
+                    this._helper_struct.reserved = (IntPtr)this.reserved;
                     this._helper_struct.state = this.state;
-                    this._helper_struct.total_in = this.total_in;
-                    this._helper_struct.total_out = this.total_out;
+                    this._helper_struct.total_in = (IntPtr)this.total_in;
+                    this._helper_struct.total_out = (IntPtr)this.total_out;
                     this._helper_struct.zalloc = this.zalloc;
                     this._helper_struct.zfree = this.zfree;
                     this._status_field = 0;
@@ -165,34 +175,35 @@ namespace jp.sysavo.java.util.zip
             [StructLayout(LayoutKind.Sequential, Pack=8), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8029)]
             public class ZStreamHelper
             {
-                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.I4)]
-                public int adler;
+                // zlib's z_stream, in its order and sizes: pointers and uLong (a C long) are native-sized.
+                [MarshalAs(UnmanagedType.SysInt), JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never)]
+                public IntPtr next_in;
                 [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.I4)]
                 public int avail_in;
+                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr total_in;
+                [MarshalAs(UnmanagedType.SysInt), JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never)]
+                public IntPtr next_out;
                 [EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.I4), JavaFlags(0x8001)]
                 public int avail_out;
+                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr total_out;
+                [MarshalAs(UnmanagedType.SysInt), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001)]
+                public IntPtr msg;
+                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr state;
+                [JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr zalloc;
+                [JavaFlags(0x8001), MarshalAs(UnmanagedType.SysInt), EditorBrowsable(EditorBrowsableState.Never)]
+                public IntPtr zfree;
+                [JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr opaque;
                 [MarshalAs(UnmanagedType.I4), JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never)]
                 public int data_type;
-                [MarshalAs(UnmanagedType.I4), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001)]
-                public int msg;
-                [MarshalAs(UnmanagedType.I4), JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never)]
-                public int next_in;
-                [MarshalAs(UnmanagedType.I4), JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never)]
-                public int next_out;
-                [JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.I4)]
-                public int opaque;
-                [JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.I4)]
-                public int reserved;
-                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.I4)]
-                public int state;
-                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.I4)]
-                public int total_in;
-                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.I4)]
-                public int total_out;
-                [JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.I4)]
-                public int zalloc;
-                [JavaFlags(0x8001), MarshalAs(UnmanagedType.I4), EditorBrowsable(EditorBrowsableState.Never)]
-                public int zfree;
+                [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8001), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr adler;
+                [JavaFlags(0x8001), EditorBrowsable(EditorBrowsableState.Never), MarshalAs(UnmanagedType.SysInt)]
+                public IntPtr reserved;
             }
         }
     }
