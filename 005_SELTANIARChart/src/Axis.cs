@@ -153,11 +153,11 @@ namespace SELTANIA.RChart
 		/// <param name="o">Orientation: HORIZONTAL or VERTICAL</param>
 		/// <param name="s">Scale for the axis</param>
 		public Axis(int o,Scale s){
-			// A vertical axis sets dh on its scale before any drawing uses it.
+			// A vertical axis reverses its scale before any drawing uses it.
 			orientation=o;
 			scale=s;
 			if (o==VERTICAL)
-  			scale.dh=true;
+  			scale.reverseOrientation=true;
 		}
 		
 		/// <summary>

@@ -195,7 +195,7 @@ namespace SELTANIA.RChart
 	    if(cumulative && !cumulativeBackwardsCompatible)
 	    {
 		for(icol=serieNumberOriginal+1;icol<Series.size();icol++)
-		    dy+=((BarDataSerie)Series.elementAt(icol)).getElementY(ilin).getDouble();
+		    if(((DataSerie)Series.elementAt(icol)).getSize()>ilin) dy+=((BarDataSerie)Series.elementAt(icol)).getElementY(ilin).getDouble();
 		dy+=sbase;
 	    }
 
@@ -364,9 +364,9 @@ namespace SELTANIA.RChart
 		}
 		else
 		{
+		    if(!summedLabels) dx=bds.getElementY(ilin).getDouble();
 		    lab=bds.doubleToString(dx);
 		    labx=(int)((Math.Abs(barWidth)+g.MeasureString(lab,bds.valueFont).Height)/2);		
-		    if(!summedLabels) dx=bds.getElementY(ilin).getDouble();
 		    if(eventChart)
 		    {
 		       lab=bds.doubleToString(dx-sbase);

@@ -133,7 +133,7 @@ public class BarPlotter3D : Plotter
             if (aux==0 && current_elem==start) ((BarDataSerie)Series.elementAt(i)).hotAreas.removeAllElements();
             current_serie=i;
             ds = (BarDataSerie)Series.elementAt(i);
-            if (ds.getSize() >= current_elem) 
+            if (ds.getSize() > current_elem) 
             {
               // Once set, this flag is never reset during the call.
               if (current_serie==0) plotFirstSerie=true;
@@ -153,12 +153,12 @@ public class BarPlotter3D : Plotter
               {
                 HScale=XScale;
                 VScale=YScale;
-                if (s.secondYAxis && Y2Scale != null) VScale=Y2Scale;
+                if (ds.secondYAxis && Y2Scale != null) VScale=Y2Scale;
               }
               else
               {
                 HScale=YScale;
-                if (s.secondYAxis && Y2Scale != null) HScale=Y2Scale;
+                if (ds.secondYAxis && Y2Scale != null) HScale=Y2Scale;
                 VScale=XScale;
               }
 
@@ -230,7 +230,7 @@ public class BarPlotter3D : Plotter
               double dataval;
               int y1;
               Scale YScaleToUse = YScale;
-              if (s.secondYAxis && Y2Scale != null) YScaleToUse=Y2Scale;
+              if (ds.secondYAxis && Y2Scale != null) YScaleToUse=Y2Scale;
               int[] ptsX=new int[4];
               int[] ptsY=new int[4];
               int[] ptsPX=new int[4];
@@ -244,12 +244,12 @@ public class BarPlotter3D : Plotter
               if (ds.barStyles != null && ds.barStyles.GetLength(0) > current_elem) bar_color = ds.barStyles[current_elem];
               // The side face is drawn two shades darker and the top face two shades brighter.
               // Without a negativeStyle, negative bars reuse these same shades.
-              bar_color_raised= new FillStyle(Fcolor.darker(Fcolor.darker(bar_color.color)));
+              bar_color_raised= new FillStyle(ColorHelper.darker(ColorHelper.darker(bar_color.color)));
               if (ds.negativeStyle == null) bar_color_negative= bar_color_raised;
-              else bar_color_negative = new FillStyle(Fcolor.darker(ds.negativeStyle.color));
-              bar_color_lowered = new FillStyle(Fcolor.brighter(Fcolor.brighter(bar_color.color)));
+              else bar_color_negative = new FillStyle(ColorHelper.darker(ds.negativeStyle.color));
+              bar_color_lowered = new FillStyle(ColorHelper.brighter(ColorHelper.brighter(bar_color.color)));
               if (ds.negativeStyle == null) bar_color_negative_lowered= bar_color_lowered;
-              else bar_color_negative_lowered = new FillStyle(Fcolor.brighter(ds.negativeStyle.color));
+              else bar_color_negative_lowered = new FillStyle(ColorHelper.brighter(ds.negativeStyle.color));
 
               //get data
               dataval = ds.getElementX(current_elem).getDouble();
@@ -398,7 +398,7 @@ public class BarPlotter3D : Plotter
                 border= borderLowered;
                 // The default highlight border is a brighter tint of the current front colour,
                 // which for negative bars is the negative style.
-                border2= new LineStyle(1,Fcolor.brighter(bar_color.color),LineStyle.LINE_NORMAL);
+                border2= new LineStyle(1,ColorHelper.brighter(bar_color.color),LineStyle.LINE_NORMAL);
                 if (ds.border!=null) border=ds.border;
                 if (ds.border2!=null) border2=ds.border2;
                 if (flipping && ds.negativeborder2!=null) border2=ds.negativeborder2;

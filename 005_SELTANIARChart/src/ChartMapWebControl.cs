@@ -76,7 +76,7 @@ namespace SELTANIA.RChart
 			cl=l;
 		}
 		/// <summary>
-		/// Loads settings from the parameters file if given, otherwise from ChartWebControl.fc.
+		/// Loads settings from the parameters file if given, otherwise from ChartWebControl.defaultParameters.
 		/// </summary>
 		protected override void Render( HtmlTextWriter writer )
 		{
@@ -84,7 +84,7 @@ namespace SELTANIA.RChart
 			if (paramFileName.Length>0)
 				cl.loadFromFile(paramFileName,true);
 			else
-				ChartWebControl.fc(cl);
+				ChartWebControl.defaultParameters(cl);
 			// Entries without "=" or with it first are ignored; the value is everything after the
 			// first "=".
 			if (params_!=null)

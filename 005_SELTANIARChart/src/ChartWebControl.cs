@@ -161,7 +161,6 @@ public class ChartWebControl:WebControl
 		// directory, which is also where removeOldGifs looks.
 		if (localDir.CompareTo("")!=0) fName=localDir+"\\"+fName;
 		FileInfo g=new System.IO.FileInfo(fName);
-		dump("file: ("+paramsFile+")");
 		// Parameters are loaded from the file when one is set, otherwise demo defaults are used.
 		// Each mapTags entry in name=value form then overrides a parameter; entries without '=' or
 		// with it at the start are skipped.

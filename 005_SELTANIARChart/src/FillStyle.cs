@@ -59,5 +59,33 @@ namespace SELTANIA.RChart {
 			g.FillRectangle(getBrush(x1, y1, x2-x1, y2-y1), new RectangleF(x1, y1, x2 - x1, y2 - y1));
             g.CompositingMode = oldMode;
         }
+
+		/// <summary>
+		/// Fills the first c points as a polygon; a gradient runs across the polygon's bounds.
+		/// </summary>
+		public void drawPolygon(Graphics g, int[] x, int[] y, int c) {
+			Point[] p = new Point[c];
+			int x0 = x[0], y0 = y[0], x1 = x[0], y1 = y[0];
+			for (int i = 0; i < c; i++) {
+				p[i] = new Point(x[i], y[i]);
+				x0 = System.Math.Min(x0, x[i]); x1 = System.Math.Max(x1, x[i]);
+				y0 = System.Math.Min(y0, y[i]); y1 = System.Math.Max(y1, y[i]);
+			}
+			System.Drawing.Drawing2D.CompositingMode oldMode = g.CompositingMode;
+			g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
+			g.FillPolygon(getBrush(x0, y0, x1 - x0, y1 - y0), p);
+			g.CompositingMode = oldMode;
+		}
+
+		/// <summary>
+		/// Same, for points held as row 0 = x and row 1 = y.
+		/// </summary>
+		public void drawPolygon(Graphics g, int[,] pts) {
+			int c = pts.GetLength(1);
+			int[] x = new int[c];
+			int[] y = new int[c];
+			for (int i = 0; i < c; i++) { x[i] = pts[0, i]; y[i] = pts[1, i]; }
+			drawPolygon(g, x, y, c);
+		}
 	}	// end of class FillStyle
 } // end of namespace

@@ -177,11 +177,11 @@ namespace SELTANIA.RChart
 			if (interLineSpace < extra) extra -= interLineSpace;
 			//draw the fill first
 			fillS = new FillStyle(serie.style.color);
-			sideFill = new FillStyle(j.dy(fillS.color));
+			sideFill = new FillStyle(ColorHelper.darker(fillS.color));
 			if (side_border == null) {
-				side_border = new LineStyle(1, j.gd(fillS.color),  LineStyle.LINE_NORMAL);
+				side_border = new LineStyle(1, ColorHelper.brighter(fillS.color),  LineStyle.LINE_NORMAL);
 			}
-			fillSN = new FillStyle(j.dy(j.dy(fillS.color)));
+			fillSN = new FillStyle(ColorHelper.darker(ColorHelper.darker(fillS.color)));
 
             Scale YScale = base.YScale;
             // A series bound to the second Y axis is scaled with Y2Scale when that scale exists.

@@ -179,6 +179,8 @@ if(lineType==LINE_NORMAL)
 	    int sx=System.Math.Abs(y2-y1);
 	    int sy=System.Math.Abs(x2-x1);
 	    double dist=System.Math.Sqrt(sx*sx+sy*sy);
+	    // A zero-length line has no direction; there is nothing to cut into pieces.
+	    if(dist==0) return;
 	    double ang=sx/dist;
 	    double sang=sy/dist;
 

@@ -14,6 +14,11 @@ namespace SELTANIA.RChart
 		/// first.
 		/// </summary>
 		OdbcConnection conn=null;
+
+		/// <summary>
+		/// Values bound in order to the ? markers of the next queries; null binds none.
+		/// </summary>
+		public object[] parameters=null;
 		
 		public ODBCSource()
 		{	}
@@ -53,6 +58,8 @@ namespace SELTANIA.RChart
 			string results="";
 			try{
 				OdbcCommand cmd = new OdbcCommand(query,conn);
+				if (parameters!=null)
+					foreach (object v in parameters) cmd.Parameters.Add(new OdbcParameter("",v));
 				
 				// CloseConnection closes conn when the reader is closed, so a second query needs
 				// open() again.

@@ -178,7 +178,7 @@ namespace SELTANIA.RChart
 	    value=pds.getElementY(itemLin).getDouble();
 	    // Each slice angle is rounded so that running totals stay whole degrees, and the last
 	    // slice takes whatever is left so the pie always closes at 360.
-	    percentage=value*100/pds.dl;
+	    percentage=value*100/pds.SumY;
 	    double dang=percentage*3.6;
 	    dang=Math.Round(tempAngle+dang)-tempAngle;
 	    if(itemLin==itemNumber-1) 
@@ -464,7 +464,7 @@ namespace SELTANIA.RChart
 			    lab=labelFormat;
 			    lab=strReplace(lab,"#PERCENTAGE#",plab);
 			    lab=strReplace(lab,"#VALUE#",valLab);
-			    if(pds.itemsLabel.size()>=ilin)
+			    if(pds.itemsLabel.size()>ilin)
 				lab=strReplace(lab,"#LABEL#",(string)pds.itemsLabel.elementAt(ilin));
 			}
 

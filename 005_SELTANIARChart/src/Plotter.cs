@@ -215,6 +215,8 @@ namespace SELTANIA.RChart
 			bool isFixedLimits=false;
 			if (this is LinePlotter)
 				isFixedLimits=((LinePlotter)this).fixedLimits;
+			if (this is LinePlotter3D)
+				isFixedLimits=((LinePlotter3D)this).fixedLimits;
 			// For cumulative bars, the scale is fitted to the sum of all series at each index, not
 			// to this serie alone.
 			bool isCumulative=false;

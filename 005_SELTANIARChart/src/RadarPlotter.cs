@@ -150,7 +150,7 @@ namespace SELTANIA.RChart
                         int off2 = 0;
                         // Labels on the left side are shifted left by their width so the text ends
                         // at the anchor point.
-                        if (angle > 120 && angle < 240)
+                        if (angle > 120 && angle < 240 && this.factorNames.GetLength(0) > i)
                             off2 = (int) g.MeasureString(this.factorNames[i], this.factorFont).Width;
 
                         varRadians = 3.1415 / 180 * angle;
@@ -288,7 +288,7 @@ namespace SELTANIA.RChart
 
 
                 int sofar = 0;
-                double vsofar = 0;
+                double vsofar = min;
                 for (j = 0; j < ticks; j++)
                 {
                     sofar+= tick20;

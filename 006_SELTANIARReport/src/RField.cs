@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using SELTANIA.RChart;
 
 namespace SELTANIA.RReport
 {

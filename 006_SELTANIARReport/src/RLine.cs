@@ -112,7 +112,8 @@ namespace SELTANIA.RReport
                 int di = Math.Abs(y2 - y1);
                 int dj = Math.Abs(x2 - x1);
                 double hypo = Math.Sqrt(di * di + dj * dj);
-                // With both ends equal hypo is 0, so the direction values come out as NaN.
+                // With both ends equal there is nothing to draw (the direction values would be NaN).
+                if (hypo == 0) return;
                 double j = dj / hypo;
                 double i = di / hypo;
                 int signj = 1;
