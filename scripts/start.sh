@@ -22,9 +22,12 @@ wait_for() { for _ in $(seq 1 150); do (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/nu
 
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 "$run/LPWebFrontend.db" 002_LPWebFrontend/db/LPWebFrontend.sql > "$run/sqlserver.log" 2>&1 &
 pids+=($!)
+dotnet stubs/LicenceService/bin/Debug/net10.0/LicenceService.dll 14331 > "$run/licenceservice.log" 2>&1 &
+pids+=($!)
 Xvfb :77 -screen 0 1024x768x24 -nolisten tcp > "$run/xvfb.log" 2>&1 &
 pids+=($!)
 wait_for 14330
+wait_for 14331
 
 mkdir -p "$run"/{client,proxy,fastcgi,uwsgi,scgi}_temp
 sed -e "s|@RUN@|$run|g" -e "s|@ROOT@|$root|g" -e "s|@PORT@|$WEB_PORT|g" -e "s|@FCGI@|$FCGI_PORT|g" scripts/nginx.conf > "$run/nginx.conf"

@@ -159,7 +159,6 @@ namespace LPWebFrontend
 			if(!IsPostBack)						//First PageLoad, no Postback
 			{
 				FillLabels();					// fills the standard labels
-				FillCombos();					// fills comboboxes
 				FillLabelsActivation();			// fills labels of the activation page
 				FillLabelsRequest();			// fills labels of request page
 
@@ -181,6 +180,7 @@ namespace LPWebFrontend
 					DropDownListUsers.Visible = false;
 				}
 
+				FillCombos();					// fills comboboxes
 				CheckTheBoxes();			// this method checks several check boxes
 			}
 		}

@@ -669,7 +669,7 @@ namespace LPWebFrontend
 		private void DataGridCheckDeactivate_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			LPWebFrontend.LogAction("EditActs.ChkDeact.SelectedIndexChanged called");
-			Deaktivate(((DataGrid)sender).SelectedIndex);
+			Deaktivate(((DataGrid)sender).SelectedIndex + DataGridCheckDeactivate.PageSize * DataGridCheckDeactivate.CurrentPageIndex);
 		}
 		#endregion
 		#region ButtonSave_Click

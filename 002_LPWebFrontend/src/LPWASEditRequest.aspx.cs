@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 
 using WelnoRio;
 
-using lpweb;
+using LpWeb;
 using de.renvonex.common.swbase;
 
 namespace LPWebFrontend

@@ -10,7 +10,7 @@ namespace LPWebFrontend
 	using System.Data;
 	using System.Data.SqlClient;
 	using Ajax;
-	using lpweb;
+	using LpWeb;
 
 	public class LPWASGenerateExport : System.Web.UI.Page
 	{	

@@ -209,6 +209,7 @@ namespace LPWebFrontend
 		#region "Constructor, Load"
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			LPWASLanguageCollection.ReadLanguageFile(ConfigurationSettings.AppSettings["languagefile"]);
 			for(int i = 0; i < Request.Params.Count; i++)
 			{
 				string key = Request.Params.GetKey(i).ToLower();

@@ -113,10 +113,8 @@ namespace LPWebFrontend
 				{
 					dgManageUsers = Session["DataGridManageUsers"] as WelnoRio.clDataGrid;
 					// On postback the grid object is taken back from session and refilled from the
-					// request, except when the current report name equals text 33 in the user's
-					// language; the comparison ignores case.
-					if(lpwebfrontend.sCurrentReportName.ToLower() != LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 33).ToLower())
-						dgManageUsers.Fill(DataGridUsers,Request);
+					// request (its columns are not kept in the view state).
+					dgManageUsers.Fill(DataGridUsers,Request);
 				}
 			}
 			else
@@ -142,8 +140,8 @@ namespace LPWebFrontend
 
 			//create columns collection (and edit button)
 			columns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 271), ButtonColumnType.LinkButton, 0);
-			// The idUser column is bound and keyed but passed extra flags; its caption (text 222)
-			// is what row selection looks up.
+			// The idUser column is bound and keyed but hidden; row selection looks it up by its
+			// data column's caption, the column name idUser.
 			columns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 222), "idUser", 0, false, false);
 			columns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 1), "Username");
 			columns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 193), "FirstName");
@@ -230,17 +228,15 @@ namespace LPWebFrontend
 		private void DataGridUsers_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			LPWebFrontend.LogAction("MngUsrs.SelectedIndexChanged called");
-			int iSelectedRow = ((System.Web.UI.WebControls.DataGrid) sender).SelectedIndex;
+			int iSelectedRow = ((System.Web.UI.WebControls.DataGrid) sender).SelectedIndex + DataGridUsers.PageSize * DataGridUsers.CurrentPageIndex;
 
-			// The id column is found by its caption (text 222 in the user's language), not by
-			// position, so the caption used here must match the one given to the idUser column in
-			// FillGrid.
+			// The id column is found by its caption, which the grid data keeps as the column name
+			// (not the header text given in FillGrid), not by position.
 			for (int i = 0; i < dgManageUsers.GridData.Tables[0].Columns.Count; i++)
-				if (dgManageUsers.GridData.Tables[0].Columns[i].Caption ==  LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 222))
+				if (dgManageUsers.GridData.Tables[0].Columns[i].Caption == "idUser")
 				{
-					// The id is read from the session copy of the grid data at the selected row
-					// index, so that copy must still hold rows in the same order and paging as the
-					// grid on screen.
+					// The id is read from the session copy of the grid data, which holds the rows of
+					// all pages in the order on screen.
 					lpwebfrontend.sSelectedIDUser = dgManageUsers.GridData.Tables[0].Rows[iSelectedRow].ItemArray.GetValue(i).ToString();
 					// Server.Transfer ends the request, so the loop stops at the first matching
 					// column.

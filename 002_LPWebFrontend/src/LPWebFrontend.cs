@@ -44,6 +44,32 @@ namespace LPWebFrontend
 		public string sRepFilterCondition;
 		public string sRepFilterValue;
 		public string sRepFilterCustomername;
+
+		// manual request and manual activation: the form fields and the drop-down lists that the Ajax calls change
+		public ManuallyRequestFields mrFields;
+		public ManuallyActivationFields maFields;
+		public System.Web.UI.WebControls.DropDownList ddlManualyRequest;
+		public System.Web.UI.WebControls.DropDownList ddlInstCodeTypes;
+		public System.Web.UI.WebControls.DropDownList ddlManualyActivation;
+
+		// view and modify, and the activation and request editors
+		public int iViewAndModify;
+		public string sCurrentViewAndModifyName = "";
+		public string sShowGrid = "";
+		public string sSelectedIDActivation = "";
+		public string sSelectedIDRequest = "";
+		public string sSQLActivation = "";
+		public string sSQLRequest = "";
+		public string sShowActivations = "";
+		public string sShowRequests = "";
+		public string sShowCustomername = "", sShowEntrkey = "", sShowSearchvalue = "";
+		public int iShowCondition, iShowProject, iShowSearchfield, iShowDirection, iShowOrder;
+		public string sStatus = "", sOrgStatus = "";
+		public DataSet dsVnM;
+
+		// CSV export and PDF of a report: the export type (report or view) and the error text of the last Ajax call
+		public string sExportType = "";
+		public string ErrorString = "";
 		#endregion
 
 		#region "Properties"
@@ -215,6 +241,118 @@ namespace LPWebFrontend
 			return Fields(alias, "tblCustomerInfo", CustomerInfoFields, new string[] { "Projectname", "eMail", "Language" }, prefix);
 		}
 		#endregion
+
+		/// <summary>
+		/// The installation codes of a request to the licence web service: "&lt;type&gt;:&lt;code&gt;", or "" for the type "0" (none).
+		/// </summary>
+		public static string InstCodeString(string instCode, string instCodeType)
+		{
+			if (instCodeType == null || instCodeType == "" || instCodeType == "0")
+				return "";
+			return instCodeType + ":" + instCode;
+		}
+
+		/// <summary>
+		/// The date in the user's date format, followed by " hh:mm:ss" (callers take the time off).
+		/// </summary>
+		public string GetFormatedDateString(DateTime date)
+		{
+			return clDataGrid.getFormatedDate(date, userloggedin.DateFormat);
+		}
+
+		/// <summary>
+		/// The data set with the display values of WelnoRio's value rules, dates in the user's format.
+		/// </summary>
+		public DataSet GetUpdatedDataSet(DataSet ds, string xmlpath)
+		{
+			return clDataGrid.ModifyDataSet(ds, xmlpath, userloggedin.DateFormat);
+		}
+
+		// the display texts (language ids) of the View and Modify columns and their columns in tblWASActivation and tblWASRequest
+		private static readonly int[] ActivationTextIDs = { 85, 46, 37, 39, 35, 70, 36, 71, 87, 88 };
+		private static readonly string[] ActivationTextFields = { "Projectname", "ModuleID", "Keytype", "Entrykey", "IsLocked", "Tries", "MaxTries", "CheckLicenceDays", "ExternalGroup", "ExternalID" };
+		private static readonly int[] RequestTextIDs = { 85, 44, 45, 39, 95, 96, 97, 38, 98, 99, 46, 47, 100, 68, 69 };
+		private static readonly string[] RequestTextFields = { "Projectname", "LicenceID", "eMail", "TheKey", "FileVersion", "FileDate", "LPVersion", "Customername", "OEMname", "RunNo", "ModuleID", "IPAddress", "RequestTime", "Requesttype", "Result" };
+
+		/// <summary>
+		/// True when the user's display fields of the table (tblWASActivation or tblWASRequest) hold the display text.
+		/// </summary>
+		public bool IsFieldVisible(string text, string table)
+		{
+			string fields = table == "tblWASActivation" ? userloggedin.DisplayFieldsWASActivation : userloggedin.DisplayFieldsWASRequest;
+			return String2ArrayList(fields ?? "", ";").Contains(text);
+		}
+
+		/// <summary>
+		/// The column of the table that View and Modify shows under the display text; the text itself when there is none.
+		/// </summary>
+		public string GetDBFieldName(string text, string table)
+		{
+			bool activation = table == "tblWASActivation";
+			int[] ids = activation ? ActivationTextIDs : RequestTextIDs;
+			for (int i = 0; i < ids.Length; i++)
+				if (LPWASLanguageCollection.getTextForID(sLanguage, ids[i]) == text)
+					return (activation ? ActivationTextFields : RequestTextFields)[i];
+			return text;
+		}
+
+		public string GetTblAnswerFields(string alias)
+		{
+			return Fields(alias, "tblAnswer", new string[] { "idAnswer", "SentKey" }, new string[0], false);
+		}
+
+		public string GetTblInstCodeFields(string alias, bool prefix)
+		{
+			return Fields(alias, "tblInstCode", new string[] { "idInstCode", "Code", "InstCode" }, new string[0], prefix);
+		}
+
+		public string ArrayList2String(ArrayList list, string sSeperator)
+		{
+			return String.Join(sSeperator, (string[])list.ToArray(typeof(string)));
+		}
+
+		/// <summary>
+		/// Writes the first table as a CSV file (UTF-8 with byte order mark): a line of the column captions, then one
+		/// line per row, separated by ";" as the import reads them; a value holding ; " or a line break is quoted.
+		/// </summary>
+		public void Export(DataSet ds, string path)
+		{
+			DataTable table = ds.Tables[0];
+			StringBuilder csv = new StringBuilder();
+			for (int i = 0; i < table.Columns.Count; i++)
+				csv.Append(i == 0 ? "" : ";").Append(CSVValue(table.Columns[i].Caption));
+			csv.Append("\r\n");
+			foreach (DataRow row in table.Rows)
+			{
+				for (int i = 0; i < table.Columns.Count; i++)
+					csv.Append(i == 0 ? "" : ";").Append(CSVValue(row[i].ToString()));
+				csv.Append("\r\n");
+			}
+			System.IO.File.WriteAllText(path, csv.ToString(), new UTF8Encoding(true));
+		}
+
+		private static string CSVValue(string value)
+		{
+			return value.IndexOfAny(new char[] { ';', '"', '\r', '\n' }) == -1 ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
+		}
+
+		/// <summary>
+		/// Writes the search of the report page into the item Filter of the report header, e.g.
+		/// "Search criteria: Project: DemoProject, From: 1.1.2005, Keytype = 1"; nothing when there is no search.
+		/// </summary>
+		public void SetReportFilter(SELTANIA.RReport.RArea reportHeader)
+		{
+			int[] ids = { 40, 51, 52, 38, 39 };
+			string[] values = { sRepFilterProject, sRepFilterFrom, sRepFilterTo, sRepFilterCustomername, sRepFilterEntryKey };
+			string filter = "";
+			for (int i = 0; i < ids.Length; i++)
+				if (!String.IsNullOrEmpty(values[i]))
+					filter += (filter == "" ? "" : ", ") + LPWASLanguageCollection.getTextForID(sLanguage, ids[i]) + ": " + values[i];
+			if (!String.IsNullOrEmpty(sRepFilterField))
+				filter += (filter == "" ? "" : ", ") + sRepFilterField + " " + sRepFilterCondition + " " + sRepFilterValue;
+			if (filter != "")
+				reportHeader.getItemByName("Filter").setruntimeValue(LPWASLanguageCollection.getTextForID(sLanguage, 114) + ": " + filter);
+		}
 
 		#region "Static helpers"
 		private static readonly char[] ForbiddenChars = { '\'', '"', '<', '>', ';', '\\', '`' };

@@ -11,7 +11,7 @@ using System.IO;
 using teldarex.Core.Classes.LpWizards.Eventlog;
 using HTTPCommunikation;
 using WelnoRio;
-using lpweb;
+using LpWeb;
 using log4net;
 
 namespace LPWebFrontend

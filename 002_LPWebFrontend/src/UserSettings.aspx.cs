@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using HTTPCommunikation;
 using WelnoRio;
-using lpweb;
+using LpWeb;
 using log4net;
 
 namespace LPWebFrontend

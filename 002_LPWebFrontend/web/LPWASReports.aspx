@@ -53,6 +53,10 @@ function openCalendar(box) {
   window.open('Calendar.aspx?startdate=' + encodeURIComponent(document.getElementById(box).value), 'calendar', 'width=260,height=260');
   window.calendarTarget = box;
 }
+// called by Calendar.aspx when a date is chosen: the date comes from the session through the Ajax method
+function calendarClosed() {
+  LPWASReport.GetCalendarDate(function (res) { if (res.value) document.getElementById(window.calendarTarget).value = res.value; });
+}
 </script>
 </body>
 </html>

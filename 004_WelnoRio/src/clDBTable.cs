@@ -85,7 +85,7 @@ namespace WelnoRio
 		{
 			for(int i=0;i<this.Count;i++)
 				if(this.Get(i).Name == field)
-					return this.sAlias + "." + field;
+					return (this.sAlias == "" ? "" : this.sAlias + ".") + field;
 			// A name that is not a field of this table comes back without a prefix.
 			return field;		// nothing found
 		}

@@ -262,7 +262,7 @@ namespace WelnoRio
                 }
                 if (bWhereClauseMade)
                     dbTables.Delete();
-                BindGrid();
+                Fill();
             }
         }
 
@@ -393,7 +393,7 @@ namespace WelnoRio
                         if (bUpdateClauseMade)
                             dbTables.Update();
                 }
-                BindGrid();
+                Fill();
             }
        }
 
@@ -588,7 +588,7 @@ namespace WelnoRio
             if (dsGridData.Tables[0].Rows.Count > 0)
             {
                 dgGrid.PagerStyle.Visible = true;
-                double pagecount = System.Math.Round((dsGridData.Tables[0].Rows.Count / dgGrid.PageSize) + 0.5);
+                double pagecount = System.Math.Ceiling((double)dsGridData.Tables[0].Rows.Count / dgGrid.PageSize);
                 if (pagecount > 10)
                     dgGrid.PagerStyle.PageButtonCount = 10;
                 else
@@ -756,7 +756,7 @@ namespace WelnoRio
                         else
                             sValue = "False";
                     }
-                    ugvCollection.Add(new clUpdatedGridValue(sValue, GetColumnName(iColumn), iColumn));
+                    ugvCollection.Add(new clUpdatedGridValue(sValue, dcColumns.GetBoundColumn(iColumn).DataField, iColumn));
                 }
             }
         }

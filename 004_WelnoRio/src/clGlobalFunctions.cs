@@ -52,6 +52,8 @@ namespace WelnoRio
 		public static clDBTables SplitSQL(string sqlstatement)
 		{
 			clDBTables arr = new clDBTables();
+			// line breaks and tabs in the statement count as blanks
+			sqlstatement = System.Text.RegularExpressions.Regex.Replace(sqlstatement, @"\s+", " ");
 			
 			// Adds 5 to skip past "from " so the clause starts at the first table name.
 			int i = sqlstatement.ToLower().IndexOf("from ")+5;

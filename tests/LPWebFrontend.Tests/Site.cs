@@ -42,13 +42,25 @@ namespace LPWebFrontend.Tests
 			Assert.NotNull(line);
 		}
 
-		/// <summary>Runs a statement on the site's database (through the SQL Server stand-in).</summary>
+		/// <summary>Runs a statement on the site's database (through the SQL Server stand-in); the rows it changed.</summary>
 		public static int Execute(string sql)
+		{
+			return Convert.ToInt32(Run(sql, false));
+		}
+
+		/// <summary>The first value of a query on the site's database.</summary>
+		public static object Scalar(string sql)
+		{
+			return Run(sql, true);
+		}
+
+		static object Run(string sql, bool scalar)
 		{
 			using (var con = new System.Data.SqlClient.SqlConnection("Server=127.0.0.1,14330;Database=LPWebFrontend;User Id=sa;Password=lpweb"))
 			{
 				con.Open();
-				return new System.Data.SqlClient.SqlCommand(sql, con).ExecuteNonQuery();
+				var cmd = new System.Data.SqlClient.SqlCommand(sql, con);
+				return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
 			}
 		}
 
@@ -68,7 +80,7 @@ namespace LPWebFrontend.Tests
 	/// </summary>
 	public class Browser
 	{
-		readonly HttpClient client;
+		public readonly HttpClient Client;
 		public string Html = "";
 		public string Url = "";
 
@@ -76,13 +88,13 @@ namespace LPWebFrontend.Tests
 		{
 			HttpClientHandler handler = new HttpClientHandler();
 			handler.CookieContainer = new CookieContainer();
-			client = new HttpClient(handler);
-			client.BaseAddress = new Uri("http://127.0.0.1:" + Site.Port + "/");
+			Client = new HttpClient(handler);
+			Client.BaseAddress = new Uri("http://127.0.0.1:" + Site.Port + "/");
 		}
 
 		public string Get(string url)
 		{
-			return Read(client.GetAsync(url).Result);
+			return Read(Client.GetAsync(url).Result);
 		}
 
 		/// <summary>Posts the last page's (first) form back with its hidden fields, the given fields and the control that posts.</summary>
@@ -100,7 +112,7 @@ namespace LPWebFrontend.Tests
 			foreach (KeyValuePair<string, string> f in fields)
 				form[f.Key] = f.Value;
 			string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-			return Read(client.PostAsync(new Uri(new Uri(client.BaseAddress, Url), action), new FormUrlEncodedContent(form)).Result);
+			return Read(Client.PostAsync(new Uri(new Uri(Client.BaseAddress, Url), action), new FormUrlEncodedContent(form)).Result);
 		}
 
 		string Read(HttpResponseMessage response)
@@ -108,6 +120,17 @@ namespace LPWebFrontend.Tests
 			Url = response.RequestMessage.RequestUri.PathAndQuery.TrimStart('/');
 			Html = response.Content.ReadAsStringAsync().Result;
 			return Html;
+		}
+
+		/// <summary>Calls an Ajax method of a page class in this session, as the page's script does; its value.</summary>
+		public string Ajax(string type, string method, params string[] args)
+		{
+			Dictionary<string, string> form = new Dictionary<string, string> { ["_method"] = method };
+			for (int i = 0; i < args.Length; i++)
+				form["a" + i] = args[i];
+			string json = Client.PostAsync("ajax/LPWebFrontend." + type + ",LPWebFrontend.ashx", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+			Assert.EndsWith("\"error\":null}", json);
+			return Regex.Unescape(Regex.Match(json, "\"value\":\"((?:[^\"\\\\]|\\\\.)*)\"").Groups[1].Value);
 		}
 
 		/// <summary>The text of the element with the given id.</summary>

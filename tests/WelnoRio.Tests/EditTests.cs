@@ -1,0 +1,88 @@
+using System.Data;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.UI.WebControls;
+using Xunit;
+
+// WelnoRio keeps the connection string in statics, so grids on two stand-ins must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WelnoRio.Tests
+{
+	/// <summary>
+	/// The examples site's grid (examples/WebSite/Grid.aspx.cs): customers with an edit column and a delete column, driven
+	/// as its postbacks drive it.
+	/// </summary>
+	public class EditTests : IClassFixture<DatabaseFixture>
+	{
+		class PostbackGrid : DataGrid
+		{
+			// as DataGrid's bubbling does: the item command first, then the command itself
+			public void Click(string command, int item)
+			{
+				DataGridCommandEventArgs e = new DataGridCommandEventArgs(Items[item], this, new CommandEventArgs(command, null));
+				OnItemCommand(e);
+				if (command == "Edit") OnEditCommand(e);
+				else if (command == "Update") OnUpdateCommand(e);
+				else OnDeleteCommand(e);
+			}
+		}
+
+		const string Sql = "SELECT C.idCustomerInfo, C.CompanyName, C.FirstName, C.LastName, C.City FROM tblCustomerInfo C ORDER BY C.CompanyName";
+		readonly DatabaseFixture db;
+
+		public EditTests(DatabaseFixture db)
+		{
+			this.db = db;
+		}
+
+		object Scalar(string sql)
+		{
+			using (SqlConnection con = new SqlConnection(db.ConnectionString))
+			{
+				con.Open();
+				return new SqlCommand(sql, con).ExecuteScalar();
+			}
+		}
+
+		[Fact]
+		public void RowsAreEditedUpdatedAndDeleted()
+		{
+			Scalar("INSERT INTO tblCustomerInfo (CompanyName, FirstName, LastName, City) VALUES ('Acme', 'Ann', 'Lee', 'Bonn'), ('Bolt', 'Bob', 'Ray', 'Kiel'), ('Cork', 'Cy', 'Orr', 'Ulm')");
+			PostbackGrid grid = new PostbackGrid();
+			clDataGrid dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
+			clDataGridColumns columns = new clDataGridColumns();
+			columns.AddBoundColumn("Id", "idCustomerInfo", 0, false, false);
+			columns.AddBoundColumn("Company", "CompanyName", 4, true, true, 200);
+			columns.AddBoundColumn("First name", "FirstName", 4, true, true, 120);
+			columns.AddBoundColumn("Last name", "LastName", 4, true, true, 120);
+			columns.AddBoundColumn("City", "City", 4, true, true, 120);
+			dg.DataGridColumns = columns;
+			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
+			dg.AddDeleteButton("Delete", ButtonColumnType.LinkButton);
+			dg.PrimaryKeys.Add("idCustomerInfo", true);
+			dg.Fill(Sql, true, "DD.MM.YYYY");
+
+			grid.Click("Edit", 1);
+			Assert.Equal(1, grid.EditItemIndex);
+			Assert.Equal("Kiel", ((TextBox)grid.Items[1].Cells[6].FindControl("WelnoRioTextBox6")).Text);
+
+			// each postback has a new grid, with the edit row's index from the view state; the edit row's text boxes come
+			// back with the postback of its update button
+			grid = new PostbackGrid { EditItemIndex = 1 };
+			dg.Fill(grid, new HttpRequest("", "http://localhost/Grid.aspx", "g%24ctl03%24WelnoRioTextBox3=Bolt+GmbH&g%24ctl03%24WelnoRioTextBox4=Bob"
+				+ "&g%24ctl03%24WelnoRioTextBox5=Ray&g%24ctl03%24WelnoRioTextBox6=Hamburg"));
+			grid.Click("Update", 1);
+			Assert.Equal(-1, grid.EditItemIndex);
+			Assert.Equal("Bolt GmbH|Hamburg", Scalar("SELECT CompanyName || '|' || City FROM tblCustomerInfo WHERE FirstName = 'Bob'"));
+			Assert.Equal("Bolt GmbH", grid.Items[1].Cells[3].Text);
+
+			grid = new PostbackGrid();
+			dg.Fill(grid, new HttpRequest("", "http://localhost/Grid.aspx", ""));
+			grid.Click("Delete", 0);
+			Assert.Equal(2L, System.Convert.ToInt64(Scalar("SELECT count(*) FROM tblCustomerInfo")));
+			Assert.Equal(0L, System.Convert.ToInt64(Scalar("SELECT count(*) FROM tblCustomerInfo WHERE CompanyName = 'Acme'")));
+			Assert.Equal(2, grid.Items.Count);
+		}
+	}
+}
