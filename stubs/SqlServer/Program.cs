@@ -31,6 +31,8 @@ static class Program
 			try
 			{
 				string ddl = Regex.Replace(Translate(File.ReadAllText(args[2])), @"\bint\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)", "INTEGER", RegexOptions.IgnoreCase);
+				// An int or bit column takes integers only, as SQL Server refuses to convert other text.
+				ddl = Regex.Replace(ddl, @"^(\s*)(\w+)(\s+(?:int|bit)\b[^,\r\n]*)", "$1$2$3 CHECK (typeof($2) IN ('integer', 'null'))", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 				// Text compares without regard to case, as with SQL Server's default collation.
 				Exec(Regex.Replace(ddl, @"\b(n?varchar\s*\(\s*\d+\s*\)|ntext)", "$1 COLLATE NOCASE", RegexOptions.IgnoreCase));
 			}

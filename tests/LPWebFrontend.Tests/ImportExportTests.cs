@@ -64,21 +64,22 @@ namespace LPWebFrontend.Tests
 		{
 			Browser b = ImportPage("imp2");
 			string longKey = new string('k', 256), longModule = new string('m', 51);
-			Import(b, "module", "EntryKey;ModuleID;IsLocked;MaxTries\nROW-OK;M1;no;2\n;M1;no;2\n" + longKey + ";M1;no;2\nROW-3;" + longModule + ";no;2\nROW-4;M1;maybe;2\nROW-5;M1;no;12345\nROW-OK;M2;yes;1\n");
+			Import(b, "module", "EntryKey;ModuleID;IsLocked;MaxTries\nROW-OK;M1;no;2\n;M1;no;2\n" + longKey + ";M1;no;2\nROW-3;" + longModule + ";no;2\nROW-4;M1;maybe;2\nROW-5;M1;no;12345\nROW-6;M1;no;abc\nROW-OK;M2;yes;1\n");
 			Assert.StartsWith("1 " + LoginTests.Text(157), Regex.Match(b.Html, "id=\"LabelSummary\"[^>]*>(.*?)</span>").Groups[1].Value);
-			Assert.Contains("6 " + LoginTests.Text(158), b.Html);
+			Assert.Contains("7 " + LoginTests.Text(158), b.Html);
 			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='ROW-OK' AND ModuleID='M1' AND Keytype=2")));
 			string link = Regex.Match(b.Html, "id=\"HyperLinkErrors\"[^>]*href=\"([^\"]*)\"").Groups[1].Value;
 			Assert.Equal("export/errors.csv", link);
 			string[] lines = Encoding.UTF8.GetString(Download(b, link)).TrimStart('\uFEFF').TrimEnd('\n').Split('\n');
-			Assert.Equal(7, lines.Length);
+			Assert.Equal(8, lines.Length);
 			Assert.Equal("EntryKey;ModuleID;IsLocked;MaxTries;Errors", lines[0]);
 			Assert.Equal(";M1;no;2;" + LPWASLanguageCollection.getErrorText("english", "specify.field", "EntryKey") + " ", lines[1]);
 			Assert.EndsWith(LPWASLanguageCollection.getErrorText("english", "too.long", "EntryKey", "255") + " ", lines[2]);
 			Assert.EndsWith(LPWASLanguageCollection.getErrorText("english", "too.long", "ModuleID", "50") + " ", lines[3]);
 			Assert.EndsWith(LPWASLanguageCollection.getErrorText("english", "wrong.type", "IsLocked", LoginTests.Text(60)) + " ", lines[4]);
 			Assert.EndsWith(LPWASLanguageCollection.getErrorText("english", "too.long", "MaxTries", "4") + " ", lines[5]);
-			Assert.Equal("ROW-OK;M2;yes;1;" + LoginTests.Text(20), lines[6]);
+			Assert.Equal("ROW-6;M1;no;abc;" + LoginTests.Text(156), lines[6]);
+			Assert.Equal("ROW-OK;M2;yes;1;" + LoginTests.Text(20), lines[7]);
 		}
 
 		[Fact]
