@@ -28,7 +28,6 @@ namespace WelnoRio.Tests
 			}
 		}
 
-		const string Sql = "SELECT C.idCustomerInfo, C.CompanyName, C.FirstName, C.LastName, C.City FROM tblCustomerInfo C ORDER BY C.CompanyName";
 		readonly DatabaseFixture db;
 
 		public EditTests(DatabaseFixture db)
@@ -50,18 +49,8 @@ namespace WelnoRio.Tests
 		{
 			Scalar("INSERT INTO tblCustomerInfo (CompanyName, FirstName, LastName, City) VALUES ('Acme', 'Ann', 'Lee', 'Bonn'), ('Bolt', 'Bob', 'Ray', 'Kiel'), ('Cork', 'Cy', 'Orr', 'Ulm')");
 			PostbackGrid grid = new PostbackGrid();
-			clDataGrid dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
-			clDataGridColumns columns = new clDataGridColumns();
-			columns.AddBoundColumn("Id", "idCustomerInfo", 0, false, false);
-			columns.AddBoundColumn("Company", "CompanyName", 4, true, true, 200);
-			columns.AddBoundColumn("First name", "FirstName", 4, true, true, 120);
-			columns.AddBoundColumn("Last name", "LastName", 4, true, true, 120);
-			columns.AddBoundColumn("City", "City", 4, true, true, 120);
-			dg.DataGridColumns = columns;
-			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
-			dg.AddDeleteButton("Delete", ButtonColumnType.LinkButton);
-			dg.PrimaryKeys.Add("idCustomerInfo", true);
-			dg.Fill(Sql, true, "DD.MM.YYYY");
+			clDataGrid dg = WebSite.Grid.CreateGrid(grid, db.ConnectionString);
+			dg.Fill(WebSite.Grid.Sql, true, "DD.MM.YYYY");
 
 			grid.Click("Edit", 1);
 			Assert.Equal(1, grid.EditItemIndex);
