@@ -13,6 +13,8 @@ FCGI_PORT=${FCGI_PORT:-9001}
 exec 9>/tmp/lpweb.lock
 flock -w 900 9 || { echo "another site is running" >&2; exit 1; }
 run=$(mktemp -d /tmp/lpweb.XXXXXX)
+# nginx's workers (nobody, when root starts it) keep large request bodies in their temp folders under it
+chmod 755 "$run"
 [ -n "${SKIP_BUILD:-}" ] || { bash scripts/install.sh && dotnet build Enterprise.slnx -nologo -v q; } >&2
 pids=()
 cleanup() { kill "${pids[@]}" 2>/dev/null || true; wait 2>/dev/null || true; rm -rf "$run"; }

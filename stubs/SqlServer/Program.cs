@@ -31,10 +31,19 @@ static class Program
 			try
 			{
 				string ddl = Regex.Replace(Translate(File.ReadAllText(args[2])), @"\bint\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)", "INTEGER", RegexOptions.IgnoreCase);
-				// An int or bit column takes integers only, as SQL Server refuses to convert other text.
-				ddl = Regex.Replace(ddl, @"^(\s*)(\w+)(\s+(?:int|bit)\b[^,\r\n]*)", "$1$2$3 CHECK (typeof($2) IN ('integer', 'null'))", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+				// An int column takes integers only, as SQL Server refuses to convert other text; a bit column also takes
+				// the strings TRUE and FALSE (any case), which the triggers below turn into 1 and 0, as SQL Server does.
+				ddl = Regex.Replace(ddl, @"^(\s*)(\w+)(\s+int\b[^,\r\n]*)", "$1$2$3 CHECK (typeof($2) IN ('integer', 'null'))", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+				ddl = Regex.Replace(ddl, @"^(\s*)(\w+)(\s+bit\b[^,\r\n]*)", "$1$2$3 CHECK (typeof($2) IN ('integer', 'null') OR lower($2) IN ('true', 'false'))", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 				// Text compares without regard to case, as with SQL Server's default collation.
 				Exec(Regex.Replace(ddl, @"\b(n?varchar\s*\(\s*\d+\s*\)|ntext)", "$1 COLLATE NOCASE", RegexOptions.IgnoreCase));
+				List<string> bits = new List<string>();
+				using (SqliteCommand cmd = new SqliteCommand("SELECT t.name, c.name FROM sqlite_master t, pragma_table_info(t.name) c WHERE t.type = 'table' AND lower(c.type) = 'bit'", db))
+				using (SqliteDataReader r = cmd.ExecuteReader())
+					while (r.Read())
+						foreach (string e in new[] { "INSERT", "UPDATE" })
+							bits.Add(string.Format("CREATE TRIGGER {0}_{1}_{2} AFTER {2} ON {0} WHEN typeof(NEW.{1}) = 'text' BEGIN UPDATE {0} SET {1} = lower({1}) = 'true' WHERE rowid = NEW.rowid; END", r.GetString(0), r.GetString(1), e));
+				bits.ForEach(Exec);
 			}
 			catch (Exception e)
 			{

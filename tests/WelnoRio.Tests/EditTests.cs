@@ -73,5 +73,27 @@ namespace WelnoRio.Tests
 			Assert.Equal(0L, System.Convert.ToInt64(Scalar("SELECT count(*) FROM tblCustomerInfo WHERE CompanyName = 'Acme'")));
 			Assert.Equal(2, grid.Items.Count);
 		}
+
+		[Fact]
+		public void ACheckBoxColumnSavesATick()
+		{
+			PostbackGrid grid = new PostbackGrid();
+			clDataGrid dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
+			clDataGridColumns columns = new clDataGridColumns();
+			columns.AddBoundColumn("Entry key", "Entrykey", 4, false, true);
+			columns.AddBoundColumn("Locked", "IsLocked", (int)DataType.Bool, true, true);
+			dg.DataGridColumns = columns;
+			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
+			dg.PrimaryKeys.Add("idWASActivation", false);
+			dg.Fill("SELECT A.idWASActivation, A.Entrykey, A.IsLocked FROM tblWASActivation A ORDER BY A.Entrykey", true, "DD.MM.YYYY");
+			grid.Click("Edit", 1);
+			Assert.IsType<CheckBox>(grid.Items[1].Cells[2].FindControl("WelnoRioCheckBox2"));
+
+			// the ticked box comes back as "on", and the grid writes it as the string True
+			grid = new PostbackGrid { EditItemIndex = 1 };
+			dg.Fill(grid, new HttpRequest("", "http://localhost/Grid.aspx", "g%24ctl03%24WelnoRioCheckBox2=on"));
+			grid.Click("Update", 1);
+			Assert.Equal(1L, System.Convert.ToInt64(Scalar("SELECT IsLocked FROM tblWASActivation WHERE Entrykey = 'KEY-2'")));
+		}
 	}
 }
