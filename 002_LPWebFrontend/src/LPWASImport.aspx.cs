@@ -168,6 +168,7 @@ namespace LPWebFrontend
 						ArrayList Sql = new ArrayList();
 						ArrayList SummarFileEntry = new ArrayList();
 						ArrayList Fields = new ArrayList();
+						ArrayList Dropped = new ArrayList();
 						bool firstLine = false;
 						LabelError.Visible = false;
 
@@ -212,6 +213,10 @@ namespace LPWebFrontend
 							String [] words2 = words.GetValue(0).ToString().Split(';');
 							if (firstLine == true) 
 							{   //safe a sql request in array sql and summary informationen 
+								ArrayList row = new ArrayList(words2);
+								for (int i = Dropped.Count - 1; i >= 0; i--)
+									if ((int)Dropped[i] < row.Count) row.RemoveAt((int)Dropped[i]);
+								words2 = (String[])row.ToArray(typeof(String));
 								string errString = "";
 								for (int i = 0; i < words2.GetLength(0); i++) 
 								{
@@ -289,8 +294,8 @@ namespace LPWebFrontend
 							} 
 							else 
 							{ //first import csv line
-								// ProjectName and KeyType columns in the file are dropped. They
-								// always come from the page selection instead.
+								// ProjectName and KeyType columns in the file are dropped, here and
+								// from every data row. They always come from the page selection instead.
 								for (int i = 0; i < words2.GetLength(0); i++) 
 									if ((words2.GetValue(i).ToString().ToLower() != "projectname") && (words2.GetValue(i).ToString().ToLower() != "keytype"))
 								{
@@ -298,6 +303,7 @@ namespace LPWebFrontend
 									allFieldsAsValues += SqlName(words2.GetValue(i).ToString());
 									Fields.Add(words2.GetValue(i).ToString());
 								}
+									else Dropped.Add(i);
 								allFieldsAsValues += ", Projectname, KeyType";
 								Fields.Add("Projectname");
 								Fields.Add("KeyType");

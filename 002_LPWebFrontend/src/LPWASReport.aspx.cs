@@ -1358,7 +1358,11 @@ namespace LPWebFrontend
 			{
 				dgReport = Session["DataGridReport"] as clDataGrid;
 				if (lpwebfrontend.sCurrentReportName.ToLower() != LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 33).ToLower())
+				{
 					dgReport.Fill(DataGridReport, Request);
+					// paging and sorting come after this and fill the grid anew: export and PDF take the rows then shown
+					this.PreRender += delegate { lpwebfrontend.dsReport=dgReport.GridData; };
+				}
 			}  //IsPostBack
 			Utility.RegisterTypeForAjax(typeof(LPWASReport));
 		}   //of Page_Load

@@ -57,6 +57,11 @@ namespace LPWebFrontend.Tests
 			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='IMP-1' AND Projectname='DemoProject' AND Keytype=1 AND IsLocked=1 AND MaxTries=3 AND CheckLicenceDays=30 AND ExternalID='x1' AND Tries=0 AND CreatedBy='imp1'")));
 			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='IMP-2' AND IsLocked=0")));
 			Assert.DoesNotContain("HyperLinkErrors", b.Html);
+
+			// a file with Projectname and Keytype columns: the page's project and key type stand instead
+			Import(b, "module", "Projectname;ModuleID;Keytype;Entrykey\nOtherProject;M3;" + LoginTests.Text(173) + ";IMP-3\n");
+			Assert.Equal("1 " + LoginTests.Text(157), b.Text("LabelSummary"));
+			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='IMP-3' AND ModuleID='M3' AND Projectname='DemoProject' AND Keytype=2")));
 		}
 
 		[Fact]
@@ -106,6 +111,8 @@ namespace LPWebFrontend.Tests
 			Site.Execute("INSERT INTO tblWASActivation (Projectname, ModuleID, Keytype, Entrykey, IsLocked, Tries, MaxTries, CheckLicenceDays) VALUES ('DemoProject', 'M7', 1, 'EXP-REPORT', 0, 1, 4, 9)");
 			Browser b = ImportPage("exp1");
 			b.Get("LPWASReports.aspx?openreport=activation");
+			// sorted: the postback fills the grid anew, and the export takes the new rows
+			b.Post(new Dictionary<string, string>(), Regex.Match(b.Html, "DataGridReport\\$ctl01\\$ctl01").Value);
 			b.Get("LPWASGenerateExport.aspx?type=report");
 			Assert.Equal(LoginTests.Text(57), Regex.Match(b.Html, "id=\"BtnDownload\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
 			string reply = b.Ajax("LPWASGenerateExport", "DoExport");
