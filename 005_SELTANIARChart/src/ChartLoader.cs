@@ -201,11 +201,11 @@ namespace SELTANIA.RChart
 		}
 
 		/// <summary>
-		/// Values of a list; empty entries are null (gaps) or 0.
+		/// Values of a list; empty entries are null (gaps) or 0. An empty list (a query without rows) has no values.
 		/// </summary>
 		static RValue[] values(string s, bool gaps)
 		{
-			string[] f = convertList(s, "|");
+			string[] f = s.Length == 0 ? new string[0] : convertList(s, "|");
 			RValue[] r = new RValue[f.Length];
 			for (int i = 0; i < f.Length; i++)
 				r[i] = f[i].Trim().Length == 0 ? (gaps ? null : new RValue(0)) : new RValue(number(f[i]));
@@ -264,14 +264,14 @@ namespace SELTANIA.RChart
 
 		/// <summary>
 		/// Serie n of the given type, with its data and options. Line types keep empty values as
-		/// gaps; X values come from SERIE_DATAX_n or count from 0 (bars) or
-		/// LineDataSerie.startingXValue.
+		/// gaps, but the radar, which draws no gaps, takes them as 0; X values come from
+		/// SERIE_DATAX_n or count from 0 (bars) or LineDataSerie.startingXValue.
 		/// </summary>
 		DataSerie serie(string type, int n)
 		{
 			string k = "_" + n;
 			bool line = type.StartsWith("LINE") || type == "MAXMIN" || type == "RADAR";
-			RValue[] y = values(has("SERIE_SQL" + k) ? query(p("SERIE_SQL" + k)) : p("SERIE_DATA" + k), line);
+			RValue[] y = values(has("SERIE_SQL" + k) ? query(p("SERIE_SQL" + k)) : p("SERIE_DATA" + k), line && type != "RADAR");
 			RValue[] x = has("SERIE_DATAX" + k) ? values(p("SERIE_DATAX" + k), false) : new RValue[y.Length];
 			for (int i = 0; i < x.Length; i++)
 				if (x[i] == null) x[i] = new RValue(i + (line ? LineDataSerie.startingXValue : 0));

@@ -206,10 +206,8 @@ public class ChartWebControl:WebControl
 		for (int i=0;i<arr.GetLength(0);i++) {
 			FileInfo f=new System.IO.FileInfo(arr[i]);
 			DateTime now=DateTime.Now;
-			// TimeSpan.Minutes is only the minutes part, not the total, so files older than the
-			// retain time are deleted only when that part is above zero. Being 1 hour and 30
-			// seconds past it does not delete.
-			if (now.Subtract(f.LastWriteTime.AddMinutes(imageRetainTime)).Minutes>0) System.IO.File.Delete(arr[i]);
+			// Files older than the retain time are deleted.
+			if (now.Subtract(f.LastWriteTime.AddMinutes(imageRetainTime)).TotalMinutes>0) System.IO.File.Delete(arr[i]);
 		}
 	}
 

@@ -286,8 +286,9 @@ namespace SELTANIA.RChart
 					// touches a gap is skipped.
 					thislineisclipped[i] = cIsNull;
 
-					x = XScale.getScreenCoord(val_x);
-					y = YScale.getScreenCoord(val_y);
+					// points, their hot areas and values sit on the series' ribbon, shifted back by its depth
+					x = XScale.getScreenCoord(val_x) + move + extra;
+					y = YScale.getScreenCoord(val_y) - move - extra;
 
                     //linea
                     if (serie.style != null)
@@ -324,7 +325,7 @@ namespace SELTANIA.RChart
 						g.DrawString(val,
 								serie.valueFont, 
 								new SolidBrush(serie.valueColor),
-								x + 4 + move + extra, y - 4 - move - extra);
+								x + 4, y - 4);
 					}
 
 					last_x = x;

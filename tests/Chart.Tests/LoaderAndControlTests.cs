@@ -87,6 +87,13 @@ namespace Chart.Tests
 			Assert.Equal(2, s.getSize());
 			Assert.Equal(10, s.getElementY(0).getDouble());
 			Assert.Equal(20.5, s.getElementY(1).getDouble());
+
+			// a query without rows gives an empty serie
+			l.setSQLParameter("year", "2025");
+			SELTANIA.RChart.Chart c = l.buildChart();
+			Paint(c);
+			Assert.Equal(0, Serie(c, 0).getSize());
+			Assert.Equal(0, Serie(c, 0).hotAreas.size());
 		}
 
 		[Fact]
@@ -172,7 +179,8 @@ namespace Chart.Tests
 			File.WriteAllLines(def, new string[] { "SERIE_TYPE_1=BAR", "SERIE_DATA_1=10|20", "SERIE_TIPS_1=ten|twenty", "SERIE_LINKS_1=a.aspx|" });
 			string dir = Path.GetDirectoryName(def);
 			File.WriteAllText(Path.Combine(dir, "seltania1.gif"), "");
-			File.SetLastWriteTime(Path.Combine(dir, "seltania1.gif"), DateTime.Now.AddMinutes(-45));
+			// an hour and half a minute past the retain time of 30 minutes
+			File.SetLastWriteTime(Path.Combine(dir, "seltania1.gif"), DateTime.Now.AddMinutes(-90.5));
 			File.WriteAllText(Path.Combine(dir, "seltania2.gif"), "");
 
 			ChartWebControl w = new ChartWebControl();

@@ -162,6 +162,11 @@ namespace Chart.Tests
 			Assert.InRange(up.X - down.X, -1, 1);
 			int cy = (up.Y + down.Y) / 2;
 			Assert.InRange(up.X - left.X, 2 * (cy - up.Y) - 3, 2 * (cy - up.Y) + 3);
+
+			// a blank value is no gap on a radar: it is 0
+			c = Loader("SERIE_TYPE_1=RADAR", "SERIE_DATA_1=50||50").buildChart();
+			Paint(c, 400, 400);
+			Assert.Equal(0, Serie(c, 0).getElementY(1).getDouble());
 		}
 
 		[Fact]
