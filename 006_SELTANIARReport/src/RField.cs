@@ -32,6 +32,8 @@ namespace SELTANIA.RReport
         public int maxChars = 0;
         internal int lineFeedSize = 0;
         internal string[] lines = null;
+        // The report's Graphics at 96 dpi, where set: the text is wrapped as there, whatever the scale it is drawn at.
+        internal System.Drawing.Graphics measure = null;
 
         /// <summary>
         /// Keys are compared exactly and each key can match only one branch; unknown keys fall
@@ -164,6 +166,7 @@ namespace SELTANIA.RReport
             int lineNum = 0;
             int fWidth;
             Vector V = new Vector();
+            System.Drawing.Graphics m = measure != null ? measure : g;
 
             lines = null;
             Value = tostring(Value);
@@ -172,10 +175,10 @@ namespace SELTANIA.RReport
                 s = (String)Value;
                 s = "";
                 linHelp = (String)Value;
-                fontHeight = (int)g.MeasureString(linHelp, FontType).Height;
+                fontHeight = (int)m.MeasureString(linHelp, FontType).Height;
                 lineFeedSize = fontHeight;
-                fWidth = calculateCharsPerLine(g, linHelp);
-                pos2 = (int)g.MeasureString(linHelp, FontType).Width;
+                fWidth = calculateCharsPerLine(m, linHelp);
+                pos2 = (int)m.MeasureString(linHelp, FontType).Width;
                 // Text that already fits needs no wrapping; fWidth 0 means "no width limit".
                 if (widthpixel >= pos2) fWidth = 0;
                 bool linefeed = false;
@@ -210,7 +213,7 @@ namespace SELTANIA.RReport
                             if (s.LastIndexOf(" ") > 0) s = s.Substring(0, s.LastIndexOf(" ") + 1);
                             linHelp = linHelp.Substring(s.Length);
                         }
-                        fWidth = calculateCharsPerLine(g, linHelp);
+                        fWidth = calculateCharsPerLine(m, linHelp);
                         linefeed = false;
                         maxlen = fWidth;
                         if (linHelp.IndexOf("\n") >= 0)
@@ -227,7 +230,7 @@ namespace SELTANIA.RReport
                         s = linHelp;
                         linHelp = "";
                     }
-                    pos2 = (int)g.MeasureString(s, FontType).Width;
+                    pos2 = (int)m.MeasureString(s, FontType).Width;
                     if (widthpixel >= pos2)
                     {
                         // Centred by default; right alignment leaves a 4-pixel gap, and left

@@ -87,35 +87,27 @@ namespace Report.Tests
         }
 
         [Fact]
-        public void PrintRendersEveryPageIntoThePreviewUnlessDisabled()
+        public void PrintSendsEveryPageToTheDefaultPrinterUnlessDisabled()
         {
+            // the default printer is the virtual CUPS-PDF printer of scripts/install.sh: it writes each job as a PDF into ~/PDF
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            List<string> before = new List<string>(Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]);
             Rep r = ReportTests.Paged(11);
-            int previewPages = -1;
-            Exception failure = null;
-            Timer t = new Timer();
-            t.Interval = 500;
-            t.Tick += (s, e) =>
-            {
-                t.Stop();
-                List<Form> open = new List<Form>();
-                foreach (Form f in Application.OpenForms) open.Add(f);
-                try
-                {
-                    PrintPreviewDialog dlg = (PrintPreviewDialog)open.Find(f => f is PrintPreviewDialog);
-                    PreviewPrintController c = new PreviewPrintController();
-                    dlg.Document.PrintController = c;
-                    dlg.Document.Print();
-                    previewPages = c.GetPreviewPageInfo().Length;
-                }
-                catch (Exception ex) { failure = ex; }
-                foreach (Form f in open) f.Close();
-            };
-            t.Start();
-            r.printPreview();
-            Assert.Null(failure);
-            Assert.Equal(3, previewPages);
             r.disablePrinting(true);
             r.printPreview();
+            r.disablePrinting(false);
+            r.printPreview();
+            List<string> printed = new List<string>();
+            string pdf = "";
+            for (int i = 0; i < 600 && !pdf.TrimEnd().EndsWith("%%EOF"); i++)
+            {
+                System.Threading.Thread.Sleep(200);
+                printed = Directory.Exists(dir) ? new List<string>(Directory.GetFiles(dir)).FindAll(f => !before.Contains(f)) : printed;
+                pdf = printed.Count == 0 ? "" : File.ReadAllText(printed[0], System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            }
+            printed.ForEach(File.Delete);
+            Assert.Single(printed);
+            Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(pdf, @"/Type\s*/Page\b(?!s)").Count);
         }
 
         static Bitmap FirstPdfPage(Rep r)

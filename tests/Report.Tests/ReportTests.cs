@@ -157,7 +157,7 @@ namespace Report.Tests
         [Fact]
         public void ExpandingFieldsMakeBandsTallerAndAnOversizedBandGetsItsOwnPage()
         {
-            // six lines of text in an expanding 5 cm field take about 3 cm, so two bands fill a page
+            // lines of text in an expanding 5 cm field: how many depends on the font that stands in for Arial
             string longText = "word word word word word word word word word word word word word word word word word word word word word word word word word word word word word word";
             SELTANIA.RReport.Report r = new SELTANIA.RReport.Report();
             r.importReport(Write("PAGEWIDTH=10\nPAGEHEIGHT=10\nMARGIN=1\n[RArea]\nNAME=D\nHEIGHT=1\n" + Field("Row", "EXPAND=1\n") +
@@ -165,7 +165,10 @@ namespace Report.Tests
             r.prepare();
             RArea d = r.getAreaByName("D");
             d.getItemByName("Row").setruntimeValue(longText);
-            for (int i = 0; i < 4; i++) r.printArea(d);
+            double h = d.requiredHeight(Graphics.FromImage(new Bitmap(1, 1)), SELTANIA.RReport.Report.RES);
+            Assert.True(h > 1, "the band grows with its text");
+            // one band more than the 8 cm body holds goes on the second page
+            for (int i = 0; i <= (int)(8 / h); i++) r.printArea(d);
             Assert.Equal(2, r.getMaxPages());
             r.printArea(r.getAreaByName("Big"));
             r.printArea(d);
