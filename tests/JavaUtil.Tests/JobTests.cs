@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -40,6 +42,31 @@ namespace JavaUtil.Tests
 		public int compare(object a, object b) { return ((IComparable)b).CompareTo(a); }
 	}
 
+	// ordered through Java's Comparable only
+	class Version : global::java.lang.Comparable
+	{
+		public int N;
+		public int compareTo(object o) { return N - ((Version)o).N; }
+	}
+
+	// the serialization hooks' streams, as a queue of the values written
+	class QueueOut : global::java.io.ObjectOutputStream
+	{
+		public readonly Queue<object> Items = new Queue<object>();
+		public override void defaultWriteObject() { }
+		public override void writeInt(int v) { Items.Enqueue(v); }
+		public override void writeObject(object o) { Items.Enqueue(o); }
+	}
+
+	class QueueIn : global::java.io.ObjectInputStream
+	{
+		readonly Queue<object> items;
+		public QueueIn(Queue<object> items) { this.items = items; }
+		public override void defaultReadObject() { }
+		public override int readInt() { return (int)items.Dequeue(); }
+		public override object readObject() { return items.Dequeue(); }
+	}
+
 	public class JobTests
 	{
 		[Fact]
@@ -61,6 +88,17 @@ namespace JavaUtil.Tests
 			Assert.Equal("A,b,c,y,d", Util.Join(l.iterator()));
 			sub.clear();
 			Assert.Equal("A,d", Util.Join(l.iterator()));
+
+			// serialized and read back through its hooks, a list holds what it held
+			ArrayList small = new ArrayList();
+			small.add("p");
+			small.add(null);
+			QueueOut w = new QueueOut();
+			typeof(ArrayList).GetMethod("writeObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(small, new object[] { w });
+			ArrayList back = new ArrayList();
+			typeof(ArrayList).GetMethod("readObject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(back, new object[] { new QueueIn(w.Items) });
+			Assert.Equal("p,", Util.Join(back.iterator()));
+			Assert.Empty(w.Items);
 
 			ListIterator li = l.listIterator(2);
 			Assert.Equal("d", li.previous());
@@ -166,6 +204,23 @@ namespace JavaUtil.Tests
 		}
 
 		[Fact]
+		public void SetsKeepOneOfEachElement()
+		{
+			TreeSet t = new TreeSet();
+			Assert.True(t.add(3));
+			Assert.True(t.add(1));
+			Assert.False(t.add(3));
+			Assert.True(t.addAll(Util.List(2, 1, 4)));
+			Assert.Equal("1,2,3,4", Util.Join(t.iterator()));
+
+			HashSet h = new HashSet(Util.List("a", "b", "a"));
+			Assert.False(h.add("b"));
+			Assert.False(h.addAll(Util.List("a")));
+			Assert.True(h.add("c"));
+			Assert.Equal("a,b,c", Util.Join(h.iterator()));
+		}
+
+		[Fact]
 		public void ArraysSortSearchCompareFill()
 		{
 			int[] a = { 9, 4, 7, 1, 8 };
@@ -189,6 +244,11 @@ namespace JavaUtil.Tests
 			Assert.Equal(new long[] { 0, 7, 7, 0 }, f);
 			Assert.Throws<global::java.lang.IllegalArgumentException>(() => Arrays.fill(f, 3, 1, 0L));
 			Assert.Throws<global::java.lang.ArrayIndexOutOfBoundsException>(() => Arrays.sort(a, 0, 9));
+
+			object[] v = { new Version { N = 5 }, new Version { N = 1 }, new Version { N = 3 } };
+			Arrays.sort(v);
+			Assert.Equal(2, Arrays.binarySearch(v, new Version { N = 5 }));
+			Assert.Equal(-2, Arrays.binarySearch(v, new Version { N = 2 }));
 
 			object[] src = { "x" };
 			List l = Arrays.asList(src);

@@ -557,10 +557,10 @@ namespace jp.sysavo.java.util
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private void  writeObject(ObjectOutputStream s)
 		{
-			// Layout is the default fields, an int holding the capacity, then each element in
-			// index order.
+			// Layout is the default fields, an int holding the size, then each element in index
+			// order; readObject reads that many back.
 			s.defaultWriteObject();
-			s.writeInt(col.Capacity);
+			s.writeInt(size());
 			int max = size();
 			int i;
 			for (i = 0; i < max; i++)

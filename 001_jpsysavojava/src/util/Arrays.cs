@@ -440,9 +440,9 @@ namespace jp.sysavo.java.util
 ////// Object
 ////////////////////////////////////////////////////
 		  public static int binarySearch(Object[] a, Object key) {
-			  // Unlike sort(Object[]), this uses the default .NET comparer, so elements that
-			  // implement only java.lang.Comparable are not ordered by compareTo here.
-			  return Array.BinarySearch(a, key);
+			  // The same natural-ordering comparator as sort(Object[]), so elements that implement
+			  // only java.lang.Comparable are ordered by compareTo here too.
+			  return Array.BinarySearch(a, key, new J2NComparator());
 		  }
 
 		  /// <summary>

@@ -7,7 +7,8 @@ namespace jp.sysavo.java.util
 {
 	/// <summary>
 	/// Storage, order and lookups come from the inherited list; contains scans elements one by one
-	/// with Equals.
+	/// with Equals, and add (which addAll and the copying constructor use) skips an element already
+	/// held.
 	/// </summary>
 	public class HashSet : ArrayList,Set,System.ICloneable, global::java.io.Serializable
 	{
@@ -25,8 +26,8 @@ namespace jp.sysavo.java.util
 		///   NullPointerException: collection c is null.
 		/// </exception>
 		public HashSet(Collection c)
-			: base(c)
-		{ }
+			: base((int)global::java.lang.Math.min(c.size() * 110L / 100L, 2147483647L))
+		{ addAll(c); }
 		public HashSet(int initialCapacity,float loadFactor)
 			: base(initialCapacity)
 		{ }
@@ -35,5 +36,16 @@ namespace jp.sysavo.java.util
 		{ }
 		public HashSet():
 		base() {}
+		public override bool @add(object o)
+		{
+			return !contains(o) && base.@add(o);
+		}
+		public override bool addAll(Collection c)
+		{
+			bool modified = false;
+			foreach (object o in c.toArray())
+				modified |= @add(o);
+			return modified;
+		}
 	}
 }

@@ -84,9 +84,11 @@ namespace jp.sysavo.java.util {
 
             public virtual bool remove(object o) {
                 int num;
-                if (owner.remove(o) == null) {
+                // Asked first, since remove returns null for a key mapped to null too.
+                if (!owner.containsKey(o)) {
                     num = 0;
                 } else {
+                    owner.remove(o);
                     num = 1;
                 }
 
@@ -217,9 +219,10 @@ namespace jp.sysavo.java.util {
                 int num;
                 // The first entry whose value equals o goes.
                 int i = owner.map.IndexOfValue(o);
-                if (i < 0 || owner.remove(owner.map.GetKey(i)) == null) {
+                if (i < 0) {
                     num = 0;
                 } else {
+                    owner.remove(owner.map.GetKey(i));
                     num = 1;
                 }
                 return num != 0;
@@ -462,10 +465,9 @@ namespace jp.sysavo.java.util {
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual object remove(object key) {
-            // Removal happens only when the stored value is non-null. A key mapped to null stays
-            // in place, and null is returned.
+            // A key mapped to null is removed too, and null is returned for it.
             object obj = get(key);
-            if (obj != null) {
+            if (map.ContainsKey(key)) {
                 modCount++;
                 map.Remove(key);
             }
