@@ -139,7 +139,8 @@ public class ChartControl:Control,ChartListener,EventListener
 	protected override void OnPaint(PaintEventArgs e)
 	{
 		// ChkR must run before painting so that size, zoom and virtual area match the current
-		// control before chart.paint uses them.
+		// control before chart.paint uses them. Before buildChart or setChart there is no chart.
+		if (chart==null) return;
 		ChkR();
 		chart.paint(e.Graphics);
 	}
@@ -314,6 +315,7 @@ public class ChartControl:Control,ChartListener,EventListener
 		protected override void OnMouseMove(MouseEventArgs e) 
 		{
 			base.OnMouseMove (e);
+			if (chart==null) return;
 			chart.mouseMoved(e.X,e.Y);
 			if (loader.activateHtmlLinks || loader.triggerEvents)
 				if (chart.selectedSerie.Length>0) 

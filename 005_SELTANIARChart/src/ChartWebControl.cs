@@ -14,7 +14,8 @@ public class ChartWebControl:WebControl
 	private string fName="";
 	private string localDir="";
 	private string httpDir="";
-	private Random rand=new Random();
+	// Seeded apart, so controls made within the same clock tick pick different names.
+	private Random rand=new Random(Guid.NewGuid().GetHashCode());
 	private int imageRetainTime=30;
 
 	public ChartWebControl() : base() {
@@ -138,7 +139,7 @@ public class ChartWebControl:WebControl
 /// <param name="s">Text to be dumped.</param>
 /// </summary>
 	private void dump(string s) {
-		FileStream f=new FileStream("c:\\log.txt",FileMode.Append);
+		FileStream f=new FileStream(Path.Combine(Path.GetTempPath(),"log.txt"),FileMode.Append);
 		for (int i=0;i<s.Length;i++) f.WriteByte((byte) s[i]);
 		f.Close();
 	}

@@ -193,6 +193,8 @@ namespace SELTANIA.RChart
 			// Loop pass three
 			for (int pass = 0; pass < 3; pass++)
 			{
+				// pass 0 may have left the line clipped to another length; each pass fills it anew
+				segment_of_line = new double [2, Size];
 
 				if ( (serie.fillStyle != null) && (Size > 1) && (pass == 1) )
 				{
@@ -301,7 +303,7 @@ namespace SELTANIA.RChart
 					if ((serie.drawPoint) && (pass == 1) && (!cIsNull) &&(val_y <= YScale.max) && (val_y >= YScale.min))
 					{
                         if (serie.icon == null)
-						    g.FillRectangle(new SolidBrush(serie.pointColor), new RectangleF(x-3, y-3, 6, 6));
+						    using (SolidBrush pb = new SolidBrush(serie.pointColor)) g.FillRectangle(pb, new RectangleF(x-3, y-3, 6, 6));
                         else
 						    g.DrawImage (serie.icon, x-4, y-4);
 

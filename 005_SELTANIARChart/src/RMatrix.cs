@@ -87,6 +87,12 @@ namespace SELTANIA.RChart
 	       }
 
 	       for (i = 1; i <= n; i++) {
+		       // A zero pivot swaps in a lower row that has a value in this column.
+		       for (k = i + 1; k <= n && B [ i , i ] == 0; k++)
+			       if (B [ k , i ] != 0)
+				       for (j = 1; j <= m; j++) {
+					       aa = B [ i , j ]; B [ i , j ] = B [ k , j ]; B [ k , j ] = aa;
+				       }
 		       a = B [ i , i ];
 		       if ( a == 0 ) {
 			       break;

@@ -173,6 +173,16 @@ namespace Chart.Tests
 		}
 
 		[Fact]
+		public void ControlWithoutAChartPaintsAndTakesTheMouse()
+		{
+			TestControl c = new TestControl();
+			c.Size = new Size(200, 150);
+			Draw(c);
+			c.Move(new Point(10, 10));
+			Assert.Null(c.getChart());
+		}
+
+		[Fact]
 		public void WebControlsWriteTheGifTagAndTheImageMap()
 		{
 			string def = Temp("web.rchart");

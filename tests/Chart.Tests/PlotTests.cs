@@ -132,6 +132,24 @@ namespace Chart.Tests
 			c = Loader("SERIE_TYPE_1=LINE3D", "SERIE_DATA_1=20|5", "YSCALE_MAX=10", "LINECHART_FIXED_LIMITS=TRUE").buildChart();
 			Paint(c);
 			Assert.Equal(10, ((Plotter)c.Plotters.elementAt(0)).YScale.max);
+
+			// the line clipped in the first pass is no shorter array for the second; only the point inside the scale is marked
+			c = Loader("SERIE_TYPE_1=LINE3D", "SERIE_DATA_1=20|20|5", "SERIE_POINT_1=TRUE", "YSCALE_MAX=10", "LINECHART_FIXED_LIMITS=TRUE").buildChart();
+			Paint(c);
+			Assert.Equal(1, Serie(c, 0).hotAreas.size());
+		}
+
+		[Fact]
+		public void Lines3DPointsOfAFrontSerieSitOnItsRibbon()
+		{
+			SELTANIA.RChart.Chart c = Loader("SERIE_TYPE_1=LINE3D", "SERIE_DATA_1=20|5", "SERIE_POINT_1=TRUE",
+				"SERIE_TYPE_2=LINE3D", "SERIE_DATA_2=10|15", "CHART_3D_DEPTH=20").buildChart();
+			Paint(c);
+			Plotter pl = (Plotter)c.Plotters.elementAt(0);
+			// the first of two series is moved back by half the depth, its ribbon another half deep
+			Point p = Centre(Serie(c, 0), 0);
+			Assert.InRange(p.X - pl.XScale.getScreenCoord(1), 10, 20);
+			Assert.InRange(pl.YScale.getScreenCoord(20) - p.Y, 10, 20);
 		}
 
 		[Fact]
@@ -167,6 +185,11 @@ namespace Chart.Tests
 			c = Loader("SERIE_TYPE_1=RADAR", "SERIE_DATA_1=50||50").buildChart();
 			Paint(c, 400, 400);
 			Assert.Equal(0, Serie(c, 0).getElementY(1).getDouble());
+
+			// fewer factor names than points, with an unnamed factor on the left
+			c = Loader("SERIE_TYPE_1=RADAR", "SERIE_DATA_1=50|100|50|100", "RADARCHART_FACTORS=a").buildChart();
+			Paint(c, 400, 400);
+			Assert.Equal(4, Serie(c, 0).hotAreas.size());
 		}
 
 		[Fact]
@@ -217,6 +240,11 @@ namespace Chart.Tests
 			Assert.Equal(-0.7, i.getValue(0, 1), 9);
 			Assert.Equal(-0.2, i.getValue(1, 0), 9);
 			Assert.Equal(0.4, i.getValue(1, 1), 9);
+			// a zero on the diagonal takes a row swap
+			i = new RMatrix(new double[,] { { 0, 2, 0 }, { 1, 0, 0 }, { 0, 0, 4 } }, 3, 3).invert();
+			Assert.Equal(new double[,] { { 0, 1, 0 }, { 0.5, 0, 0 }, { 0, 0, 0.25 } }, new double[,] {
+				{ i.getValue(0, 0), i.getValue(0, 1), i.getValue(0, 2) }, { i.getValue(1, 0), i.getValue(1, 1), i.getValue(1, 2) },
+				{ i.getValue(2, 0), i.getValue(2, 1), i.getValue(2, 2) } });
 			Assert.Equal(7, m.transpose().getValue(1, 0));
 			Assert.Equal(18, m.add(m).mult(1.5).getValue(1, 1));
 			Assert.Equal(0, m.add(new RMatrix(3, 3)).getValue(0, 0));
