@@ -183,7 +183,7 @@ namespace SELTANIA.RChart
 		/// <returns></returns>
 		private string[] splitLabel(string s)
 		{
-			// At most 100 lines are kept; text past the hundredth split is dropped.
+			// At most 100 lines are kept; the last one holds the rest of the text.
 			string[] ss=new string[100];
 			int cnt=0;
 			// A zero length would make the split loop take empty substrings forever, so it falls
@@ -205,7 +205,7 @@ namespace SELTANIA.RChart
 					s=s.Substring(tickLabelLength);
 				}
 				cnt++;
-				if (cnt>=ss.GetLength(0))
+				if (cnt>=ss.GetLength(0)-1)
 				{
 					break;
 				}
@@ -541,8 +541,9 @@ namespace SELTANIA.RChart
 											mm.RotateAt(270,new Point(h-ab,z+d));
 											Matrix mx=g.Transform;
 											g.Transform=mm;
-											g.DrawString(sprint,DescFont,new SolidBrush(DescColor),h-ab-(g.MeasureString(sprint,DescFont).Width),z+d-(g.MeasureString(sprint,DescFont).Height)/2);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,h-ab-(g.MeasureString(sprint,DescFont).Width),z+d-(g.MeasureString(sprint,DescFont).Height)/2);
 											g.Transform=mx;
+											mm.Dispose(); mx.Dispose();
 											hasDrawn=true;
 										}
 										else
@@ -551,8 +552,9 @@ namespace SELTANIA.RChart
 											mm.RotateAt(270,new Point(h-ab,(int)(z-bigTickPixels-a.aa-(g.MeasureString(sprint,DescFont).Width)-2)));
 											Matrix mx=g.Transform;
 											g.Transform=mm;
-											g.DrawString(sprint,DescFont,new SolidBrush(DescColor),h-ab-(g.MeasureString(sprint,DescFont).Width),z-bigTickPixels-a.aa-(g.MeasureString(sprint,DescFont).Width)-2);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,h-ab-(g.MeasureString(sprint,DescFont).Width),z-bigTickPixels-a.aa-(g.MeasureString(sprint,DescFont).Width)-2);
 											g.Transform=mx;
+											mm.Dispose(); mx.Dispose();
 											hasDrawn=true;
 										}
 									}
@@ -574,8 +576,9 @@ namespace SELTANIA.RChart
 										Matrix mx=g.Transform;
 										g.Transform=mm;
 
-										g.DrawString(sprint,DescFont,new SolidBrush(DescColor),ci-(g.MeasureString(sprint,DescFont).Width),(cj-ab-(g.MeasureString(sprint,DescFont).Height)/2));
+										using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,ci-(g.MeasureString(sprint,DescFont).Width),(cj-ab-(g.MeasureString(sprint,DescFont).Height)/2));
 										g.Transform=mx;
+										mm.Dispose(); mx.Dispose();
 										hasDrawn=true;
 									}
 								}
@@ -598,7 +601,7 @@ namespace SELTANIA.RChart
 										int cj=(int)(h);
 										if (cj-ab>=y && cj-ab<=aa+y)
 										{
-											g.DrawString(ss[0],DescFont,new SolidBrush(DescColor),ci,cj-ab);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci,cj-ab);
 											for (int kii=1;kii<ss.GetLength(0);kii++)
 											{
 												wl=(int)g.MeasureString(ss[kii],DescFont).Width;
@@ -607,7 +610,7 @@ namespace SELTANIA.RChart
 												else
 													ci=(int)(x+width-d-wl);
 												if (cj-ab>=y && cj-ab<=aa+y)
-													g.DrawString(ss[kii],DescFont,new SolidBrush(DescColor),ci,cj-ab+(hl)*kii);
+													using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci,cj-ab+(hl)*kii);
 											}
 										}
 									}else
@@ -622,13 +625,13 @@ namespace SELTANIA.RChart
 										if (xscaleOnTop)
 											cj=cj-a.aa-(ss.GetLength(0)*hl)-hl-bigTickPixels;
 										if (h-ab>=x && h-ab<=aa+x)
-										g.DrawString(ss[0],DescFont,new SolidBrush(DescColor),ci-ab,cj);
+										using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci-ab,cj);
 										for (int kii=1;kii<ss.GetLength(0);kii++)
 										{
 											wl=(int)g.MeasureString(ss[kii],DescFont).Width;
 											ci=(int)(h-wl/2);
 										    if (h-ab>=x && h-ab<=aa+x)
-											g.DrawString(ss[kii],DescFont,new SolidBrush(DescColor),ci-ab,cj+(hl)*kii);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci-ab,cj+(hl)*kii);
 										}
 									}
 								}

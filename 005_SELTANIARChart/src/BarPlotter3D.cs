@@ -440,9 +440,9 @@ public class BarPlotter3D : Plotter
                 {
                   s2 = ds.doubleToString(theFinalValue);
                   if (ds.dataLabels != null && ds.dataLabels.GetLength(0)>current_elem) s2 = ds.dataLabels[current_elem];
-                  // Shifts the label along the bar by barWidth minus half the text width, clamped
-                  // to 0. Labels go above the top face, or below the end of a negative bar.
-                  labelpos = (int)(barWidth - g.MeasureString(s2, ds.valueFont).Width/2);
+                  // Shifts the label along the bar by half of barWidth minus half the text width,
+                  // clamped to 0. Labels go above the top face, or below the end of a negative bar.
+                  labelpos = (int)(barWidth/2 - g.MeasureString(s2, ds.valueFont).Width/2);
                   if (labelpos<0) labelpos=0;
                   if (!flipping) g.DrawString(s2,ds.valueFont,new SolidBrush(ds.valueColor),data_start+x_offset+labelpos+lateral_depth/2,y_offset-lateral_depth/2-4);
                   else g.DrawString(s2,ds.valueFont,new SolidBrush(ds.valueColor),data_start+x_offset+labelpos, y_offset+4);

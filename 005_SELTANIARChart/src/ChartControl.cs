@@ -284,10 +284,11 @@ public class ChartControl:Control,ChartListener,EventListener
 						if (arr!=null) {
 						for (int j=0;j<arr.GetLength(0);j++)
 							if (g.MeasureString(arr[j],loader.tipFont).Width+4>w) w=(int) g.MeasureString(arr[j],loader.tipFont).Width+4;
-						g.FillRectangle(new System.Drawing.SolidBrush(loader.tipColor),new System.Drawing.Rectangle(c.currentX,c.currentY-h*arr.GetLength(0),w,h*arr.GetLength(0)));
-						g.DrawRectangle(new System.Drawing.Pen(loader.tipFontColor),new System.Drawing.Rectangle(c.currentX,c.currentY-h*arr.GetLength(0),w,h*arr.GetLength(0)));
+						using (System.Drawing.SolidBrush b=new System.Drawing.SolidBrush(loader.tipColor)) g.FillRectangle(b,new System.Drawing.Rectangle(c.currentX,c.currentY-h*arr.GetLength(0),w,h*arr.GetLength(0)));
+						using (System.Drawing.Pen p=new System.Drawing.Pen(loader.tipFontColor)) g.DrawRectangle(p,new System.Drawing.Rectangle(c.currentX,c.currentY-h*arr.GetLength(0),w,h*arr.GetLength(0)));
 						for (int j=0;j<arr.GetLength(0);j++)
-						g.DrawString(arr[j],loader.tipFont,new System.Drawing.SolidBrush(loader.tipFontColor),
+						using (System.Drawing.SolidBrush b=new System.Drawing.SolidBrush(loader.tipFontColor))
+						g.DrawString(arr[j],loader.tipFont,b,
 							(float)(c.currentX+2),
 							(float)(c.currentY+2-h*(arr.GetLength(0)-j))); 
 						}
@@ -301,11 +302,12 @@ public class ChartControl:Control,ChartListener,EventListener
 				string s=""+(int) c.currentValueY;
 				int h=(int) g.MeasureString("X",loader.tipFont).Height+4;
 				int w=(int) g.MeasureString(s,loader.tipFont).Width+4;
-				g.FillRectangle(new System.Drawing.SolidBrush(loader.tipColor),new System.Drawing.Rectangle(c.currentX,c.currentY-h,w,h));
-				g.DrawRectangle(new System.Drawing.Pen(loader.tipFontColor),new System.Drawing.Rectangle(c.currentX,c.currentY-h,w,h));
+				using (System.Drawing.SolidBrush b=new System.Drawing.SolidBrush(loader.tipColor)) g.FillRectangle(b,new System.Drawing.Rectangle(c.currentX,c.currentY-h,w,h));
+				using (System.Drawing.Pen p=new System.Drawing.Pen(loader.tipFontColor)) g.DrawRectangle(p,new System.Drawing.Rectangle(c.currentX,c.currentY-h,w,h));
 				  
+				using (System.Drawing.SolidBrush b=new System.Drawing.SolidBrush(loader.tipFontColor))
 				g.DrawString(s,loader.tipFont,
-					new System.Drawing.SolidBrush(loader.tipFontColor),
+					b,
 					(float)(c.currentX+2),
 					(float)(c.currentY+2-h)); 
 			}

@@ -46,7 +46,9 @@ namespace SELTANIA.RChart {
 		    // SourceOver is needed so that gradients and patterns blend. The caller's mode is
 		    // restored afterward.
 		    g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;            
-			g.FillPie(getBrush(x, y, w, h), x, y, w, h, a1, a2);
+			Brush b = getBrush(x, y, w, h);
+			g.FillPie(b, x, y, w, h, a1, a2);
+			if (b != fillPatern) b.Dispose();
 		    g.CompositingMode = oldMode;
 		}
 
@@ -56,7 +58,9 @@ namespace SELTANIA.RChart {
             g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
 			// The rectangle is built from two corners, so x2 and y2 should be at least x1 and y1;
 			// otherwise the width or height is negative and the rectangle may not fill.
-			g.FillRectangle(getBrush(x1, y1, x2-x1, y2-y1), new RectangleF(x1, y1, x2 - x1, y2 - y1));
+			Brush b = getBrush(x1, y1, x2-x1, y2-y1);
+			g.FillRectangle(b, new RectangleF(x1, y1, x2 - x1, y2 - y1));
+			if (b != fillPatern) b.Dispose();
             g.CompositingMode = oldMode;
         }
 
@@ -73,7 +77,9 @@ namespace SELTANIA.RChart {
 			}
 			System.Drawing.Drawing2D.CompositingMode oldMode = g.CompositingMode;
 			g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
-			g.FillPolygon(getBrush(x0, y0, x1 - x0, y1 - y0), p);
+			Brush b = getBrush(x0, y0, x1 - x0, y1 - y0);
+			g.FillPolygon(b, p);
+			if (b != fillPatern) b.Dispose();
 			g.CompositingMode = oldMode;
 		}
 

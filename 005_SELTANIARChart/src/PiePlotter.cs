@@ -144,6 +144,9 @@ namespace SELTANIA.RChart
 
 	int step3d=1;
 
+	// An exploded slice clears this plot's border only, not the field
+	LineStyle border=this.border;
+
 	writedAreas.removeAllElements();
 
 	if(s.hotAreas!=null) s.hotAreas.removeAllElements();
@@ -290,8 +293,8 @@ namespace SELTANIA.RChart
 		    bool separate=true;
 		    if(pds.itemsTogether.size()>=ilin)
 			separate=(bool)pds.itemsTogether.elementAt(ilin);
-		    // Once an exploded slice is found, the shared border field is set to null and stays
-		    // null for the rest of the plot.
+		    // Once an exploded slice is found, the border is set to null and stays null for the
+		    // rest of the plot.
 		    if(!separate) border=null;
 		    int xoff=0; int yoff=0;
 		    value=pds.getElementY(ilin).getDouble();

@@ -45,9 +45,10 @@ namespace SELTANIA.RChart
                     if (tx < 0) tx = 0;
                     int ty = (int) ((this.height - g.MeasureString(title[i], font).Height)/2);
                     if (ty < 0) ty = 0;
+                    using (SolidBrush b = new SolidBrush(color))
                     g.DrawString(title[i], 
                         font, 
-                        new SolidBrush(color),
+                        b,
                         this.x + tx, 
                         this.y + ty + g.MeasureString(title[i], font).Height * i);
                 }
