@@ -353,9 +353,15 @@ namespace WelnoRio
                             {
                                 string typename = GetColumnByName(((dcColumns.Get(j) as clBoundColumn)).DataField).DataType.FullName;
                                 typename = typename.Substring(typename.IndexOf(".") + 1);
-                                if ((typename.Substring(0, 3).ToLower() == "int") || (typename.ToLower() == "double"))
+                                if (typename.Substring(0, 3).ToLower() == "int")
                                 {
                                     dbTables.UpdateClause(((dcColumns.Get(j) as clBoundColumn)).DataField, System.Convert.ToInt32(newvalue, 10));
+                                    bUpdateClauseMade = true;
+                                }
+                                else if (typename.ToLower() == "double")
+                                {
+                                    // read as the grid shows it, sent in the invariant form that SQL Server reads
+                                    dbTables.UpdateClause(((dcColumns.Get(j) as clBoundColumn)).DataField, System.Convert.ToDouble(newvalue).ToString("R", System.Globalization.CultureInfo.InvariantCulture));
                                     bUpdateClauseMade = true;
                                 }
                                 else

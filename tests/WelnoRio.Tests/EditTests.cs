@@ -95,5 +95,27 @@ namespace WelnoRio.Tests
 			grid.Click("Update", 1);
 			Assert.Equal(1L, System.Convert.ToInt64(Scalar("SELECT IsLocked FROM tblWASActivation WHERE Entrykey = 'KEY-2'")));
 		}
+
+		[Fact]
+		public void AFractionIsSavedInAFloatColumn()
+		{
+			Scalar("CREATE TABLE tblPrice (idPrice INTEGER PRIMARY KEY, Article nvarchar(50), Price float); INSERT INTO tblPrice (Article, Price) VALUES ('Nut', 1.5)");
+			PostbackGrid grid = new PostbackGrid();
+			clDataGrid dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
+			clDataGridColumns columns = new clDataGridColumns();
+			columns.AddBoundColumn("Article", "Article", 4, false, true);
+			columns.AddBoundColumn("Price", "Price", 0, true, true);
+			dg.DataGridColumns = columns;
+			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
+			dg.PrimaryKeys.Add("idPrice", false);
+			dg.Fill("SELECT P.idPrice, P.Article, P.Price FROM tblPrice P", true, "DD.MM.YYYY");
+			grid.Click("Edit", 0);
+
+			// the price typed as the grid shows numbers
+			grid = new PostbackGrid { EditItemIndex = 0 };
+			dg.Fill(grid, new HttpRequest("", "http://localhost/Grid.aspx", "g%24ctl02%24WelnoRioTextBox2=" + HttpUtility.UrlEncode(2.75.ToString())));
+			grid.Click("Update", 0);
+			Assert.Equal(2.75, System.Convert.ToDouble(Scalar("SELECT Price FROM tblPrice")));
+		}
 	}
 }
