@@ -64,6 +64,14 @@ namespace WelnoRio
 			this.List.RemoveAt(iIndex);
 		}
 
+		// the inherited Clear empties the list, so no button column is present any more
+		protected override void OnClear()
+		{
+			bIsButtonSelectInCollection = false;
+			bIsButtonEditInCollection = false;
+			bIsButtonDeleteInCollection = false;
+		}
+
 		// private add method
 		private void Add(clBoundColumn Column)
 		{

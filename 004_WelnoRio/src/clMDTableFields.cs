@@ -27,20 +27,21 @@ namespace WelnoRio
 		// checks to see if this definition has for this field (name table)
 		public clMDTableField GetFieldByName(string name, string table)
 		{
+			clMDTableField contained = null;
 			for(int i=0;i<this.Count;i++)
 			{
-				// An exact match ignoring case wins. Otherwise a case-sensitive substring match on
-				// both field and table is accepted, e.g. "Orders.Id" for field Id in table Orders.
+				// An exact match ignoring case wins. Otherwise the first case-sensitive substring match
+				// on both field and table is accepted, e.g. "Orders.Id" for field Id in table Orders.
 				if(name.ToLower() == this.Get(i).Name.ToLower())
 					return this.Get(i);
 				else 
 				// could come in in dblname.name format, but check the table
 				// in case both name and another field with FIELDNAME_name exist
 				if(name.IndexOf(this.Get(i).Name) != -1)
-					if(name.IndexOf(table) != -1)
-						return this.Get(i);
+					if((name.IndexOf(table) != -1) && (contained == null))
+						contained = this.Get(i);
 			}
-			return null;
+			return contained;
 		}
 
 		// as expected, Add Gets

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.IO;
+using System.Web.UI.WebControls;
 using WelnoRio;
 using Xunit;
 
@@ -127,9 +128,43 @@ namespace WelnoRio.Tests
 		}
 
 		[Fact]
+		public void AnExactFieldNameWinsOverAContainedOne()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<ModifyData><Table><Name>Orders</Name><Fields><Field><Name>Id</Name></Field>" +
+				"<Field><Name>OrdersId</Name></Field></Fields></Table></ModifyData>");
+			try
+			{
+				Assert.Equal("OrdersId", new clModifyData(file).GetFieldByName("OrdersId").Name);
+				Assert.Equal("Id", new clModifyData(file).GetFieldByName("Orders.Id").Name);
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
 		public void MissingRuleFileThrows()
 		{
 			Assert.Throws<Exception>(() => clDataGrid.ModifyDataSet(new DataSet(), "/nonexistent/rules.xml", "DD.MM.YYYY"));
+		}
+	}
+
+	public class ColumnTests
+	{
+		[Fact]
+		public void ButtonColumnsComeBackAfterClear()
+		{
+			clDataGridColumns columns = new clDataGridColumns();
+			columns.AddButtonColumn("Select", ButtonColumnType.LinkButton, 0);
+			columns.AddEditColumn("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
+			columns.AddButtonColumn("Delete", ButtonColumnType.LinkButton, 1);
+			columns.Clear();
+			columns.AddBoundColumn("Company", "CompanyName");
+			columns.AddButtonColumn("Delete", ButtonColumnType.LinkButton, 1);
+			columns.AddEditColumn("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
+			Assert.Equal(3, columns.Count);
+			Assert.IsType<clEditColumn>(columns.Get(0));
+			Assert.Equal("Delete", ((ButtonColumn)columns.Get(1)).CommandName);
+			Assert.Equal("CompanyName", columns.GetBoundColumn(2).DataField);
 		}
 	}
 }
