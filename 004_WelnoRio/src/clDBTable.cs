@@ -148,8 +148,8 @@ namespace WelnoRio
 				}
 			}
 			else	// only 1 field
-				// may be * or table.* or field
-				if(fields == "*")
+				// may be * or table.* or field; table.* is taken when its prefix is this alias, as above
+				if((fields == "*") || (fields.ToLower() == this.sAlias.ToLower() + ".*"))
 				{
 					// select from the database... if it doesn't exist, nothing is done here, but
 					// it is deemed too time consuming to check for table existence

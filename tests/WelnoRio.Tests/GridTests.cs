@@ -145,6 +145,18 @@ namespace WelnoRio.Tests
 		}
 
 		[Fact]
+		public void AnAliasWithAStarGivesTheTablesColumns()
+		{
+			clDBTable.sConnectionString = db.ConnectionString;
+			clDBTable all = new clDBTable("tblUser U"), aliased = new clDBTable("tblUser U");
+			all.FillFields("*");
+			aliased.FillFields("U.*");
+			Assert.True(all.Count > 1);
+			Assert.Equal(all.Count, aliased.Count);
+			Assert.Equal(all.Get(1).Name, aliased.Get(1).Name);
+		}
+
+		[Fact]
 		public void PagerShowsTheNextPageWithItsValuesRewritten()
 		{
 			grid.PageSize = 2;
