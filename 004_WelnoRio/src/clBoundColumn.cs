@@ -132,9 +132,9 @@ namespace WelnoRio
 			this.HeaderStyle.Width = new Unit(width);
 			this.ItemStyle.Width = new Unit(width);
 			this.FooterStyle.Width = new Unit(width);
-			// NormalStyle and SelectedStyle are the private Style objects, not the ItemStyle the
-			// grid renders; widening them here only matters if they are later assigned back
-			// through their setters.
+			// NormalStyle is a private Style object, not the ItemStyle the grid renders; widening it
+			// here only matters if it is later assigned back through its setter. SelectedStyle is
+			// drawn on the selected record's cell.
 			this.NormalStyle.Width = new Unit(width);
 			this.SelectedStyle.Width = new Unit(width);
             
@@ -231,11 +231,9 @@ namespace WelnoRio
 			get { return this.stSelectedStyle; }
 			set 
 			{
-				// This copies into ItemStyle as well, so whichever of NormalStyle or SelectedStyle
-				// is assigned last decides the values the item cells show; CopyFrom overwrites
-				// only the properties the source has set.
+				// Only the cells of the selected record take it (see InitializeCell); ItemStyle keeps
+				// the NormalStyle values for the other records.
 				this.stSelectedStyle = value;
-				this.ItemStyle.CopyFrom(value);
 			}
 		}
 		/// <summary>
@@ -263,6 +261,14 @@ namespace WelnoRio
 				this.stFooterStyle = value;
 				this.FooterStyle.CopyFrom(value);
 			}
+		}
+		/// <summary>
+		/// Applies the selected style to the cell of the selected record only.
+		/// </summary>
+		public override void InitializeCell(TableCell cell, int columnIndex, ListItemType itemType)
+		{
+			base.InitializeCell(cell, columnIndex, itemType);
+			clGlobalFunctions.SelectedCellStyle(cell, this.stSelectedStyle);
 		}
 		#endregion
 	}

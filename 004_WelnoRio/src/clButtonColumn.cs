@@ -51,8 +51,9 @@ namespace WelnoRio
 			if (width>0)
 			{
 				this.HeaderStyle.Width = new Unit(width);  
-				// NormalStyle and SelectedStyle are the stored Style objects, not ItemStyle, so
-				// widening them has no effect on rendering unless they are assigned back later.
+				// NormalStyle is a stored Style object, not ItemStyle, so widening it has no effect on
+				// rendering unless it is assigned back later; SelectedStyle is drawn on the selected
+				// record's cell.
 				this.NormalStyle.Width = new Unit(width);
 				this.FooterStyle.Width = new Unit(width);
 				this.ItemStyle.Width = new Unit(width);
@@ -90,10 +91,8 @@ namespace WelnoRio
 			get { return this.stSelectedStyle; }
 			set 
 			{
+				// Only the cell of the selected record takes it (see InitializeCell).
 				this.stSelectedStyle = value;
-				// Like NormalStyle, this copies into ItemStyle, so the last of the two assigned
-				// overrides the other.
-				this.ItemStyle.CopyFrom(value);
 			}
 		}
 		/// <summary>
@@ -119,6 +118,14 @@ namespace WelnoRio
 				this.stFooterStyle = value;
 				this.FooterStyle.CopyFrom(value);
 			}
+		}
+		/// <summary>
+		/// Applies the selected style to the cell of the selected record only.
+		/// </summary>
+		public override void InitializeCell(TableCell cell, int columnIndex, ListItemType itemType)
+		{
+			base.InitializeCell(cell, columnIndex, itemType);
+			clGlobalFunctions.SelectedCellStyle(cell, this.stSelectedStyle);
 		}
 		#endregion 
 	}

@@ -5,7 +5,7 @@ namespace WelnoRio
 {
 	/// <summary>
 	/// Keeps its own copy of each assigned style so the getters return what was set, while the
-	/// grid's styles receive a copy.
+	/// grid's styles receive a copy; the selected style goes to the selected record's cell only.
 	/// </summary>
 	internal class clEditColumn : EditCommandColumn
 	{
@@ -47,8 +47,8 @@ namespace WelnoRio
 			}
 			set
 			{
+				// only the cell of the selected record takes it (see InitializeCell)
 				stSelectedStyle = value;
-				ItemStyle.CopyFrom(value);
 			}
 		}
 
@@ -78,6 +78,13 @@ namespace WelnoRio
 			}
 		}
 		#endregion
+
+		// applies the selected style to the cell of the selected record only
+		public override void InitializeCell(TableCell cell, int columnIndex, ListItemType itemType)
+		{
+			base.InitializeCell(cell, columnIndex, itemType);
+			clGlobalFunctions.SelectedCellStyle(cell, stSelectedStyle);
+		}
 
 	}
 }

@@ -44,6 +44,19 @@ namespace WelnoRio
 			return arr;
 		}
 
+		/// <summary>
+		/// Gives a column's cell the column's selected style when the page is drawn, if its record is
+		/// then the selected one; the cells of the other records keep the column's item style.
+		/// </summary>
+		public static void SelectedCellStyle(System.Web.UI.WebControls.TableCell cell, System.Web.UI.WebControls.Style style)
+		{
+			cell.PreRender += delegate(object sender, EventArgs e)
+			{
+				if ((cell.Parent as System.Web.UI.WebControls.DataGridItem).ItemType == System.Web.UI.WebControls.ListItemType.SelectedItem)
+					cell.ApplyStyle(style);
+			};
+		}
+
 		public static string sConnectionString;
 		/// <summary>
 		/// Finds the tables in a SELECT statement's FROM clause. The text between "from " and "

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Web.UI.WebControls;
 using WelnoRio;
 using Xunit;
@@ -165,6 +167,40 @@ namespace WelnoRio.Tests
 			Assert.IsType<clEditColumn>(columns.Get(0));
 			Assert.Equal("Delete", ((ButtonColumn)columns.Get(1)).CommandName);
 			Assert.Equal("CompanyName", columns.GetBoundColumn(2).DataField);
+		}
+
+		[Fact]
+		public void TheSelectedStyleShowsOnTheSelectedRecordOnly()
+		{
+			clDataGridColumns columns = new clDataGridColumns();
+			columns.AddBoundColumn("Company", "CompanyName");
+			columns.AddEditColumn("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
+			columns.AddButtonColumn("Select", ButtonColumnType.LinkButton, 0);
+			Style blue = new Style { ForeColor = Color.Blue }, red = new Style { ForeColor = Color.Red };
+			((clButtonColumn)columns.Get(0)).NormalStyle = blue;
+			((clButtonColumn)columns.Get(0)).SelectedStyle = red;
+			((clEditColumn)columns.Get(1)).NormalStyle = blue;
+			((clEditColumn)columns.Get(1)).SelectedStyle = red;
+			((clBoundColumn)columns.Get(2)).NormalStyle = blue;
+			((clBoundColumn)columns.Get(2)).SelectedStyle = red;
+
+			DataGrid grid = new DataGrid { AutoGenerateColumns = false, SelectedIndex = 1 };
+			for (int j = 0; j < columns.Count; j++)
+				grid.Columns.Add(columns.Get(j));
+			DataTable t = new DataTable();
+			t.Columns.Add("CompanyName");
+			t.Rows.Add("Acme");
+			t.Rows.Add("Bolt");
+			grid.DataSource = new DataView(t);
+			grid.DataBind();
+			// as the page does before the grid is drawn
+			typeof(System.Web.UI.Control).GetMethod("PreRenderRecursiveInternal", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
+			for (int j = 0; j < columns.Count; j++)
+			{
+				Assert.Equal(Color.Blue, grid.Columns[j].ItemStyle.ForeColor);
+				Assert.Equal(Color.Empty, grid.Items[0].Cells[j].ForeColor);
+				Assert.Equal(Color.Red, grid.Items[1].Cells[j].ForeColor);
+			}
 		}
 	}
 }
