@@ -245,8 +245,14 @@ namespace WelnoRio
 				foreach(KeyValuePair<string, object> param in this.dParams)
 					cmd.Parameters.AddWithValue(param.Key, param.Value);
 				cmd.Connection.Open();
-				cmd.ExecuteNonQuery();
-				cmd.Connection.Close();
+				try
+				{
+					cmd.ExecuteNonQuery();
+				}
+				finally
+				{
+					cmd.Connection.Close();
+				}
 			}
 		}
 
@@ -263,8 +269,14 @@ namespace WelnoRio
 				foreach(KeyValuePair<string, object> param in this.dParams)
 					cmd.Parameters.AddWithValue(param.Key, param.Value);
 				cmd.Connection.Open();
-				cmd.ExecuteNonQuery();
-				cmd.Connection.Close();
+				try
+				{
+					cmd.ExecuteNonQuery();
+				}
+				finally
+				{
+					cmd.Connection.Close();
+				}
 			}
 		}
 	}

@@ -447,28 +447,33 @@ namespace WelnoRio
 
                 OpenConnection();
 
-                sSQL = sqlstatement;
-                dbTables = clGlobalFunctions.SplitSQL(sqlstatement);
-
-                sqladapter = new SqlDataAdapter(sqlstatement, sqlconn);
-
-                dsGridData.Clear();
-                dsGridData = null;
-                dsGridData = new DataSet();
-
-                sqladapter.Fill(dsGridData);
-                sqladapter.Dispose();
-
-                if (dateformat != "")
-                    sDateFormat = dateformat;
-                if (CheckPrimaryKeys() != true)
+                try
                 {
-                    Exception ex =
-                        new Exception("You have to specify every primary key field " + "of each table named in the sql statement!");
-                    throw ex;
-                }
+                    sSQL = sqlstatement;
+                    dbTables = clGlobalFunctions.SplitSQL(sqlstatement);
 
-                sqlconn.Close();
+                    sqladapter = new SqlDataAdapter(sqlstatement, sqlconn);
+
+                    dsGridData.Clear();
+                    dsGridData = null;
+                    dsGridData = new DataSet();
+
+                    sqladapter.Fill(dsGridData);
+                    sqladapter.Dispose();
+
+                    if (dateformat != "")
+                        sDateFormat = dateformat;
+                    if (CheckPrimaryKeys() != true)
+                    {
+                        Exception ex =
+                            new Exception("You have to specify every primary key field " + "of each table named in the sql statement!");
+                        throw ex;
+                    }
+                }
+                finally
+                {
+                    sqlconn.Close();
+                }
                 sOldSQL = sSQL;
                 if (bindgrid == true) BindGrid();
             }
