@@ -133,6 +133,7 @@ namespace LPWebFrontend
 				else
 					LabelUsernameMenu.Text = Session["Username"].ToString();
 			}
+			catch(System.Threading.ThreadAbortException) { throw; }
 			catch(Exception)
 			{
 				Server.Transfer("Login.aspx?timeout=true");
@@ -162,7 +163,7 @@ namespace LPWebFrontend
 				FillLabelsActivation();			// fills labels of the activation page
 				FillLabelsRequest();			// fills labels of request page
 
-				if(Request.Params["action"] == "manage")
+				if(Request.Params["action"] == "manage" && lpwebfrontend.userloggedin.IsAdmininstrator)
 				{
 					// user administration flag
 					lpwebfrontend.user4settings = lpwebfrontend.users.GetByID(Convert.ToInt32(lpwebfrontend.sSelectedIDUser, 10));
@@ -569,6 +570,8 @@ namespace LPWebFrontend
 		private void DropDownListUsers_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			LPWebFrontend.LogAction("DispFlds.Userlist changed");
+			if(!lpwebfrontend.userloggedin.IsAdmininstrator)
+				return;
 			lpwebfrontend.user4settings = lpwebfrontend.users.GetByUsername(DropDownListUsers.SelectedValue);
 			lpwebfrontend.sSelectedIDUser = lpwebfrontend.user4settings.IDUser.ToString();
 			LabelUser.Text = ": " + lpwebfrontend.user4settings.Username;

@@ -201,6 +201,7 @@ namespace LPWebFrontend
 				else
 					LabelUsernameMenu.Text = Session["Username"].ToString();
 			}
+			catch (System.Threading.ThreadAbortException) { throw; }
 			catch (Exception)
 			{
 				Server.Transfer("Login.aspx?timeout=true");
@@ -208,7 +209,7 @@ namespace LPWebFrontend
 
 			LPWebFrontend.LogPaging("LPWASTools.aspx");
 
-			if (Request.Params["access"] == "denied")
+			if (Request.Params["access"] == "denied" || (Request.Params["action"] == "logfile" && !lpwebfrontend.userloggedin.IsAdmininstrator))
 			{
 				LabelError.Text = LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 228);
 				LabelError.Visible = true;
@@ -248,7 +249,7 @@ namespace LPWebFrontend
 					
 			if (!IsPostBack)
 			{
-				if ((Request.Params["action"] != null) && (Request.Params["action"] == "logfile"))
+				if ((Request.Params["action"] != null) && (Request.Params["action"] == "logfile") && lpwebfrontend.userloggedin.IsAdmininstrator)
 					LogFile();
 
 				FillLabels();

@@ -79,6 +79,7 @@ namespace LPWebFrontend
 				else
 					LabelUsernameMenu.Text = Session["Username"].ToString();
 			}
+			catch (System.Threading.ThreadAbortException) { throw; }
 			catch (Exception)
 			{
 				Server.Transfer("Login.aspx?timeout=true");
@@ -109,7 +110,7 @@ namespace LPWebFrontend
 			{
 				FillLabels();
 
-				if (Request.Params["action"] == "manage")
+				if (Request.Params["action"] == "manage" && lpwebfrontend.userloggedin.IsAdmininstrator)
 				{
 					lpwebfrontend.user4settings = lpwebfrontend.users.GetByID(Convert.ToInt32(lpwebfrontend.sSelectedIDUser, 10));
 					lpwebfrontend.ManageUser = true;
@@ -258,6 +259,8 @@ namespace LPWebFrontend
 		private void DropDownListUsers_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			LPWebFrontend.LogAction("UsrSets.SelectedIndexChanged called");
+			if (!lpwebfrontend.userloggedin.IsAdmininstrator)
+				return;
 			lpwebfrontend.user4settings = lpwebfrontend.users.GetByUsername(DropDownListUsers.SelectedValue);
 			lpwebfrontend.sSelectedIDUser = lpwebfrontend.user4settings.IDUser.ToString();
 			FillControls();

@@ -180,6 +180,10 @@ namespace LPWebFrontend
 					LabelError.Text = ex.Message;
 					LabelError.Visible = true;
 				}
+				finally
+				{
+					con.Close();
+				}
 			}
 			else if (LabelError.Text== "")
 			{
@@ -262,6 +266,7 @@ namespace LPWebFrontend
 				else
 					LabelUsernameMenu.Text = Session["Username"].ToString();
 			}
+			catch (System.Threading.ThreadAbortException) { throw; }
 			catch (Exception)
 			{
 				Server.Transfer("Login.aspx?timeout=true");
@@ -304,7 +309,7 @@ namespace LPWebFrontend
 
 			if (base.IsPostBack==false)
 			{
-				if (Request.Params["action"] == "manage")
+				if (Request.Params["action"] == "manage" && lpwebfrontend.userloggedin.IsAdmininstrator)
 				{
 					lpwebfrontend.user4settings = lpwebfrontend.users.GetByID( Convert.ToInt32(lpwebfrontend.sSelectedIDUser,10) );
 					lpwebfrontend.ManageUser = true;
@@ -357,6 +362,8 @@ namespace LPWebFrontend
 		private void DropDownListUsers_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			LPWebFrontend.LogAction("ChngPwd.Userlist changed");
+			if (!lpwebfrontend.userloggedin.IsAdmininstrator)
+				return;
 
 			lpwebfrontend.user4settings = lpwebfrontend.users.GetByUsername(DropDownListUsers.SelectedValue);
 			lpwebfrontend.sSelectedIDUser = lpwebfrontend.user4settings.IDUser.ToString();

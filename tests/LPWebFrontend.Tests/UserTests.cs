@@ -87,6 +87,21 @@ namespace LPWebFrontend.Tests
 		}
 
 		[Fact]
+		public void OtherUsersSettingsAndTheLogNeedTheAdministratorRight()
+		{
+			Browser b = User("u6nosy", admin: 0);
+			foreach (string page in new[] { "LPWASUserSettings.aspx", "LPWASDisplayFields.aspx", "LPWASChangePassword.aspx" })
+			{
+				b.Get(page + "?action=manage");
+				Assert.Equal(": u6nosy", b.Text("LabelUser"));
+				Assert.DoesNotContain("DropDownListUsers", b.Html);
+			}
+			b.Get("LPWASTools.aspx?action=logfile");
+			Assert.Equal("LPWASTools.aspx?action=logfile", b.Url);
+			Assert.Equal(Text(228), b.Text("LabelError"));
+		}
+
+		[Fact]
 		public void UserSettingsOfOneselfAndOfAnotherUser()
 		{
 			Browser b = User("u6set");
