@@ -101,7 +101,7 @@ namespace LPWebFrontend {
 				String sConnectionString = ConfigurationSettings.AppSettings["db"];
 				if(TextBoxPassword.Text != "")
 					password = FormsAuthentication.HashPasswordForStoringInConfigFile(TextBoxPassword.Text, "sha1");
-				String SQLString = "SELECT IsActive, Alias FROM " + userTable + " WHERE Username=@Username AND (Password=@Password OR Password is null)";
+				String SQLString = "SELECT IsActive, Alias FROM " + userTable + " WHERE Username=@Username AND (Password=@Password OR (Password is null AND @Password=''))";
 				SqlConnection spConnection = new SqlConnection(sConnectionString);
 				SqlDataAdapter myCommand = new SqlDataAdapter(SQLString, spConnection);
 				myCommand.SelectCommand.Parameters.AddWithValue("@Username", TextBoxUsername.Text);
@@ -156,7 +156,6 @@ namespace LPWebFrontend {
 						LabelError.Text = LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 15);
 						LabelError.Visible = true;
 					}
-					spConnection.Close();
 				}catch(Exception ex)
 				{
 					if(redirected) {	// Do not show exception when redirected!!!! 
@@ -164,6 +163,8 @@ namespace LPWebFrontend {
 						LabelError.Text = ex.Message;
 						LabelError.Visible=true;
 					}
+				}finally{
+					spConnection.Close();
 				}
 			}else{
 				LPWebFrontend.LogDebug("Entries not valid!");

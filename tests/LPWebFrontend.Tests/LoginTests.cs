@@ -78,6 +78,15 @@ namespace LPWebFrontend.Tests
 		}
 
 		[Fact]
+		public void NoStoredPasswordTakesOnlyTheEmptyOneAndAsksForANewOne()
+		{
+			AddUser("erin", "", 1, 0);
+			Site.Execute("UPDATE tblUser SET Password=NULL WHERE Username='erin'");
+			Assert.Equal(Text(15), Login("erin", "guess").Text("LabelError"));
+			Assert.Contains("TextBoxNewPassword", Login("erin", "").Html);
+		}
+
+		[Fact]
 		public void InactiveUsersAndInvalidEntriesAreRefused()
 		{
 			AddUser("dave", "", 0, 0);
