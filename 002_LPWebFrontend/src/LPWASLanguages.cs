@@ -90,7 +90,7 @@ namespace LPWebFrontend
 		}
 		private void ReadReferences(XmlNodeList list)
 		{
-			if(list.Count > 0 && this.sTagName != "")
+			if(list.Count > 0 && this.sTagName != null && this.sTagName != "")
 			{
 				for(int j=0; j<list.Count; j++)base.List.Add(new LanguageReference(list[j], this.sTagName));
 			}
@@ -129,9 +129,10 @@ namespace LPWebFrontend
 		}
 		public LanguageReference(XmlNode node, string tagname)
 		{
-			if(node.SelectSingleNode("id").InnerText != null)
+			this.sValue = "";
+			if(node.SelectSingleNode("id") != null)
 				this.iID = Convert.ToInt32(node.SelectSingleNode("id").InnerText, 10);
-			if(node.SelectSingleNode(tagname).InnerText != null)
+			if(node.SelectSingleNode(tagname) != null)
 				this.sValue = node.SelectSingleNode(tagname).InnerText;
 		}
 	}

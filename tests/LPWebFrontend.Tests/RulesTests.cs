@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using Xunit;
 
 namespace LPWebFrontend.Tests
@@ -56,6 +57,17 @@ namespace LPWebFrontend.Tests
 			Assert.ThrowsAny<Exception>(() => Session("DD.MM.YYYY").GetDateFromFormated("31.02.2024"));
 			Assert.ThrowsAny<Exception>(() => Session("DD.MM.YYYY").GetDateFromFormated("2024-03-05"));
 			Assert.ThrowsAny<Exception>(() => Session("MM/DD/YYYY").GetDateFromFormated("13/01/2024"));
+		}
+
+		[Fact]
+		public void ALanguageLoadsWithoutSomeOfItsTexts()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<languages><language><tagname>german</tagname></language><reference><id>1</id><german>Benutzer</german></reference>"
+				+ "<reference><id>2</id><english>Password</english></reference><reference><german>ohne Nummer</german></reference></languages>");
+			LPWASLanguage german = new LPWASLanguage(doc.SelectSingleNode("//language"), doc.GetElementsByTagName("reference"));
+			Assert.Equal("Benutzer", german.getTextForID(1));
+			Assert.Equal("", german.getTextForID(2));
 		}
 
 		[Fact]
