@@ -50,6 +50,7 @@ namespace LPWebFrontend
 				}
 				
 			}
+			catch (System.Threading.ThreadAbortException) { throw; }
 			catch (Exception)
 			{
 				Server.Transfer("Login.aspx?timeout=true");

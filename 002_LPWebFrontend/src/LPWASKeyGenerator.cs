@@ -212,7 +212,7 @@ namespace LPWebFrontend
 			LPWASLanguageCollection.ReadLanguageFile(ConfigurationSettings.AppSettings["languagefile"]);
 			for(int i = 0; i < Request.Params.Count; i++)
 			{
-				string key = Request.Params.GetKey(i).ToLower();
+				string key = (Request.Params.GetKey(i) + "").ToLower();
 				switch(key)
 				{
 					case "projectname":

@@ -87,14 +87,14 @@ namespace LPWebFrontend
 			SqlConnection conn = new SqlConnection(connStr);
 			try {
 				string strSQL = "DELETE FROM tblUser WHERE idUser=@idUser";
-				// The cache entry is removed before the database delete runs. If the delete then
-				// fails, the cache no longer holds this user.
-				lpwebfrontend.users.RemoveByID(Convert.ToInt32(lpwebfrontend.sSelectedIDUser)); // remove from cache
 				SqlCommand cmd = new SqlCommand(strSQL);
 				cmd.Parameters.AddWithValue("@idUser", Convert.ToInt32(this.lpwebfrontend.sSelectedIDUser));
 				cmd.Connection = conn;
 				conn.Open();
 				cmd.ExecuteNonQuery();
+				// The cache entry is removed only after the database delete has run, so a failed
+				// delete leaves the user in the cache as in the table.
+				lpwebfrontend.users.RemoveByID(Convert.ToInt32(lpwebfrontend.sSelectedIDUser)); // remove from cache
 			}
 			catch (System.Exception e) {
 				LPWebFrontend.LogError("Error while deleting user: ", e);
@@ -442,6 +442,7 @@ namespace LPWebFrontend
 				}
 
 			}
+			catch (System.Threading.ThreadAbortException) { throw; }
 			catch (System.Exception)
 			{
 				// A missing session value or frontend object throws here, for example a

@@ -68,6 +68,7 @@ namespace LPWebFrontend
 				else// yes. user is logged in.
 					LabelUsernameMenu.Text = Session["Username"].ToString();
 			}
+			catch (System.Threading.ThreadAbortException) { throw; }
 			catch (Exception)
 			{
 				// error: session timeout

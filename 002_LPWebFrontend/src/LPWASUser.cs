@@ -389,9 +389,9 @@ namespace LPWebFrontend
 
 					if(IDUser == -1)	
 					{
-						// The new ID is looked up by username; with duplicate usernames the first
-						// row returned is used, and no row makes this throw into the catch.
-						sSQL = "Select idUser from tblUser where Username=@Username";
+						// The new ID is looked up by username; with duplicate usernames the newest
+						// row (the one just inserted) is used, and no row makes this throw into the catch.
+						sSQL = "Select max(idUser) from tblUser where Username=@Username";
 						System.Data.SqlClient.SqlDataAdapter oDataAdapter = new System.Data.SqlClient.SqlDataAdapter(sSQL, dbConnection);
 						oDataAdapter.SelectCommand.Parameters.AddWithValue("@Username", Username ?? "");
 						// Create a dataset

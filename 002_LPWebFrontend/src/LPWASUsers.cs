@@ -99,20 +99,20 @@ namespace LPWebFrontend
 				" where iduser="+tUser.IDUser;
 			string sConnection = ConfigurationSettings.AppSettings["db"];
 
+			SqlConnection dbConnection = new SqlConnection(sConnection);
 			try{
-				SqlConnection dbConnection = new SqlConnection(sConnection);
-
 				SqlCommand dbCommand = new SqlCommand(sSQL,dbConnection);
 				dbCommand.Parameters.AddWithValue("@GridFontSize", tUser.GridFontSize ?? "");
 				dbCommand.Parameters.AddWithValue("@DateFormat", tUser.DateFormat ?? "");
 				dbConnection.Open();
 				
 				dbCommand.ExecuteNonQuery();
-				dbConnection.Close();
 			}catch(Exception){
 				// Any database failure only returns false; the in-memory user already holds the
 				// new values.
 				return false;
+			}finally{
+				dbConnection.Close();
 			}
 
 			return true;
@@ -132,18 +132,18 @@ namespace LPWebFrontend
 				" where idUser="+tUser.IDUser;
 			string sConnection = ConfigurationSettings.AppSettings["db"];
 
+			SqlConnection dbConnection = new SqlConnection(sConnection);
 			try{
-				SqlConnection dbConnection = new SqlConnection(sConnection);
-
 				SqlCommand dbCommand = new SqlCommand(sSQL,dbConnection);
 				dbCommand.Parameters.AddWithValue("@DisplayFieldsWASActivation", tUser.DisplayFieldsWASActivation ?? "");
 				dbCommand.Parameters.AddWithValue("@DisplayFieldsWASRequest", tUser.DisplayFieldsWASRequest ?? "");
 				dbConnection.Open();
 				
 				dbCommand.ExecuteNonQuery();
-				dbConnection.Close();
 			}catch(Exception){
 				return false;
+			}finally{
+				dbConnection.Close();
 			}
 
 			return true;
