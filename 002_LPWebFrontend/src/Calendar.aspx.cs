@@ -26,7 +26,7 @@ namespace LPWebFrontend
 				if(!IsPostBack)
 				{
 					String dateString = Convert.ToString(Request.Params["startdate"]);
-					if(dateString == "")
+					if(dateString == null || dateString == "")
 					{
 						dtStartDate = DateTime.Now;
 					}else{
@@ -45,6 +45,9 @@ namespace LPWebFrontend
 
 		private void CalendarFrom_SelectionChanged(object sender, System.EventArgs e)
 		{
+			// without a session Page_Load has already closed the calendar
+			if(lpwebfrontend == null)
+				return;
 			lpwebfrontend.sAjaxDate = lpwebfrontend.GetFormatedDateString(CalendarFrom.SelectedDate);
 			if(lpwebfrontend.sAjaxDate == ""){
 				lpwebfrontend.sAjaxDate = lpwebfrontend.GetFormatedDateString(dtStartDate);

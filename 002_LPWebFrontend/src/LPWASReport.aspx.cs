@@ -1029,7 +1029,7 @@ namespace LPWebFrontend
 							if (sCondition=="not like" || sCondition=="<>")
 							{
 								prepareSearchCondition();
-								sSearchCondition += "("+sDBField+"!='' OR "+sDBField+" is not null)";
+								sSearchCondition += "("+sDBField+"!='' AND "+sDBField+" is not null)";
 							}
 							else
 							{
@@ -1393,6 +1393,9 @@ namespace LPWebFrontend
 		private void ButtonSearch_Click(object sender, System.EventArgs e)
 		{
 			LPWebFrontend.LogAction("Report.Search called");
+			// the reports overview (no openreport) has no report to search in
+			if (lpwebfrontend.iReport == REPORT_NO)
+				return;
 			TextBoxCustomername.Text = LPWebFrontend.ValidateString(TextBoxCustomername.Text);
 			TextBoxEntryKey.Text = LPWebFrontend.ValidateString(TextBoxEntryKey.Text);
 			TextBoxSearchValue.Text = LPWebFrontend.ValidateString(TextBoxSearchValue.Text);

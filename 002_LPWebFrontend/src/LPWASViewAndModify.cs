@@ -753,7 +753,7 @@ namespace LPWebFrontend
                             if (condition == "not like" || condition == "<>")
                             {
                                 prepareSearchCondition();
-                                this.lpwebfrontend.sSearchCondition += "("+dbfield+"!='' OR "+dbfield+" is not null)";
+                                this.lpwebfrontend.sSearchCondition += "("+dbfield+"!='' AND "+dbfield+" is not null)";
                             }
                             else 
                             {
@@ -822,7 +822,7 @@ namespace LPWebFrontend
                                 else if (condition == "<>" || condition == "not like") 
                                 {
                                     prepareSearchCondition();
-                                    this.lpwebfrontend.sSearchCondition += dbfield+"<"+this.lpwebfrontend.GetSQLDate(dt)+" AND "+dbfield+">"+this.lpwebfrontend.GetSQLDate(dt1);
+                                    this.lpwebfrontend.sSearchCondition += "("+dbfield+"<"+this.lpwebfrontend.GetSQLDate(dt)+" OR "+dbfield+">"+this.lpwebfrontend.GetSQLDate(dt1)+")";
                                 }
                                 else
                                 {

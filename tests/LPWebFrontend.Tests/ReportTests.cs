@@ -121,6 +121,32 @@ namespace LPWebFrontend.Tests
 		}
 
 		[Fact]
+		public void CalendarOpensWithoutAStartDateAndClosesWithoutASession()
+		{
+			Browser b = Report("requests");
+			b.Get("Calendar.aspx");
+			Assert.Contains("value=\"open\"", b.Html);
+			// a session that has ended: the calendar closes, also when a day is chosen
+			b = new Browser();
+			b.Get("Calendar.aspx?startdate=05.03.2024");
+			Assert.Contains("value=\"close\"", b.Html);
+			string day = Regex.Match(b.Html, "__doPostBack\\('CalendarFrom','(\\d+)'\\)\"[^>]*>12<").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { ["__EVENTARGUMENT"] = day }, "CalendarFrom");
+			Assert.Contains("value=\"close\"", b.Html);
+		}
+
+		[Fact]
+		public void OverviewSearchStaysOnTheOverview()
+		{
+			Browser b = Login("rita");
+			b.Get("LPWASReports.aspx");
+			Assert.Equal(Text(33), b.Text("LabelReportHeader"));
+			b.Post(new Dictionary<string, string> { ["TextBoxSearchValue"] = "", ["ButtonSearch"] = "Search" });
+			Assert.Equal(Text(33), b.Text("LabelReportHeader"));
+			Assert.Equal("", b.Text("LabelError"));
+		}
+
+		[Fact]
 		public void DatesNarrowTheSearchAndWrongOnesAreNamed()
 		{
 			Browser b = Report("requests");

@@ -76,6 +76,13 @@ namespace LPWebFrontend.Tests
 		}
 
 		[Fact]
+		public void DateSearchForAnotherDayLeavesOutThatDay()
+		{
+			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "J7-", ["DropDownListSearchField"] = "RequestTime", ["DropDownListSearchCondition"] = "<>", ["TextBoxSearchValue"] = "04.05.2024" });
+			Assert.Equal(new[] { "Edit|Licence key|J7-A||1|1.5.2024 10:00:00|1.2.2024 08:00:00" }, ReportTests.Rows(b, "DataGridViewAndModifyActivations"));
+		}
+
+		[Fact]
 		public void ActivationEditorSavesChecksItsEntriesAndGivesBackATry()
 		{
 			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "J7-L" });
