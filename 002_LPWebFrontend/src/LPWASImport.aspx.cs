@@ -105,6 +105,11 @@ namespace LPWebFrontend
 		}
 
 		/// <summary>
+		/// The header columns the import writes, in lower case, as the data rows' switch names them.
+		/// </summary>
+		private static readonly string[] ImportColumns = { "entrykey", "moduleid", "externalgroup", "externalid", "islocked", "maxtries", "checklicencedays" };
+
+		/// <summary>
 		/// Header names become bracketed column names. A closing bracket is doubled, so "a]b" gives
 		/// [a]]b].
 		/// </summary>
@@ -262,6 +267,8 @@ namespace LPWebFrontend
 										// Values under unknown header columns reject the row.
 										// Empty values are ignored.
 										default:
+											// The column is not in the INSERT list, so the separator just added is taken off again.
+											if (allFields != "") allFields = allFields.Substring(0, allFields.Length - 2);
 											if (words2.GetValue(i).ToString() != "") 
 											{
 												errString = errString + LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 153) + " ";
@@ -299,8 +306,12 @@ namespace LPWebFrontend
 								for (int i = 0; i < words2.GetLength(0); i++) 
 									if ((words2.GetValue(i).ToString().ToLower() != "projectname") && (words2.GetValue(i).ToString().ToLower() != "keytype"))
 								{
-									if (allFieldsAsValues != "") allFieldsAsValues = allFieldsAsValues + ", "; 
-									allFieldsAsValues += SqlName(words2.GetValue(i).ToString());
+									// Unknown columns stay out of the column list; their values are only checked.
+									if (Array.IndexOf(ImportColumns, words2.GetValue(i).ToString().ToLower()) != -1)
+									{
+										if (allFieldsAsValues != "") allFieldsAsValues = allFieldsAsValues + ", ";
+										allFieldsAsValues += SqlName(words2.GetValue(i).ToString());
+									}
 									Fields.Add(words2.GetValue(i).ToString());
 								}
 									else Dropped.Add(i);

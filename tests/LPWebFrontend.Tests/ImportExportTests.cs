@@ -62,6 +62,11 @@ namespace LPWebFrontend.Tests
 			Import(b, "module", "Projectname;ModuleID;Keytype;Entrykey\nOtherProject;M3;" + LoginTests.Text(173) + ";IMP-3\n");
 			Assert.Equal("1 " + LoginTests.Text(157), b.Text("LabelSummary"));
 			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='IMP-3' AND ModuleID='M3' AND Projectname='DemoProject' AND Keytype=2")));
+
+			// columns the import does not know, left empty, are ignored
+			Import(b, "key", "Colour;EntryKey;Note;MaxTries;Remark\n;IMP-4;;4;\n");
+			Assert.Equal("1 " + LoginTests.Text(157), b.Text("LabelSummary"));
+			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='IMP-4' AND MaxTries=4 AND Keytype=1")));
 		}
 
 		[Fact]
