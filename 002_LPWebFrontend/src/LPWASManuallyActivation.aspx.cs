@@ -597,14 +597,17 @@ namespace LPWebFrontend
                 catch (Exception e)
                 {
                     LPWebFrontend.LogError("Error while saving the new activation: ", e);
+                    LabelError.Text = LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "save.failed");
+                    LabelError.Visible = true;
+                    return;
                 }
                 finally
                 {
                     // Closed in finally whether or not the insert succeeded.
                     conn.Close();
                 }
-                // Navigation to the tools page happens whether or not the insert succeeded. An
-                // insert error appears only in the log.
+                // Only a saved activation goes on to the tools page. An insert error keeps the
+                // form and its entries, with the save-failed text.
                 Server.Transfer("LPWASTools.aspx");
             }
         }
@@ -784,6 +787,9 @@ namespace LPWebFrontend
                         DropDownListModules.Items.Add(((LpWeb.clModule)currentProject.Modules[i]).ModuleNumber);
                         DropDownListModules.Items.Add(((LpWeb.clModule)currentProject.Modules[i]).ModuleNumber + " (" + ((LpWeb.clModule)currentProject.Modules[i]).ModuleName + ")");
                     }
+                    // The session copy takes the new list, so ModuleChange and the next postback
+                    // select from the entries shown.
+                    lpwebfrontend.ddlManualyActivation = DropDownListModules;
                 }
             }
             else

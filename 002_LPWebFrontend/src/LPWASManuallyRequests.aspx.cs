@@ -233,11 +233,11 @@ namespace LPWebFrontend
                 DropDownListInstCodeType.Items.Clear();
                 // "0" always comes first, to match the fixed first item that FillCombos adds.
                 separator = "0";
+                DropDownListInstCodeType.Items.Add("0");
                 for (int i=0; i < wp.InstCodes.Count; i++)
                 {
                     separator = separator+";"+wp.InstCodes[i].ToString();
-                    // The session list gets only the real types, not the leading "0" that goes to
-                    // the client.
+                    // The session list holds the same items as the client, the leading "0" too.
                     DropDownListInstCodeType.Items.Add(wp.InstCodes[i].ToString());
                 }
 
@@ -790,6 +790,9 @@ namespace LPWebFrontend
 					DropDownListModules.Items.Clear();
 					for (int i=0; i < wp.Modules.Count; i++)
 						DropDownListModules.Items.Add((wp.Modules[i] as LpWeb.clModule).ModuleNumber);
+					// The session copy takes the new list, so ModuleChange and the next postback
+					// select from the entries shown.
+					lpwebfrontend.ddlManualyRequest = DropDownListModules;
 				}
 			}
 			else

@@ -60,8 +60,7 @@ namespace LPWebFrontend
 				XmlNodeList nodes =  xmlDoc.GetElementsByTagName("Field");
 				if(nodes.Count >0){
 					for(int i=0;i<nodes.Count;i++){
-						// Passing the language only takes effect if the shared static language on
-						// ManuallyRequestField is still unset or empty.
+						// Each field labels itself in this collection's language.
 						ManuallyRequestField field = new ManuallyRequestField(sLanguage);
 						if(nodes.Item(i).SelectSingleNode("Name") != null)
 							field.Name = nodes.Item(i).SelectSingleNode("Name").InnerText;

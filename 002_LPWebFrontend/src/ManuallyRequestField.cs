@@ -12,10 +12,9 @@ namespace LPWebFrontend
 		private int iLanguageID;
 		private bool bIsRequired;
 		/// <summary>
-		/// Static, so all instances share one language; the first non-empty language given to a
-		/// constructor wins for the whole process.
+		/// The language of this field's label, as its constructor was given it (the session's).
 		/// </summary>
-		private static string sLanguage;
+		private string sLanguage;
 
 		public ManuallyRequestField()
 		{
@@ -25,8 +24,7 @@ namespace LPWebFrontend
 			iLanguageID = 0;
 			bIsRequired = false;
 
-			// Keeps the shared language as an empty string rather than null, without overwriting
-			// one already set.
+			// Keeps the language as an empty string rather than null.
 			if (sLanguage == null)
 				sLanguage = "";
 		}
@@ -59,7 +57,7 @@ namespace LPWebFrontend
 		}
 
 		/// <summary>
-		/// Setting this changes the language for every instance, not only this one.
+		/// The language of this field only.
 		/// </summary>
 		public string Language{
 			get{return sLanguage;}
@@ -80,7 +78,7 @@ namespace LPWebFrontend
 
 		public string DisplayValue{
 			// An explicit display name takes precedence; otherwise a positive language ID is
-			// looked up as text in the shared language, and zero or less gives an empty label.
+			// looked up as text in the field's language, and zero or less gives an empty label.
 			get{ 
 				if(sDisplayName != "")
 					return sDisplayName;

@@ -52,6 +52,30 @@ namespace LPWebFrontend.Tests
 		}
 
 		[Fact]
+		public void ManualRequestAfterAProjectChangeSendsTheChosenInstallationCodeType()
+		{
+			Browser b = ToolsUser("mreq3");
+			b.Get("LPWASManuallyRequests.aspx");
+			Assert.Equal("1 (Base);2 (Reports)#0;1;2", b.Ajax("LPWASManuallyRequests", "DetermineModules", "DemoProject"));
+			b.Ajax("LPWASManuallyRequests", "InstCodeChange", "2");
+			b.Ajax("LPWASManuallyRequests", "InstCodeChange", "0");
+			// type 0 sends no installation code, so none is asked for
+			b.Post(new Dictionary<string, string> { ["DropDownListProjects"] = "DemoProject", ["DropDownListActivation"] = "MA", ["TextBoxEntrykey"] = "EK-102",
+				["TextBoxInstCode"] = "", ["TextBoxCustomername"] = "Acme", ["ButtonSend"] = "Send" });
+			Assert.Equal(Refusal(2), b.Text("LabelError"));
+		}
+
+		[Fact]
+		public void RequestFieldsAreLabelledInTheirSessionsLanguage()
+		{
+			string file = Path.Combine(Site.Root, "002_LPWebFrontend/web/pagecontent/ManuallyRequests.xml");
+			ManuallyRequestFields other = new ManuallyRequestFields(file, "german");
+			ManuallyRequestFields english = new ManuallyRequestFields(file, "english");
+			Assert.Equal(LoginTests.Text(38), english.GetByName("customername").DisplayValue);
+			Assert.Equal(LPWASLanguageCollection.getTextForID("german", 38), other.GetByName("customername").DisplayValue);
+		}
+
+		[Fact]
 		public void ManualRequestChecksCustomerAndMail()
 		{
 			Browser b = ToolsUser("mreq2");
@@ -107,6 +131,33 @@ namespace LPWebFrontend.Tests
 				["TextBoxExternalGroup"] = "G1", ["CheckBoxIsLocked"] = "on", ["ButtonSend"] = "Save" });
 			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Projectname='OtherProject' AND Entrykey='MAN-300' "
 				+ "AND KeyType=1 AND ModuleID='' AND MaxTries=5 AND ExternalGroup='G1' AND IsLocked=1 AND CreatedBy='mact' AND CheckLicenceDays IS NULL")));
+		}
+
+		[Fact]
+		public void ManualModuleActivationStoresTheChosenModule()
+		{
+			Browser b = ToolsUser("mact3");
+			b.Get("LPWASManuallyActivation.aspx");
+			Dictionary<string, string> fields = new Dictionary<string, string> { ["DropDownListProjects"] = "DemoProject", ["DropDownListActivation"] = "MA", ["TextBoxEntrykey"] = "MAN-302", ["TextBoxMaxTries"] = "3" };
+			b.Post(fields, "DropDownListActivation");
+			Assert.Contains("<option value=\"2\">2</option>", b.Html);
+			b.Ajax("LPWASManuallyActivation", "ModuleChange", "2");
+			fields["DropDownListModules"] = "2";
+			fields["ButtonSend"] = "Save";
+			b.Post(fields);
+			Assert.Equal(1L, System.Convert.ToInt64(Site.Scalar("SELECT count(*) FROM tblWASActivation WHERE Entrykey='MAN-302' AND KeyType=2 AND ModuleID='2'")));
+		}
+
+		[Fact]
+		public void ManualActivationThatTheDatabaseRefusesIsNotShownAsSaved()
+		{
+			// the database refuses this one key, as a constraint would
+			Site.Execute("CREATE TRIGGER IF NOT EXISTS RefuseMan303 BEFORE INSERT ON tblWASActivation WHEN NEW.Entrykey = 'MAN-303' BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			Browser b = ToolsUser("mact4");
+			b.Get("LPWASManuallyActivation.aspx");
+			b.Post(new Dictionary<string, string> { ["DropDownListProjects"] = "DemoProject", ["TextBoxEntrykey"] = "MAN-303", ["TextBoxMaxTries"] = "3", ["ButtonSend"] = "Save" });
+			Assert.Equal(LPWASLanguageCollection.getErrorText("english", "save.failed"), b.Text("LabelError"));
+			Assert.Contains("value=\"MAN-303\"", b.Html);
 		}
 
 		[Fact]
