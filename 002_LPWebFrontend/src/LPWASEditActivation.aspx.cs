@@ -238,6 +238,7 @@ namespace LPWebFrontend
 		/// </summary>
 		private void Save()
 		{
+			SqlConnection	objConnection		= null;
 			try
 			{
 				if (CheckEntries())
@@ -251,7 +252,7 @@ namespace LPWebFrontend
 						                             ", Modified=getdate(), ModifiedBy=@ModifiedBy" +
 						                             " WHERE idWASActivation=@idWASActivation";
 					
-					SqlConnection	objConnection		= new SqlConnection(sConnstring);
+					objConnection						= new SqlConnection(sConnstring);
 					objConnection.Open();
 					
 					SqlCommand		objCommand			= new SqlCommand(sCmd, objConnection);
@@ -271,6 +272,9 @@ namespace LPWebFrontend
 			}
 			catch(Exception e)
 			{
+				// a failed update still gives its connection back
+				if (objConnection != null)
+					objConnection.Close();
 				LPWebFrontend.LogError("Error while saving changes: ", e);
 				LabelError.Text		= LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "save.failed");
 				LabelError.Visible	= true;

@@ -115,13 +115,13 @@ namespace LPWebFrontend
 		/// </summary>
 		private void Save()
 		{
+			SqlConnection sqlcon = null;
 			try
 			{
 				if ( CheckEntries() )
 				{
 					string ConnectionString = System.Configuration.ConfigurationSettings.AppSettings["db"];
 					string strSQL;
-					SqlConnection sqlcon;
 					SqlCommand sqlcom;
 
 					// IsLocked is spliced into the text rather than passed as a parameter.
@@ -161,6 +161,9 @@ namespace LPWebFrontend
 			}
 			catch( Exception ex )
 			{
+				// a failed update still gives its connection back
+				if ( sqlcon != null )
+					sqlcon.Close();
 				LPWebFrontend.LogError( "Error while saving changes: ", ex );
 				LabelError.Text = LPWASLanguageCollection.getErrorText( lpwebfrontend.sLanguage, "save.failed" );
 				LabelError.Visible = true;
