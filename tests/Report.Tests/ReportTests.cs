@@ -194,5 +194,20 @@ namespace Report.Tests
             Assert.Contains("stroke=\"#ff0000\"", html);
             Assert.Contains("stroke-dasharray=\"10,10\"", html);
         }
+
+        [Fact]
+        public void DashedAndDottedLinesWithEqualEndsDrawNothing()
+        {
+            foreach (int style in new[] { RLineStyle.LINE_DASHED, RLineStyle.LINE_DOTS })
+                using (Bitmap b = new Bitmap(10, 10))
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    RLine l = new RLine();
+                    l.Style.setType(style);
+                    // a zero-sized box: both ends at (5,5); the wait turns a dash loop that never ends into a failure
+                    Assert.True(System.Threading.Tasks.Task.Run(() => l.print(g, 5, 5, null)).Wait(10000));
+                    Assert.Equal(0, b.GetPixel(5, 5).A);
+                }
+        }
     }
 }
