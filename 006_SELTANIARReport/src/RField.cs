@@ -224,6 +224,7 @@ namespace SELTANIA.RReport
                                 linefeed = true;
                             }
                         }
+                        if (!multiLine) fWidth = linHelp.Length + 1;
                     }
                     else
                     {

@@ -38,12 +38,18 @@ namespace SELTANIA.RReport
             //of the same size and the graph is constant or we are at designTime.
 
             if (chartImage != null)
-                if (chartImage.Width != widthpixel || chartImage.Height != heightpixel) chartImage = null;
+                if (chartImage.Width != widthpixel || chartImage.Height != heightpixel)
+                {
+                    chartImage.Dispose();
+                    chartImage = null;
+                }
             bool refresh = false;
             // A new chart and bitmap are built on the first print, after a size change, and every
             // time unless the object is constant or in design time.
             if (chart == null || chartImage == null || (!constant && !designTime))
             {
+                // The previous bitmap is only read right after the print that drew it (the HTML copy).
+                if (chartImage != null) chartImage.Dispose();
                 chartImage = new System.Drawing.Bitmap(widthpixel, heightpixel);
                 refresh = true;
                 String url = "file://" + dataFile;
@@ -69,6 +75,7 @@ namespace SELTANIA.RReport
                 chart.setSize(widthpixel, heightpixel);
                 System.Drawing.Graphics g2 = System.Drawing.Graphics.FromImage(chartImage);
                 chart.paint(g2);
+                g2.Dispose();
             }
             // The cached bitmap is always drawn at the position, rebuilt or not.
             g.DrawImage(chartImage, (int)px, (int)py);

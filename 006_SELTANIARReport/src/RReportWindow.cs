@@ -267,15 +267,14 @@ namespace SELTANIA.RReport
             {
                 try
                 {
-                    // A failure to write is only logged to the console; the user sees no message.
-                    StreamWriter outs = new StreamWriter(fc.FileName);
-
-                    outs.Write(Buffer);
-                    outs.Close();
+                    // A failure to write is logged to the console and shown to the user.
+                    using (StreamWriter outs = new StreamWriter(fc.FileName))
+                        outs.Write(Buffer);
                 }
                 catch (Exception ex)
                 {
                     System.Console.WriteLine("Error saving HTML: " + ex.Message);
+                    MessageBox.Show(this, "Error saving HTML: " + ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
