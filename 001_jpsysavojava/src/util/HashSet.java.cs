@@ -26,7 +26,7 @@ namespace jp.sysavo.java.util
 		///   NullPointerException: collection c is null.
 		/// </exception>
 		public HashSet(Collection c)
-			: base((int)global::java.lang.Math.min(c.size() * 110L / 100L, 2147483647L))
+			: base()
 		{ addAll(c); }
 		public HashSet(int initialCapacity,float loadFactor)
 			: base(initialCapacity)
