@@ -67,7 +67,7 @@ namespace JavaUtil.Tests
 		public override object readObject() { return items.Dequeue(); }
 	}
 
-	public class JobTests
+	public class FeatureTests
 	{
 		[Fact]
 		public void ListOperationsSubListAndIterators()
