@@ -167,9 +167,9 @@ namespace jp.sysavo.java.util.zip
             [EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8009)]
             public static object toJavaStruct(object _obj)
             {
-                Zlib.ZStream struct2 = new Zlib.ZStream((_obj is IntPtr) ? ((ZStreamHelper)JavaStructMarshalHelper.ptrToStruct(global::java.lang.Class.FromType(typeof(Zlib.ZStream)), (IntPtr)_obj)) : ((ZStreamHelper)_obj));
-                struct2.copyToJavaStruct(struct2._helper_struct);
-                return struct2;
+                Zlib.ZStream stream = new Zlib.ZStream((_obj is IntPtr) ? ((ZStreamHelper)JavaStructMarshalHelper.ptrToStruct(global::java.lang.Class.FromType(typeof(Zlib.ZStream)), (IntPtr)_obj)) : ((ZStreamHelper)_obj));
+                stream.copyToJavaStruct(stream._helper_struct);
+                return stream;
             }
 
             [StructLayout(LayoutKind.Sequential, Pack=8), EditorBrowsable(EditorBrowsableState.Never), JavaFlags(0x8029)]

@@ -43,20 +43,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflate(ZStream strm, int flushOpt)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflate(addr(strm), flushOpt);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -68,20 +66,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflateEnd(ZStream strm)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflateEnd(addr(strm));
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -98,20 +94,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflateInit2_(ZStream strm, int level, int method, int bits, int memlevel, int strategy, string version, int sizeofZStream)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflateInit2(addr(strm), level, method, bits, memlevel, strategy, JavaStructMarshalHelper.marshalToSystemString(version), sizeofZStream);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -123,20 +117,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflateInit_(ZStream strm, int level, string version, int sizeofZStream)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflateInit(addr(strm), level, JavaStructMarshalHelper.marshalToSystemString(version), sizeofZStream);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -148,20 +140,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflateParams(ZStream strm, int level, int strategy)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflateParams(addr(strm), level, strategy);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -173,20 +163,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflateReset(ZStream strm)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflateReset(addr(strm));
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -198,20 +186,18 @@ namespace jp.sysavo.java.util.zip
         public static int deflateSetDictionary(ZStream strm, [In, Out] sbyte[] dict, int len)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeDeflateSetDictionary(addr(strm), dict, len);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -223,20 +209,18 @@ namespace jp.sysavo.java.util.zip
         public static int inflate(ZStream strm, int flushOpt)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeInflate(addr(strm), flushOpt);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -258,20 +242,18 @@ namespace jp.sysavo.java.util.zip
         public static int inflateInit2_(ZStream strm, int bits, string version, int stream_size)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeInflateInit2(addr(strm), bits, JavaStructMarshalHelper.marshalToSystemString(version), stream_size);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -283,20 +265,18 @@ namespace jp.sysavo.java.util.zip
         public static int inflateInit_(ZStream strm, string version, int stream_size)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeInflateInit(addr(strm), JavaStructMarshalHelper.marshalToSystemString(version), stream_size);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -308,20 +288,18 @@ namespace jp.sysavo.java.util.zip
         public static int inflateReset(ZStream strm)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeInflateReset(addr(strm));
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -333,20 +311,18 @@ namespace jp.sysavo.java.util.zip
         public static int inflateSetDictionary(ZStream strm, [In, Out] sbyte[] dictionary, int dictLength)
         {
             ZStream.ZStreamHelper helper;
-            Zlib.ZStream stream = strm;
             if (strm == null)
             {
                 helper = null;
             }
             else
             {
-                helper = (ZStream.ZStreamHelper)stream.getUrtStruct();
+                helper = (ZStream.ZStreamHelper)strm.getUrtStruct();
             }
-            ZStream.ZStreamHelper helper2 = helper;
             int num = nativeInflateSetDictionary(addr(strm), dictionary, dictLength);
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
@@ -366,11 +342,11 @@ namespace jp.sysavo.java.util.zip
         [PInvokeHelperName("inflateEnd<PInvokeHelper>zlib"), JavaFlags(0x109)]
         public static int inflateEnd(ZStream strm)
         {
-            ZStream.ZStreamHelper helper2 = (strm == null) ? null : (ZStream.ZStreamHelper)strm.getUrtStruct();
+            ZStream.ZStreamHelper helper = (strm == null) ? null : (ZStream.ZStreamHelper)strm.getUrtStruct();
             int num = nativeInflateEnd(addr(strm));
             if (strm != null)
             {
-                strm.copyToJavaStruct(helper2);
+                strm.copyToJavaStruct(helper);
             }
             return num;
         }
