@@ -9,8 +9,8 @@ namespace jp.sysavo.java.util
 		private System.Collections.Hashtable map;
 		private HashProv hash;
 		private Comp comp;
-		private Set keySet_Renamed;
-		private Collection values_Renamed;
+		private Set keySetView;
+		private Collection valuesView;
 		private int modCount;
 
 		object ICloneable.Clone()
@@ -29,18 +29,18 @@ namespace jp.sysavo.java.util
 		public virtual void list(PrintStream @out) { throw new global::java.lang.UnsupportedOperationException(); }
 		public virtual void list(PrintWriter @out) { throw new global::java.lang.UnsupportedOperationException(); }
 
-		partial class HashProv { private Hashtable __Hashtable; }
-		partial class Comp { private Hashtable __Hashtable; }
-		partial class KeySet { private Hashtable __Hashtable; }
-		partial class ValueCollection { private Hashtable __Hashtable; }
+		partial class HashProv { private Hashtable owner; }
+		partial class Comp { private Hashtable owner; }
+		partial class KeySet { private Hashtable owner; }
+		partial class ValueCollection { private Hashtable owner; }
 		partial class Enum
 		{
-			private Hashtable __Hashtable;
+			private Hashtable owner;
 			private Iter iter;
 		}
 		partial class Iter
 		{
-			private Hashtable __Hashtable;
+			private Hashtable owner;
 			/// <summary>0 keys, 1 values, 2 entries.</summary>
 			private int type;
 			private System.Collections.IDictionaryEnumerator enumerator;
@@ -50,7 +50,7 @@ namespace jp.sysavo.java.util
 		}
 		partial class Entry
 		{
-			private Hashtable __Hashtable;
+			private Hashtable owner;
 			private Object key;
 		}
 	}

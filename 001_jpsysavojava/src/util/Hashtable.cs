@@ -26,10 +26,10 @@ namespace jp.sysavo.java.util
 					obj.GetHashCode();
 			}
 			[com.ms.vjsharp.cor.JavaFlags(0)]
-			public HashProv(Hashtable arg0)
+			public HashProv(Hashtable owner)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
 			}
 			[com.ms.vjsharp.cor.JavaFlags(32772)]
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
@@ -59,10 +59,10 @@ namespace jp.sysavo.java.util
 				return (x.Equals(y)) ? 0 : -1;
 			}
 			[com.ms.vjsharp.cor.JavaFlags(0)]
-			public Comp(Hashtable arg0)
+			public Comp(Hashtable owner)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
 			}
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 			[com.ms.vjsharp.cor.JavaFlags(32772)]
@@ -87,23 +87,23 @@ namespace jp.sysavo.java.util
 
 			public virtual Iterator iterator()
 			{
-				return new Hashtable.Iter(this.__Hashtable, 0);
+				return new Hashtable.Iter(this.owner, 0);
 			}
 			public virtual int size()
 			{
-				return this.__Hashtable.size();
+				return this.owner.size();
 			}
 			public virtual Boolean contains(Object o)
 			{
-				return this.__Hashtable.containsKey(o);
+				return this.owner.containsKey(o);
 			}
 			public virtual Boolean remove(Object o)
 			{
-				return this.__Hashtable.remove(o) != null;
+				return this.owner.remove(o) != null;
 			}
 			public virtual void clear()
 			{
-				this.__Hashtable.clear();
+				this.owner.clear();
 			}
 			public virtual Boolean add(Object o)
 			{
@@ -160,10 +160,10 @@ namespace jp.sysavo.java.util
 				return a;
 			}
 			[com.ms.vjsharp.cor.JavaFlags(2)]
-			public KeySet(Hashtable arg0)
+			public KeySet(Hashtable owner)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
 			}
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 			[com.ms.vjsharp.cor.JavaFlags(32772)]
@@ -187,27 +187,27 @@ namespace jp.sysavo.java.util
 
 			public virtual Iterator iterator()
 			{
-				return new Hashtable.Iter(this.__Hashtable, 1);
+				return new Hashtable.Iter(this.owner, 1);
 			}
 			public virtual int size()
 			{
-				return this.__Hashtable.size();
+				return this.owner.size();
 			}
 			public virtual Boolean contains(Object o)
 			{
-				return this.__Hashtable.containsValue(o);
+				return this.owner.containsValue(o);
 			}
 			public virtual Boolean remove(Object o)
 			{
 				// The first entry whose value equals o goes.
-				foreach (System.Collections.DictionaryEntry e in this.__Hashtable.map)
+				foreach (System.Collections.DictionaryEntry e in this.owner.map)
 					if (Object.Equals(o, e.Value))
-						return this.__Hashtable.remove(e.Key) != null;
+						return this.owner.remove(e.Key) != null;
 				return false;
 			}
 			public virtual void clear()
 			{
-				this.__Hashtable.clear();
+				this.owner.clear();
 			}
 			public virtual Boolean add(Object o)
 			{
@@ -267,10 +267,10 @@ namespace jp.sysavo.java.util
 				return a;
 			}
 			[com.ms.vjsharp.cor.JavaFlags(2)]
-			public ValueCollection(Hashtable arg0)
+			public ValueCollection(Hashtable owner)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
 			}
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 			[com.ms.vjsharp.cor.JavaFlags(32772)]
@@ -294,11 +294,11 @@ namespace jp.sysavo.java.util
 		{
 
 			[com.ms.vjsharp.cor.JavaFlags(0)]
-			public Enum(Hashtable arg0, Int32 type)
+			public Enum(Hashtable owner, Int32 type)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
-				this.iter = new Hashtable.Iter(arg0, type);
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
+				this.iter = new Hashtable.Iter(owner, type);
 			}
 			public virtual Boolean hasMoreElements()
 			{
@@ -330,15 +330,15 @@ namespace jp.sysavo.java.util
 		{
 
 			[com.ms.vjsharp.cor.JavaFlags(0)]
-			public Iter(Hashtable arg0, Int32 type)
+			public Iter(Hashtable owner, Int32 type)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
-				__empty_Iter();
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
+				initFields();
 				this.type = type;
 				// The iterator walks a copy of the backing .NET table, so replacing a value leaves it
 				// valid; a new or removed key shows through modCount (checkForComodification).
-				this.enumerator = ((System.Collections.Hashtable)arg0.map.Clone()).GetEnumerator();
+				this.enumerator = ((System.Collections.Hashtable)owner.map.Clone()).GetEnumerator();
 				// The enumerator is advanced once up front, so hasNextItem always says whether
 				// enumerator.Entry holds an element that next has not yet returned.
 				this.hasNextItem = enumerator.MoveNext();
@@ -369,7 +369,7 @@ namespace jp.sysavo.java.util
 					{
 						case 0: return this.lastRetKey;
 						case 1: return entry.Value;
-						case 2: return new Hashtable.Entry(this.__Hashtable, this.lastRetKey);
+						case 2: return new Hashtable.Entry(this.owner, this.lastRetKey);
 					}
 					System.Diagnostics.Debug.Assert(false);
 					return null;
@@ -400,7 +400,7 @@ namespace jp.sysavo.java.util
 					// This removes through the backing table rather than Hashtable.remove, so
 					// modCount is not incremented. As a result, this iterator's own removal does
 					// not trip checkForComodification.
-					this.__Hashtable.map.Remove(o);
+					this.owner.map.Remove(o);
 				}
 				catch (System.InvalidOperationException)
 				{
@@ -412,16 +412,16 @@ namespace jp.sysavo.java.util
 			{
 				// expectedModCount is captured once, at construction. Any counted change made
 				// through the Hashtable afterwards makes hasNext and remove throw.
-				if (this.__Hashtable.modCount != expectedModCount)
+				if (this.owner.modCount != expectedModCount)
 					throw new ConcurrentModificationException();
 			}
 
 			[com.ms.vjsharp.cor.JavaFlags(32770)]
 			[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-			private void __empty_Iter()
+			private void initFields()
 			{
 				lastRetKey = null;
-				expectedModCount = this.__Hashtable.modCount;
+				expectedModCount = this.owner.modCount;
 			}
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 			[com.ms.vjsharp.cor.JavaFlags(32772)]
@@ -447,16 +447,16 @@ namespace jp.sysavo.java.util
 		private partial class Entry : Map.Entry
 		{
 			[com.ms.vjsharp.cor.JavaFlags(4)]
-			public Entry(Hashtable arg0, Object key)
+			public Entry(Hashtable owner, Object key)
 			{
-				this.__Hashtable = arg0;
-				ObjectImpl.getClass(arg0);
+				this.owner = owner;
+				ObjectImpl.getClass(owner);
 				this.key = key;
 			}
 			[com.ms.vjsharp.cor.JavaFlags(4)]
 			public virtual Object MemberwiseClone()
 			{
-				return new Hashtable.Entry(this.__Hashtable, key);
+				return new Hashtable.Entry(this.owner, key);
 			}
 			public virtual Object getKey()
 			{
@@ -466,14 +466,14 @@ namespace jp.sysavo.java.util
 			{
 				// The value is looked up in the table on every call, so an Entry always reflects
 				// the current mapping for its key, not a snapshot.
-				return this.__Hashtable.get(this.key);
+				return this.owner.get(this.key);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(
 				System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			public virtual Object setValue(Object value)
 			{
 				Object oldValue = getValue();
-				this.__Hashtable.put(key, value);
+				this.owner.put(key, value);
 				return oldValue;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(
@@ -500,18 +500,17 @@ namespace jp.sysavo.java.util
 			public override int GetHashCode()
 			{
 				Object value = getValue();
-				Object key = this.key;
 				// The key is never null here, because entries are only created from keys already
 				// in the table. String keys and values hash the same way as HashProv.
-				int ret1 = key is string ? StringImpl.hashCode((string)key) : key.GetHashCode();
-				int ret2 = value == null ? 0 : (value is string ? StringImpl.hashCode((string)value) : value.GetHashCode());
-				return ret1 ^ ret2;
+				int keyHash = key is string ? StringImpl.hashCode((string)key) : key.GetHashCode();
+				int valueHash = value == null ? 0 : (value is string ? StringImpl.hashCode((string)value) : value.GetHashCode());
+				return keyHash ^ valueHash;
 			}
 			public override String ToString()
 			{
-				Object object1 = getValue();			
+				Object value = getValue();			
 				return new global::java.lang.StringBuffer().append(new global::java.lang.StringBuffer().append(ObjectImpl.toString(this.key)).
-					append("=").ToString()).append(ObjectImpl.toString(object1)).ToString();
+					append("=").ToString()).append(ObjectImpl.toString(value)).ToString();
 			}
 		} // Entry
 
@@ -519,7 +518,7 @@ namespace jp.sysavo.java.util
 		{
 			// hash and comp must be created before the backing table, because the table takes them
 			// as its hash provider and comparer.
-			__empty_Hashtable();
+			initFields();
 			this.map = new System.Collections.Hashtable(initialCapacity, loadFactor,
 				hash, comp);
 		}
@@ -628,8 +627,8 @@ namespace jp.sysavo.java.util
 		public override Object MemberwiseClone()
 		{
 			Hashtable localHashtable = (Hashtable)base.MemberwiseClone();
-			localHashtable.keySet_Renamed = null;
-			localHashtable.values_Renamed = null;
+			localHashtable.keySetView = null;
+			localHashtable.valuesView = null;
 			localHashtable.map = (System.Collections.Hashtable)this.map.Clone();
 			return localHashtable;
 		}
@@ -642,13 +641,13 @@ namespace jp.sysavo.java.util
 			Iterator localIterator = keySet().iterator();
 			while (localIterator.hasNext())
 			{
-				Object localObject1 = localIterator.next();
-				Object localObject2 = get(localObject1);
+				Object key = localIterator.next();
+				Object value = get(key);
 				// A map that contains itself is printed as "(this Map)" rather than recursing into
 				// its own ToString.
-				localStringBuffer.append((localObject1 != (Object)this) ? localObject1 : "(this Map)");
+				localStringBuffer.append((key != (Object)this) ? key : "(this Map)");
 				localStringBuffer.append("=");
-				localStringBuffer.append((localObject2 != (Object)this) ? localObject2 : "(this Map)");
+				localStringBuffer.append((value != (Object)this) ? value : "(this Map)");
 				if (localIterator.hasNext())
 					localStringBuffer.append(", ");
 			}
@@ -659,19 +658,19 @@ namespace jp.sysavo.java.util
 		{
 		    // The view is created on first use and then reused. It reads the live table, so it
 		    // always reflects later changes.
-		    if (this.keySet_Renamed == null)
+		    if (this.keySetView == null)
 		    {
-		        this.keySet_Renamed = new KeySet(this);
+		        this.keySetView = new KeySet(this);
 		    }
-			return this.keySet_Renamed;
+			return this.keySetView;
 		}
 		public virtual Collection values()
 		{
-		    if (this.values_Renamed == null)
+		    if (this.valuesView == null)
 		    {
-		        this.values_Renamed = new ValueCollection(this);
+		        this.valuesView = new ValueCollection(this);
 		    }
-			return this.values_Renamed;
+			return this.valuesView;
 		}
 		public override int GetHashCode()
 		{
@@ -691,11 +690,11 @@ namespace jp.sysavo.java.util
 			Enumeration localEnumeration = keys();
 			while (localEnumeration.hasMoreElements())
 			{
-				Object localObject = localEnumeration.nextElement();
+				Object key = localEnumeration.nextElement();
 				// Each key is written and then immediately followed by its value. readObject reads
 				// them back in the same alternating order.
-				s.writeObject(localObject);
-				s.writeObject(get(localObject));
+				s.writeObject(key);
+				s.writeObject(get(key));
 			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(
@@ -711,9 +710,9 @@ namespace jp.sysavo.java.util
 			this.map = new System.Collections.Hashtable(hash, comp);
 			while (i > 0)
 			{
-				Object localObject1 = s.readObject();
-				Object localObject2 = s.readObject();
-				put(localObject1, localObject2);
+				Object key = s.readObject();
+				Object value = s.readObject();
+				put(key, value);
 				i--;
 			}
 		}
@@ -723,12 +722,12 @@ namespace jp.sysavo.java.util
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		[com.ms.vjsharp.cor.JavaFlags(32770)]
-		private void __empty_Hashtable()
+		private void initFields()
 		{
 			this.hash = new Hashtable.HashProv(this);
 			this.comp = new Hashtable.Comp(this);
-			this.keySet_Renamed = null;
-			this.values_Renamed = null;
+			this.keySetView = null;
+			this.valuesView = null;
 			this.modCount = 0;
 		}
 	} // Hashtable
