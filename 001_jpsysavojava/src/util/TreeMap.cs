@@ -42,9 +42,9 @@ namespace jp.sysavo.java.util {
             }
 
             [JavaFlags(0)]
-            public Comp(TreeMap a) {
-                owner = a;
-                ObjectImpl.getClass(a);
+            public Comp(TreeMap owner) {
+                this.owner = owner;
+                ObjectImpl.getClass(owner);
             }
 
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
@@ -56,7 +56,7 @@ namespace jp.sysavo.java.util {
 
             [JavaFlags(32769)]
             public override string ToString() {
-                return ObjectImpl.jloToString((object)this);
+                return ObjectImpl.jloToString(this);
             }
         }
 
@@ -83,16 +83,13 @@ namespace jp.sysavo.java.util {
             }
 
             public virtual bool remove(object o) {
-                int num;
                 // Asked first, since remove returns null for a key mapped to null too.
                 if (!owner.containsKey(o)) {
-                    num = 0;
+                    return false;
                 } else {
                     owner.remove(o);
-                    num = 1;
+                    return true;
                 }
-
-                return num != 0;
             }
 
             public virtual void clear() {
@@ -121,14 +118,7 @@ namespace jp.sysavo.java.util {
             }
 
             public virtual bool isEmpty() {
-                int num;
-                if (size() != 0) {
-                    num = 0;
-                } else {
-                    num = 1;
-                }
-
-                return num != 0;
+                return size() == 0;
             }
 
             public virtual bool removeAll(Collection c) {
@@ -159,7 +149,7 @@ namespace jp.sysavo.java.util {
                 // A too-short array is replaced by a new one of the same element type, sized
                 // exactly to size().
                 if (a.Length < num) {
-                    a = (object[])Array.newInstance(ObjectImpl.getClass((object)a).getComponentType(), num);
+                    a = (object[])Array.newInstance(ObjectImpl.getClass(a).getComponentType(), num);
                 }
                 Iterator it = iterator();
                 int num2 = 0;
@@ -176,9 +166,9 @@ namespace jp.sysavo.java.util {
             }
 
             [JavaFlags(2)]
-            public KeySetClass(TreeMap a) {
-                owner = a;
-                ObjectImpl.getClass(a);
+            public KeySetClass(TreeMap owner) {
+                this.owner = owner;
+                ObjectImpl.getClass(owner);
             }
 
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
@@ -190,7 +180,7 @@ namespace jp.sysavo.java.util {
 
             [JavaFlags(32769)]
             public override string ToString() {
-                return ObjectImpl.jloToString((object)this);
+                return ObjectImpl.jloToString(this);
             }
         }
 
@@ -216,16 +206,14 @@ namespace jp.sysavo.java.util {
             }
 
             public virtual bool remove(object o) {
-                int num;
                 // The first entry whose value equals o goes.
                 int i = owner.map.IndexOfValue(o);
                 if (i < 0) {
-                    num = 0;
+                    return false;
                 } else {
                     owner.remove(owner.map.GetKey(i));
-                    num = 1;
+                    return true;
                 }
-                return num != 0;
             }
 
             public virtual void clear() {
@@ -251,13 +239,7 @@ namespace jp.sysavo.java.util {
             }
 
             public virtual bool isEmpty() {
-                int num;
-                if (size() != 0) {
-                    num = 0;
-                } else {
-                    num = 1;
-                }
-                return num != 0;
+                return size() == 0;
             }
 
             public virtual bool removeAll(Collection c) {
@@ -287,7 +269,7 @@ namespace jp.sysavo.java.util {
             public virtual object[] toArray(object[] a) {
                 int num = size();
                 if (a.Length < num) {
-                    a = (object[])Array.newInstance(ObjectImpl.getClass((object)a).getComponentType(), num);
+                    a = (object[])Array.newInstance(ObjectImpl.getClass(a).getComponentType(), num);
                 }
                 Iterator it = iterator();
                 int num2 = 0;
@@ -302,9 +284,9 @@ namespace jp.sysavo.java.util {
             }
 
             [JavaFlags(2)]
-            public ValueCollection(TreeMap a) {
-                owner = a;
-                ObjectImpl.getClass(a);
+            public ValueCollection(TreeMap owner) {
+                this.owner = owner;
+                ObjectImpl.getClass(owner);
             }
 
             [JavaFlags(32772)]
@@ -316,7 +298,7 @@ namespace jp.sysavo.java.util {
 
             [JavaFlags(32769)]
             public override string ToString() {
-                return ObjectImpl.jloToString((object)this);
+                return ObjectImpl.jloToString(this);
             }
         }
 
@@ -334,13 +316,13 @@ namespace jp.sysavo.java.util {
             private bool hasNextItem;
 
             [JavaFlags(0)]
-            public Iter(TreeMap a, int type) {
-                owner = a;
-                ObjectImpl.getClass(a);
+            public Iter(TreeMap owner, int type) {
+                this.owner = owner;
+                ObjectImpl.getClass(owner);
                 this.type = type;
                 // A put, remove or clear on the map after this point makes the next MoveNext throw
                 // InvalidOperationException.
-                enumerator = a.map.GetEnumerator();
+                enumerator = owner.map.GetEnumerator();
                 hasNextItem = enumerator.MoveNext();
             }
 
@@ -374,7 +356,7 @@ namespace jp.sysavo.java.util {
 
             [JavaFlags(32769)]
             public override string ToString() {
-                return ObjectImpl.jloToString((object)this);
+                return ObjectImpl.jloToString(this);
             }
         }
 
@@ -442,36 +424,30 @@ namespace jp.sysavo.java.util {
         }
 
         public virtual bool isEmpty() {
-            int num;
-            if (size() != 0) {
-                num = 0;
-            } else {
-                num = 1;
-            }
-            return num != 0;
+            return size() == 0;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual object put(object key, object value) {
             // get rejects a null key before anything is changed.
-            object obj = get(key);
-            if (obj == null) {
+            object oldValue = get(key);
+            if (oldValue == null) {
                 modCount++;
             }
             // Replaces the value of an existing key, or inserts the key if it is new.
             map[key] = value;
-            return obj;
+            return oldValue;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual object remove(object key) {
             // A key mapped to null is removed too, and null is returned for it.
-            object obj = get(key);
+            object oldValue = get(key);
             if (map.ContainsKey(key)) {
                 modCount++;
                 map.Remove(key);
             }
-            return obj;
+            return oldValue;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -480,9 +456,9 @@ namespace jp.sysavo.java.util {
             // reentrant.
             Iterator iterator = t.keySet().iterator();
             while (iterator.hasNext()) {
-                object obj = iterator.next();
-                object value = t.get(obj);
-                put(obj, value);
+                object key = iterator.next();
+                object value = t.get(key);
+                put(key, value);
             }
         }
 
@@ -536,7 +512,7 @@ namespace jp.sysavo.java.util {
 
         [JavaFlags(32769)]
         public override string ToString() {
-            return ObjectImpl.jloToString((object)this);
+            return ObjectImpl.jloToString(this);
         }
     }
 }
