@@ -50,7 +50,7 @@ namespace jp.sysavo.java.util
 		///   NullPointerException: collection c is null.
 		/// </exception>
 		public ArrayList(Collection c)
-			: this((int)global::java.lang.Math.min(c.size() * 110L / 100L, 2147483647L))
+			: this((int)global::java.lang.Math.min(c.size() * 110L / 100L, int.MaxValue))
 		{
 			// Capacity is 110% of c's size, capped at int.MaxValue; 20 elements give 22. A null c
 			// fails in the initializer before this body runs. Elements go straight into col, so
@@ -179,7 +179,7 @@ namespace jp.sysavo.java.util
 		/// </summary>
 		public virtual object[] toArray()
 		{
-			return (object[])col.ToArray();
+			return col.ToArray();
 		}
 		
 		/// <summary>
@@ -246,9 +246,9 @@ namespace jp.sysavo.java.util
 			RangeCheck(index);
 			// Replacing an element is not structural, so modCount is left alone and open iterators
 			// stay valid.
-			object miout = col[index];
+			object oldValue = col[index];
 			col[index] = element;
-			return miout;
+			return oldValue;
 		}
 		
 		/// <summary>
@@ -701,10 +701,10 @@ namespace jp.sysavo.java.util
 			// The members that read or write the list's own storage go through the view.
 			public override bool @add(object o) { @add(size(), o); return true; }
 			public override void clear() { removeRange(0, size()); }
-			public override int indexOf(object elem) { return new ArrayList((Collection)this).indexOf(elem); }
-			public override int lastIndexOf(object elem) { return new ArrayList((Collection)this).lastIndexOf(elem); }
-			public override object[] toArray() { return new ArrayList((Collection)this).toArray(); }
-			public override object[] toArray(object[] array) { return new ArrayList((Collection)this).toArray(array); }
+			public override int indexOf(object elem) { return new ArrayList(this).indexOf(elem); }
+			public override int lastIndexOf(object elem) { return new ArrayList(this).lastIndexOf(elem); }
+			public override object[] toArray() { return new ArrayList(this).toArray(); }
+			public override object[] toArray(object[] array) { return new ArrayList(this).toArray(array); }
 
 			private ArrayList backingList;
 			private int offset;
@@ -734,27 +734,27 @@ namespace jp.sysavo.java.util
 					if (position == thisList.subSize)
 						throw new NoSuchElementException();
 					position++;
-					return i.next();
+					return backingIterator.next();
 				}
 				public virtual object previous()
 				{
 					if (position == 0)
 						throw new NoSuchElementException();
 					position--;
-					return i.previous();
+					return backingIterator.previous();
 				}
 				public virtual int nextIndex()
 				{
 					// Backing index minus offset; offset 3 and backing index 5 give 2.
-					return i.nextIndex() - thisList.offset;
+					return backingIterator.nextIndex() - thisList.offset;
 				}
 				public virtual int previousIndex()
 				{
-					return i.previousIndex() - thisList.offset;
+					return backingIterator.previousIndex() - thisList.offset;
 				}
 				public virtual void remove()
 				{
-					i.@remove();
+					backingIterator.@remove();
 					thisList.subSize--;
 					// position is recomputed from the backing iterator after removal.
 					position = nextIndex();
@@ -762,24 +762,24 @@ namespace jp.sysavo.java.util
 				}
 				public virtual void @set(object o)
 				{
-					i.@set(o);
+					backingIterator.@set(o);
 				}
 				public virtual void @add(object o)
 				{
-					i.@add(o);
+					backingIterator.@add(o);
 					thisList.subSize++;
 					position++;
 					thisList.modCount = thisList.backingList.modCount;
 				}
-				public SubListIterator(SubList a, int b) {
-					this.thisList = a;
-					this.pos = b;
+				public SubListIterator(SubList list, int index) {
+					this.thisList = list;
+					this.pos = index;
 					reset_internal_variables();
 				}
 				
 				[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
 				private void  reset_internal_variables() {
-					this.i = thisList.backingList.listIterator(pos + thisList.offset);
+					this.backingIterator = thisList.backingList.listIterator(pos + thisList.offset);
 					this.position = pos;
 				}
 				
@@ -795,7 +795,7 @@ namespace jp.sysavo.java.util
 				private SubList thisList;
 				private int pos;
 				private int position;
-				private ListIterator i;
+				private ListIterator backingIterator;
 			}
 		}
 		
@@ -821,9 +821,9 @@ namespace jp.sysavo.java.util
 			/// <summary>
 			/// init method for nested class.
 			/// </summary>
-			internal Itr(ArrayList a)
+			internal Itr(ArrayList list)
 			{
-				theArrayList = a;
+				theArrayList = list;
 				reset_internal_variables();
 			}
 			public void checkForComodification() {
@@ -863,10 +863,10 @@ namespace jp.sysavo.java.util
 			/// <summary>
 			/// init method for nested class.
 			/// </summary>
-			public ListItr(ArrayList a, int index) : base(a) {
+			public ListItr(ArrayList list, int index) : base(list) {
 				// Runs after the base constructor resets cursor to 0. The index was already
 				// checked by listIterator.
-				theArrayList = a;
+				theArrayList = list;
 				cursor = index;
 			}
 		}
