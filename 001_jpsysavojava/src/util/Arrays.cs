@@ -452,8 +452,7 @@ namespace jp.sysavo.java.util
 		  public static int binarySearch(Object[] a, Object key, Comparator c) {
 			  // The wrapper lets the Java-style Comparator act as the IComparer that
 			  // Array.BinarySearch expects.
-			  J2NComparator _c = new J2NComparator(c);
-			  return System.Array.BinarySearch(a, key, _c);
+			  return System.Array.BinarySearch(a, key, new J2NComparator(c));
 		  }
 		  
 	//==================================================

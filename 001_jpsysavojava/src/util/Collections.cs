@@ -3,7 +3,6 @@ namespace jp.sysavo.java.util
 	
 	using List			= jp.sysavo.java.util.List;
 	using NegativeArraySizeException = global::java.lang.NegativeArraySizeException;
-	using Class			= global::java.lang.Class;
 	using Array			= global::java.lang.reflect.Array;
 	using UnsupportedOperationException = global::java.lang.UnsupportedOperationException;
 	
@@ -124,7 +123,7 @@ namespace jp.sysavo.java.util
 				// A fresh array of the same component type is made only when the given one is too
 				// short; with size 0 that never happens.
 				if (a.Length < size) {
-					a = (System.Object[])Array.newInstance(((Class)com.ms.vjsharp.lang.ObjectImpl.getClass(a)).getComponentType(), size);
+					a = (System.Object[])Array.newInstance(com.ms.vjsharp.lang.ObjectImpl.getClass(a).getComponentType(), size);
 				}
 				
 				Iterator i = iterator();
@@ -170,10 +169,10 @@ namespace jp.sysavo.java.util
 					throw new UnsupportedOperationException();
 				}
 				
-				public EmptyIterator(EmptySet enclosingInstance0)
+				public EmptyIterator(EmptySet enclosingInstance)
 				{
-					this.enclosingInstance = enclosingInstance0;
-					com.ms.vjsharp.lang.ObjectImpl.getClass(enclosingInstance0);
+					this.enclosingInstance = enclosingInstance;
+					com.ms.vjsharp.lang.ObjectImpl.getClass(enclosingInstance);
 				}
 				
 				

@@ -94,7 +94,6 @@ namespace jp.sysavo.java.util
 		/// </returns>
 		public override System.String ToString()
 		{
-			Date _this = this;
 			// The offset comes from the local time zone at this date, so it reflects daylight
 			// saving time.
 			System.TimeSpan zoneOffset = System.TimeZone.CurrentTimeZone.GetUtcOffset(this.dt);
@@ -103,13 +102,13 @@ namespace jp.sysavo.java.util
 			result.append(" ");
 			result.append(Date.ShortMonthNames[getMonth()]);
 			result.append(" ");
-			result.append(_this.setLength(getDate(), 2));
+			result.append(setLength(getDate(), 2));
 			result.append(" ");
-			result.append(_this.setLength(getHours(), 2));
+			result.append(setLength(getHours(), 2));
 			result.append(":");
-			result.append(_this.setLength(getMinutes(), 2));
+			result.append(setLength(getMinutes(), 2));
 			result.append(":");
-			result.append(_this.setLength(getSeconds(), 2));
+			result.append(setLength(getSeconds(), 2));
 			result.append(" ");
 			// A zero offset is printed as UTC instead of +0000.
 			if(zoneOffset.Equals(System.TimeSpan.Zero))
@@ -125,12 +124,12 @@ namespace jp.sysavo.java.util
 				}
 				else
 					result.append("+");
-				result.append(_this.setLength(zoneOffset.Hours, 2));
-				result.append(_this.setLength(zoneOffset.Minutes, 2));
+				result.append(setLength(zoneOffset.Hours, 2));
+				result.append(setLength(zoneOffset.Minutes, 2));
 			}
 			result.append(" ");
 			// Four digits for the full year, such as "Mon Jan 15 09:05:00 +0900 2024".
-			result.append(_this.setLength(getYear(), 4));
+			result.append(setLength(getYear(), 4));
 			return result.ToString();
 		}
 

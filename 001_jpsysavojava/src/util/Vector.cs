@@ -59,11 +59,10 @@ namespace jp.sysavo.java.util {
                 // init.
                 this.iterator = vector.iterator();
             }
-            public ElementEnumerator(Vector a) {
-                ElementEnumerator enumerator = this;
-                this.vector = a;
-                ObjectImpl.getClass(a);
-                enumerator.init();
+            public ElementEnumerator(Vector vector) {
+                this.vector = vector;
+                ObjectImpl.getClass(vector);
+                init();
             }
             public virtual bool hasMoreElements() {
                 return iterator.hasNext();
@@ -79,7 +78,7 @@ namespace jp.sysavo.java.util {
             }
             [JavaFlags(32769)]
             public override System.String ToString() {
-                return ObjectImpl.jloToString((object)this);
+                return ObjectImpl.jloToString(this);
             }
         }
         public override Enumeration elements() {

@@ -23,7 +23,7 @@ namespace jp.sysavo.java.awt.font
 			// The result of this call is discarded; the returned value always comes from
 			// base.MemberwiseClone, which is a shallow field-by-field copy.
 			com.ms.vjsharp.lang.ObjectImpl.clone(this);
-			return (System.Object)(System.Object) base.MemberwiseClone();
+			return base.MemberwiseClone();
 		}
 		[com.ms.vjsharp.cor.JavaFlags(32769)]
 		public override System.String ToString()
