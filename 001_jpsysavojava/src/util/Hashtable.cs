@@ -779,51 +779,51 @@ namespace jp.sysavo.java.util
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/io/IOException;")]
 		private String readLine(BufferedReader @in)
 		{
-			String ret = "";
-			String tmp= @in.readLine();
-			if (tmp == null)
+			String result = "";
+			String line = @in.readLine();
+			if (line == null)
 				return null;
-			if (StringImpl.length(tmp) == 0)
+			if (StringImpl.length(line) == 0)
 				return "";
 			// A comment is only recognised when '#' or '!' is the very first character.
 			// Continuation lines are never checked for comments.
-			char ch = StringImpl.charAt(tmp, 0);
+			char ch = StringImpl.charAt(line, 0);
 			if (ch == '#' || ch == '!')
 			{
 				// Comment Line
-				return ret;
+				return result;
 			}
 			// A line ending in an odd number of backslashes continues onto the next line. For
 			// example, "a=1\" continues, but "a=1\\" does not.
-			while (isContinueLine(tmp))
+			while (isContinueLine(line))
 			{
-				tmp = StringImpl.trim(tmp);
+				line = StringImpl.trim(line);
 				// The line is trimmed first so that trailing blanks cannot hide the backslash.
 				// Then the single final backslash is replaced by a space. For example, "key = a \"
 				// followed by "b" becomes "key = a b".
-				tmp = StringImpl.substring(tmp, 0, StringImpl.length(tmp) - 1) + " ";
-				ret += tmp;
-				tmp = @in.readLine();
+				line = StringImpl.substring(line, 0, StringImpl.length(line) - 1) + " ";
+				result += line;
+				line = @in.readLine();
 				// If the stream ends during a continuation, the text gathered so far is kept and
 				// the loop stops, because "" does not end in a backslash.
-				if (tmp == null)
-					tmp = "";
+				if (line == null)
+					line = "";
 			}
-			ret += tmp;
-			ret = StringImpl.trim(ret);
-			return ret;
+			result += line;
+			result = StringImpl.trim(result);
+			return result;
 		}
 		/// <summary>
 		/// Check if this line is continued
 		/// </summary>
 		private bool isContinueLine(String line)
 		{
-			int len = 0;
+			int backslashes = 0;
 			// The loop counts consecutive backslashes from the end of the line. idx is decremented
 			// inside the condition, and the count stops at the first other character.
 			for (int idx = StringImpl.length(line) - 1; idx >= 0 && StringImpl.charAt(line, idx--) == '\\'; )
-				len++;
-			return (len % 2 == 1);
+				backslashes++;
+			return (backslashes % 2 == 1);
 		}
 		/// <summary>
 		/// Reads a property list (key and element pairs) from the input
