@@ -645,9 +645,9 @@ namespace jp.sysavo.java.util
 				Object value = get(key);
 				// A map that contains itself is printed as "(this Map)" rather than recursing into
 				// its own ToString.
-				localStringBuffer.append((key != (Object)this) ? key : "(this Map)");
+				localStringBuffer.append((key != this) ? key : "(this Map)");
 				localStringBuffer.append("=");
-				localStringBuffer.append((value != (Object)this) ? value : "(this Map)");
+				localStringBuffer.append((value != this) ? value : "(this Map)");
 				if (localIterator.hasNext())
 					localStringBuffer.append(", ");
 			}
