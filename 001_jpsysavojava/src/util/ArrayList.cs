@@ -605,7 +605,7 @@ namespace jp.sysavo.java.util
 		/// </summary>
 		public class SubList : ArrayList
 		{
-			public SubList(ArrayList a, ArrayList backing, int fromIndex, int toIndex)
+			public SubList(ArrayList outer, ArrayList backing, int fromIndex, int toIndex)
 			{
 				this.backingList = backing;
 				// Snapshot compared by checkMod on each call.
