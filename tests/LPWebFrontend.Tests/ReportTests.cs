@@ -6,7 +6,7 @@ using Xunit;
 namespace LPWebFrontend.Tests
 {
 	/// <summary>
-	/// The reports (J4) and the date picker (J18) on rows of their own: three activations (key types 1, 2 and 3) with five
+	/// The reports and the date picker on rows of their own: three activations (key types 1, 2 and 3) with five
 	/// requests, read by a user who sees two rows a page.
 	/// </summary>
 	[Collection("site")]
@@ -41,9 +41,9 @@ namespace LPWebFrontend.Tests
 		{
 			if (!seeded)
 			{
-				Activation("J4-A", "DemoProject", 1, 1, 1, "J4 Alpha", "1F", 1, "2024-03-05 10:00:00", 0, 1, "2024-03-06 10:00:00", 0);
-				Activation("J4-B", "DemoProject", 2, 0, 1, "J4 Beta", "2A", 2, "2024-03-10 10:00:00", 7);
-				Activation("J4-C", "OtherProject", 3, 0, 2, "J4 Gamma", "3B", 4, "2024-04-01 10:00:00", 0, 5, "2024-04-02 10:00:00", 0);
+				Activation("REP-A", "DemoProject", 1, 1, 1, "Rep Alpha", "1F", 1, "2024-03-05 10:00:00", 0, 1, "2024-03-06 10:00:00", 0);
+				Activation("REP-B", "DemoProject", 2, 0, 1, "Rep Beta", "2A", 2, "2024-03-10 10:00:00", 7);
+				Activation("REP-C", "OtherProject", 3, 0, 2, "Rep Gamma", "3B", 4, "2024-04-01 10:00:00", 0, 5, "2024-04-02 10:00:00", 0);
 				seeded = true;
 			}
 			Browser b = Login("rita");
@@ -54,7 +54,7 @@ namespace LPWebFrontend.Tests
 		static string Search(Browser b, Dictionary<string, string> fields)
 		{
 			// as a browser posts the form: every text box, here empty unless given
-			Dictionary<string, string> form = new Dictionary<string, string> { ["TextBoxStartDate"] = "", ["TextBoxEndDate"] = "", ["TextBoxCustomername"] = "", ["TextBoxEntryKey"] = "J4-", ["TextBoxSearchValue"] = "", ["ButtonSearch"] = "Search" };
+			Dictionary<string, string> form = new Dictionary<string, string> { ["TextBoxStartDate"] = "", ["TextBoxEndDate"] = "", ["TextBoxCustomername"] = "", ["TextBoxEntryKey"] = "REP-", ["TextBoxSearchValue"] = "", ["ButtonSearch"] = "Search" };
 			foreach (KeyValuePair<string, string> f in fields)
 				form[f.Key] = f.Value;
 			b.Post(form);
@@ -89,14 +89,14 @@ namespace LPWebFrontend.Tests
 			Assert.Equal(Text(116) + " (5)", Search(b, new Dictionary<string, string>()));
 			Assert.Matches("DataGridReport\\$ctl00\\$ctl02&#39;,&#39;&#39;\\)\">3</a>", b.Html);		// three pages of two rows
 			b.Post(new Dictionary<string, string>(), "DataGridReport$ctl00$ctl02");
-			Assert.Equal(new[] { "DemoProject|J4 Alpha|Licence key||True|1|3|31|J4-A||5.3.2024 10:00:00|Manual activation|OK" }, Rows(b, "DataGridReport"));
+			Assert.Equal(new[] { "DemoProject|Rep Alpha|Licence key||True|1|3|31|REP-A||5.3.2024 10:00:00|Manual activation|OK" }, Rows(b, "DataGridReport"));
 
 			// the customer column: ascending, then descending
 			string sort = Regex.Match(b.Html, "(DataGridReport\\$ctl01\\$ctl01)").Value;
 			b.Post(new Dictionary<string, string>(), sort);
-			Assert.StartsWith("DemoProject|J4 Alpha|", Rows(b, "DataGridReport")[0]);
+			Assert.StartsWith("DemoProject|Rep Alpha|", Rows(b, "DataGridReport")[0]);
 			b.Post(new Dictionary<string, string>(), sort);
-			Assert.StartsWith("OtherProject|J4 Gamma|Licence||False|2|3|59|J4-C|", Rows(b, "DataGridReport")[0]);
+			Assert.StartsWith("OtherProject|Rep Gamma|Licence||False|2|3|59|REP-C|", Rows(b, "DataGridReport")[0]);
 
 			// one project: its rows, without the project column
 			Assert.Equal(Text(116) + " (2)", Search(b, new Dictionary<string, string> { ["DropDownListProjects"] = "OtherProject" }));
@@ -156,7 +156,7 @@ namespace LPWebFrontend.Tests
 			Search(b, new Dictionary<string, string> { ["TextBoxStartDate"] = "02.04.2024", ["TextBoxEndDate"] = "01.04.2024" });
 			Assert.Equal("'" + Text(51) + "' " + Text(53) + " '" + Text(52) + "'", b.Text("LabelError"));
 			Search(b, new Dictionary<string, string> { ["DropDownListSearchField"] = "RequestTime", ["DropDownListSearchCondition"] = "=", ["TextBoxSearchValue"] = "10.03.2024" });
-			Assert.Equal(new[] { "J4 Beta" }, Rows(b, "DataGridReport").ConvertAll(r => r.Split('|')[1]));
+			Assert.Equal(new[] { "Rep Beta" }, Rows(b, "DataGridReport").ConvertAll(r => r.Split('|')[1]));
 		}
 
 		[Theory]
@@ -164,8 +164,8 @@ namespace LPWebFrontend.Tests
 		[InlineData("Keytype", "<>", "licence KEY", 3)]
 		[InlineData("tblHistory_Result", "=", "OK", 4)]
 		[InlineData("IsLocked", "like", "yes", 2)]
-		[InlineData("Customername", "like", "j4*ha", 2)]				// * is a wildcard, the text is found anywhere
-		[InlineData("Customername", "=", "J4 Beta", 1)]
+		[InlineData("Customername", "like", "rep*ha", 2)]				// * is a wildcard, the text is found anywhere
+		[InlineData("Customername", "=", "Rep Beta", 1)]
 		[InlineData("LicenceID", "=", "2a", 1)]						// hexadecimal, in any case
 		[InlineData("Tries", ">", "1", 2)]
 		public void FieldConditionsNarrowTheSearch(string field, string condition, string value, int rows)

@@ -7,8 +7,8 @@ using Xunit;
 namespace LPWebFrontend.Tests
 {
 	/// <summary>
-	/// View and Modify (J7) with the activation (J8) and request (J9) editors, on two activations of their own: J7-A (a
-	/// licence key, one request with an answer and an installation code) and J7-L (a licence with two checks and a move).
+	/// View and Modify with the activation and request editors, on two activations of their own: VM-A (a
+	/// licence key, one request with an answer and an installation code) and VM-L (a licence with two checks and a move).
 	/// </summary>
 	[Collection("site")]
 	public class ViewAndModifyTests
@@ -19,10 +19,10 @@ namespace LPWebFrontend.Tests
 		{
 			if (!seeded)
 			{
-				ReportTests.Activation("J7-A", "DemoProject", 1, 1, 1, "J7 Alpha", "4D", 1, "2024-05-01 10:00:00", 0);
-				ReportTests.Activation("J7-L", "OtherProject", 3, 0, 3, "J7 Lic", "5E", 4, "2024-05-02 10:00:00", 0, 4, "2024-05-03 10:00:00", 0, 5, "2024-05-04 10:00:00", 0);
-				Site.Execute("INSERT INTO tblAnswer (idxWASRequest, SentKey) SELECT idWASRequest, 'SENT-1' FROM tblWASRequest WHERE TheKey = 'J7-A'");
-				Site.Execute("INSERT INTO tblInstCode (idxWASRequest, Code, InstCode) SELECT idWASRequest, '1A2B', 'IC-9' FROM tblWASRequest WHERE TheKey = 'J7-A'");
+				ReportTests.Activation("VM-A", "DemoProject", 1, 1, 1, "VM Alpha", "4D", 1, "2024-05-01 10:00:00", 0);
+				ReportTests.Activation("VM-L", "OtherProject", 3, 0, 3, "VM Lic", "5E", 4, "2024-05-02 10:00:00", 0, 4, "2024-05-03 10:00:00", 0, 5, "2024-05-04 10:00:00", 0);
+				Site.Execute("INSERT INTO tblAnswer (idxWASRequest, SentKey) SELECT idWASRequest, 'SENT-1' FROM tblWASRequest WHERE TheKey = 'VM-A'");
+				Site.Execute("INSERT INTO tblInstCode (idxWASRequest, Code, InstCode) SELECT idWASRequest, '1A2B', 'IC-9' FROM tblWASRequest WHERE TheKey = 'VM-A'");
 				seeded = true;
 			}
 			Browser b = ReportTests.Login("vera");
@@ -53,23 +53,23 @@ namespace LPWebFrontend.Tests
 		[Fact]
 		public void ViewShowsTheUsersColumnsSearchesAndOpensTheEditors()
 		{
-			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "J7-" });
+			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "VM-" });
 			Assert.Equal(Text(76) + " (2)", b.Text("LabelGridHeader"));
 			string header = Regex.Match(b.Html, "class=\"View_Header\">.*?</tr>", RegexOptions.Singleline).Value;
 			foreach (int shown in new[] { 37, 39, 35, 70 })
 				Assert.Contains(">" + Text(shown) + "<", header);
 			foreach (int hidden in new[] { 85, 46, 36, 71 })
 				Assert.DoesNotContain(">" + Text(hidden) + "<", header);
-			Assert.Equal(new[] { "Edit|Licence|J7-L||3|4.5.2024 10:00:00|1.2.2024 08:00:00", "Edit|Licence key|J7-A||1|1.5.2024 10:00:00|1.2.2024 08:00:00" }, ReportTests.Rows(b, "DataGridViewAndModifyActivations"));
-			Assert.Matches("J7-A</td><td[^>]*><span[^>]*><input[^>]*checked", b.Html);	// Is Locked as a check box
+			Assert.Equal(new[] { "Edit|Licence|VM-L||3|4.5.2024 10:00:00|1.2.2024 08:00:00", "Edit|Licence key|VM-A||1|1.5.2024 10:00:00|1.2.2024 08:00:00" }, ReportTests.Rows(b, "DataGridViewAndModifyActivations"));
+			Assert.Matches("VM-A</td><td[^>]*><span[^>]*><input[^>]*checked", b.Html);	// Is Locked as a check box
 
 			b.Post(new Dictionary<string, string>(), "DataGridViewAndModifyActivations$ctl03$ctl00");
 			Assert.Equal(Text(123), b.Text("LabelViewHeader"));
-			Assert.Equal("J7-A", Value(b, "TextBoxTheKey"));
+			Assert.Equal("VM-A", Value(b, "TextBoxTheKey"));
 
 			b = View("requests", new Dictionary<string, string> { ["DropDownListSearchField"] = "Request_Requesttype", ["DropDownListSearchCondition"] = "=", ["TextBoxSearchValue"] = "licence check" });
 			Assert.Equal(Text(116) + " (2)", b.Text("LabelGridHeader"));
-			Assert.Equal(new[] { "Show|J7-L|J7 Lic|Licence check|OK", "Show|J7-L|J7 Lic|Licence check|OK" }, ReportTests.Rows(b, "DataGridViewAndModifyRequests"));
+			Assert.Equal(new[] { "Show|VM-L|VM Lic|Licence check|OK", "Show|VM-L|VM Lic|Licence check|OK" }, ReportTests.Rows(b, "DataGridViewAndModifyRequests"));
 			b.Post(new Dictionary<string, string>(), "DataGridViewAndModifyRequests$ctl02$ctl00");
 			Assert.Equal(Text(122), b.Text("LabelViewHeader"));
 			Assert.Equal("3.5.2024 10:00:00", Value(b, "TextBoxRequestTime"));
@@ -78,22 +78,22 @@ namespace LPWebFrontend.Tests
 		[Fact]
 		public void DateSearchForAnotherDayLeavesOutThatDay()
 		{
-			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "J7-", ["DropDownListSearchField"] = "RequestTime", ["DropDownListSearchCondition"] = "<>", ["TextBoxSearchValue"] = "04.05.2024" });
-			Assert.Equal(new[] { "Edit|Licence key|J7-A||1|1.5.2024 10:00:00|1.2.2024 08:00:00" }, ReportTests.Rows(b, "DataGridViewAndModifyActivations"));
+			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "VM-", ["DropDownListSearchField"] = "RequestTime", ["DropDownListSearchCondition"] = "<>", ["TextBoxSearchValue"] = "04.05.2024" });
+			Assert.Equal(new[] { "Edit|Licence key|VM-A||1|1.5.2024 10:00:00|1.2.2024 08:00:00" }, ReportTests.Rows(b, "DataGridViewAndModifyActivations"));
 		}
 
 		[Fact]
 		public void ActivationEditorSavesChecksItsEntriesAndGivesBackATry()
 		{
-			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "J7-L" });
+			Browser b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "VM-L" });
 			b.Post(new Dictionary<string, string>(), "DataGridViewAndModifyActivations$ctl02$ctl00");
 			Assert.Equal("3 " + Text(73), b.Text("LabelStatusCD"));
 			// the move on the second page of the checks and moves: its history entry goes, and one try comes back
 			b.Post(new Dictionary<string, string>(), "DataGridCheckDeactivate$ctl00$ctl01");
-			Assert.Equal(new[] { "Deactivate|OtherProject|J7 Lic||94|J7-L|Deactivation|4.5.2024 10:00:00|yes" }, ReportTests.Rows(b, "DataGridCheckDeactivate"));
+			Assert.Equal(new[] { "Deactivate|OtherProject|VM Lic||94|VM-L|Deactivation|4.5.2024 10:00:00|yes" }, ReportTests.Rows(b, "DataGridCheckDeactivate"));
 			b.Post(new Dictionary<string, string>(), "DataGridCheckDeactivate$ctl02$ctl00");
-			Assert.True(Is("J7-L", "Tries = 2"));
-			Assert.Equal(1, Site.Execute("UPDATE tblHistory SET Try = 0 WHERE Active = 0 AND idxWASRequest IN (SELECT idWASRequest FROM tblWASRequest WHERE TheKey = 'J7-L' AND Requesttype = 5)"));
+			Assert.True(Is("VM-L", "Tries = 2"));
+			Assert.Equal(1, Site.Execute("UPDATE tblHistory SET Try = 0 WHERE Active = 0 AND idxWASRequest IN (SELECT idWASRequest FROM tblWASRequest WHERE TheKey = 'VM-L' AND Requesttype = 5)"));
 
 			Save(b, "-1", "30");
 			Assert.Equal(LPWASLanguageCollection.getErrorText("english", "invalid.range", Text(36), "-1", "999999999"), b.Text("LabelError"));
@@ -101,12 +101,12 @@ namespace LPWebFrontend.Tests
 			Assert.Equal(LPWASLanguageCollection.getErrorText("english", "invalid.range", Text(71), "-1", "999999999"), b.Text("LabelError"));
 			Save(b, "5", "x");
 			Assert.Equal(LPWASLanguageCollection.getErrorText("english", "wrong.type", Text(71), Text(61)), b.Text("LabelError"));
-			Assert.True(Is("J7-L", "MaxTries = 3 AND CheckLicenceDays = 0 AND IsLocked = 0"));
+			Assert.True(Is("VM-L", "MaxTries = 3 AND CheckLicenceDays = 0 AND IsLocked = 0"));
 			Save(b, "7", "-1");
 			Assert.Equal(Text(26), b.Text("LabelViewHeader"));
-			Assert.True(Is("J7-L", "MaxTries = 7 AND CheckLicenceDays = -1 AND IsLocked = 1 AND ModifiedBy = 'vera' AND Modified IS NOT NULL"));
+			Assert.True(Is("VM-L", "MaxTries = 7 AND CheckLicenceDays = -1 AND IsLocked = 1 AND ModifiedBy = 'vera' AND Modified IS NOT NULL"));
 
-			b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "J7-L" });
+			b = View("activations", new Dictionary<string, string> { ["TextBoxEntryKey"] = "VM-L" });
 			b.Post(new Dictionary<string, string>(), "DataGridViewAndModifyActivations$ctl02$ctl00");
 			Assert.True(Checked(b, "CheckBoxIsLocked") && Checked(b, "CheckBoxCancelCheckLic"));
 			b.Post(new Dictionary<string, string> { ["ButtonCancel"] = "Cancel" });
@@ -121,9 +121,9 @@ namespace LPWebFrontend.Tests
 		[Fact]
 		public void RequestEditorShowsAnswersCodesAndItsActivation()
 		{
-			Browser b = View("requests", new Dictionary<string, string> { ["TextBoxCustomername"] = "J7 Alpha" });
+			Browser b = View("requests", new Dictionary<string, string> { ["TextBoxCustomername"] = "VM Alpha" });
 			b.Post(new Dictionary<string, string>(), "DataGridViewAndModifyRequests$ctl02$ctl00");
-			Assert.Equal(new[] { "J7 Alpha", "Manual activation", "1.5.2024 10:00:00", "OK", "77", "J7-A", "Licence key" },
+			Assert.Equal(new[] { "VM Alpha", "Manual activation", "1.5.2024 10:00:00", "OK", "77", "VM-A", "Licence key" },
 				Array.ConvertAll(new[] { "TextBoxCustomername", "TextBoxRequesttype", "TextBoxRequestTime", "TextBoxResult", "TextBoxLicenceID", "TextBoxEntrykey", "TextBoxKeytype" }, id => Value(b, id)));
 			Assert.Equal("1 " + Text(75), b.Text("LabelStatusAnswers"));
 			Assert.Equal(new[] { "SENT-1" }, ReportTests.Rows(b, "DataGridAnswers"));
@@ -132,9 +132,9 @@ namespace LPWebFrontend.Tests
 
 			b.Post(new Dictionary<string, string> { ["TextBoxMaxTries"] = "9", ["TextBoxCheckLicenceDays"] = "14", ["ButtonSave"] = "Save" });
 			Assert.Equal(Text(26), b.Text("LabelViewHeader"));
-			Assert.True(Is("J7-A", "MaxTries = 9 AND CheckLicenceDays = 14 AND IsLocked = 0 AND ModifiedBy = 'vera'"));
+			Assert.True(Is("VM-A", "MaxTries = 9 AND CheckLicenceDays = 14 AND IsLocked = 0 AND ModifiedBy = 'vera'"));
 
-			b = View("requests", new Dictionary<string, string> { ["TextBoxCustomername"] = "J7 Alpha" });
+			b = View("requests", new Dictionary<string, string> { ["TextBoxCustomername"] = "VM Alpha" });
 			b.Post(new Dictionary<string, string>(), "DataGridViewAndModifyRequests$ctl02$ctl00");
 			b.Post(new Dictionary<string, string> { ["ImageButtonActivation.x"] = "1", ["ImageButtonActivation.y"] = "1" });
 			Assert.Equal(Text(123), b.Text("LabelViewHeader"));
