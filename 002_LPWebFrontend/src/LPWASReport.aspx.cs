@@ -107,8 +107,7 @@ namespace LPWebFrontend
 		private string IntegrateSearchInSQL(string sql, string search)
 		{
 			LPWebFrontend.LogDebug("Report.IntegrateSearchInSQL called");
-			string retVal = lpwebfrontend.IntegrateSearchInSQL(sql, search);
-			return retVal;
+			return lpwebfrontend.IntegrateSearchInSQL(sql, search);
 		}
 
 		private void InitAttributes()
@@ -203,7 +202,7 @@ namespace LPWebFrontend
 			
 			switch (lpwebfrontend.iReport)
 			{
-				case 1:
+				case REPORT_ACTIVATIONS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_ACTIVATIONS");
 
 					if (DropDownListProjects.SelectedValue=="%")
@@ -229,7 +228,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 8:
+				case REPORT_REQUESTS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_REQUESTS");
 
 					if (DropDownListProjects.SelectedValue=="%")
@@ -261,7 +260,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 2:
+				case REPORT_ADRESS_LIST:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_ADRESS_LIST");
 					
 					columns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage,192), "CompanyName");
@@ -299,7 +298,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 3:
+				case REPORT_ERRONEOUS_ACTIVATIONS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_ERRONEOUS_ACTIVATIONS");
 
 					if (DropDownListProjects.SelectedValue=="%")
@@ -328,7 +327,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 9:
+				case REPORT_ERRONEOUS_REQUESTS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_ERRONEOUS_REQUESTS");
 					
 					if (DropDownListProjects.SelectedValue=="%")
@@ -360,7 +359,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 4:
+				case REPORT_LOCKED_LICENCES:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_LOCKED_LICENCES");
 					
 					if (DropDownListProjects.SelectedValue=="%")
@@ -390,7 +389,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 5:
+				case REPORT_LICENCE_VERIFICATION_CHECKS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_LICENCE_VERIFICATION_CHECKS");
 					
 					if (DropDownListProjects.SelectedValue=="%")
@@ -420,7 +419,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 6:
+				case REPORT_MOVED_LICENCES:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_MOVED_LICENCES");
 					
 					if (DropDownListProjects.SelectedValue=="%")
@@ -452,7 +451,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 7:
+				case REPORT_SUCCESSFUL_ACTIVATIONS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_SUCCESSFUL_ACTIVATIONS");
 
 					if (DropDownListProjects.SelectedValue=="%")
@@ -481,7 +480,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 10:
+				case REPORT_SUCCESSFUL_REQUESTS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_SUCCESSFUL_REQUESTS");
 					
 					if (DropDownListProjects.SelectedValue=="%")
@@ -513,7 +512,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 11:
+				case REPORT_REACTIVATIONS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_REACTIVATIONS");
 					
 					if (DropDownListProjects.SelectedValue=="%")
@@ -545,7 +544,7 @@ namespace LPWebFrontend
 					DataGridReport=dgReport.Fill(sSQL, true, lpwebfrontend.userloggedin.DateFormat);
 					Session.Add("DataGridReport", dgReport);
 					break;
-				case 12:
+				case REPORT_REUSED_ACTIVATIONS:
 					LPWebFrontend.LogDebug("Report.FillGrid REPORT_REUSED_ACTIVATIONS");
 
 					if (DropDownListProjects.SelectedValue=="%")
@@ -1406,51 +1405,51 @@ namespace LPWebFrontend
 			SetReportFilter();
 			switch (lpwebfrontend.iReport)
 			{
-				case 1:
+				case REPORT_ACTIVATIONS:
 					sSQL = IntegrateSearchInSQL(sActivationsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 8:
+				case REPORT_REQUESTS:
 					sSQL = IntegrateSearchInSQL(sRequestsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 2:
+				case REPORT_ADRESS_LIST:
 					sSQL = IntegrateSearchInSQL(sAddressListSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 3:
+				case REPORT_ERRONEOUS_ACTIVATIONS:
 					sSQL = IntegrateSearchInSQL(sErroneousActivationsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 9:
+				case REPORT_ERRONEOUS_REQUESTS:
 					sSQL = IntegrateSearchInSQL(sErroneousRequestsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 5:
+				case REPORT_LICENCE_VERIFICATION_CHECKS:
 					sSQL = IntegrateSearchInSQL(sLicenceVerificationChecksSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 4:
+				case REPORT_LOCKED_LICENCES:
 					sSQL = IntegrateSearchInSQL(sLockedLicencesSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 6:
+				case REPORT_MOVED_LICENCES:
 					sSQL = IntegrateSearchInSQL(sMovedLicencesSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 7:
+				case REPORT_SUCCESSFUL_ACTIVATIONS:
 					sSQL = IntegrateSearchInSQL(sSuccessfulActivationsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 10:
+				case REPORT_SUCCESSFUL_REQUESTS:
 					sSQL = IntegrateSearchInSQL(sSuccessfulRequestsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 11:
+				case REPORT_REACTIVATIONS:
 					sSQL = IntegrateSearchInSQL(sReactivationsSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
-				case 12:
+				case REPORT_REUSED_ACTIVATIONS:
 					sSQL = IntegrateSearchInSQL(sReusedKeysSQL, sSearchCondition);
 					dgReport.Fill(DataGridReport, sSQL, false, lpwebfrontend.userloggedin.DateFormat);
 					break;
@@ -1462,7 +1461,7 @@ namespace LPWebFrontend
 			lpwebfrontend.dsReport=dgReport != null ? dgReport.GridData : null;
 			
 			if (lpwebfrontend.iReport != REPORT_NO)
-				LabelGridHeader.Text=ReportName + " (" + ((DataTable)dgReport.GridData.Tables[0]).Rows.Count + ")";
+				LabelGridHeader.Text=ReportName + " (" + dgReport.GridData.Tables[0].Rows.Count + ")";
 		}
 
 		private void LinkButtonLogout_Click(object sender, System.EventArgs e)
