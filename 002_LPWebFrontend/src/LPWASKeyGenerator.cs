@@ -50,12 +50,12 @@ namespace LPWebFrontend
 					||(this.sRequesttype.Trim() == "2"))
 				{
 					request.Modulename  = LPWebFrontend.ValidateString(this.sModuleID);
-					request.Requesttype = 2;
+					request.Requesttype = LPRequestType.MODULE_ACTIVATION;
 				}
 				else 
 				{
 					request.Modulename  = "";
-					request.Requesttype = 1;
+					request.Requesttype = LPRequestType.MANUAL_ACTIVATION;
 				}
 
 				lpwebservice = new LicenceProtectorASPNetWebService();
@@ -108,8 +108,7 @@ namespace LPWebFrontend
 		{
 			LPWebFrontend.LogDebug("ManReqs.PrepareKeys called");
 			String retvalue	= "";
-			String splitkey = keys;
-			String[] usekeys = splitkey.Split(';');
+			String[] usekeys = keys.Split(';');
 			if(SWUtil.isStrYes(this.sAllKeys))
 			{
 				for(int i = 0; i < usekeys.Length; i=i+2)

@@ -166,8 +166,7 @@ namespace LPWebFrontend
         {
             LPWebFrontend.LogDebug("ManReqs.PrepareKeys called");
             string sResult = "";
-            string sRest = keys;
-            string[] sValues = sRest.Split(';');
+            string[] sValues = keys.Split(';');
             for (int i=0; i<sValues.Length; i+=2)
                 if (sValues.GetValue(i).ToString() != "")
                 {
