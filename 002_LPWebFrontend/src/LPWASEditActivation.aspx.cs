@@ -390,7 +390,6 @@ namespace LPWebFrontend
 		{
 			LPWebFrontend.LogDebug("EditActs.FillGrids called");
 			clDataGridColumns		dgNewColumns;
-			string					sSQL= "";
 
 			dgEditActsCheckDeact				= new clDataGrid(DataGridCheckDeactivate, new SqlConnection(ConfigurationSettings.AppSettings["db"]));
 			dgEditActsCheckDeact.ModifyData_SourceXML = Server.MapPath("pagecontent/WelnoRioModifyData.xml");
@@ -418,8 +417,7 @@ namespace LPWebFrontend
 
 			dgEditActsCheckDeact.DataGridColumns	= dgNewColumns;
 
-			sSQL = this.sCheckDeactSQL;
-			DataGridCheckDeactivate = dgEditActsCheckDeact.Fill(sSQL, lpwebfrontend.userloggedin.DateFormat);
+			DataGridCheckDeactivate = dgEditActsCheckDeact.Fill(this.sCheckDeactSQL, lpwebfrontend.userloggedin.DateFormat);
 
 			// When there are no rows, the label, rule and grid rows of the section are hidden.
 			if (dgEditActsCheckDeact.RowCount > 0)
@@ -475,10 +473,9 @@ namespace LPWebFrontend
 
 			dgEditActsRequests.DataGridColumns	= dgNewColumns;
 
-			sSQL = this.sRequestSQL;
 			// The returned grid replaces the field, so the styling below applies to the filled
 			// grid.
-			DataGridRequests = dgEditActsRequests.Fill(sSQL, lpwebfrontend.userloggedin.DateFormat);
+			DataGridRequests = dgEditActsRequests.Fill(this.sRequestSQL, lpwebfrontend.userloggedin.DateFormat);
 
 			if (dgEditActsRequests.RowCount > 0)
 			{

@@ -313,10 +313,9 @@ namespace LPWebFrontend
 			dgEditReqAnswers.PrimaryKeys.Add( "idAnswer", false );
 			dgEditReqAnswers.DataGridColumns = dgEditReqAnswersColumns;
 
-			string sSearchPhrase = sAnswersSQL;
 			// Fill returns the grid control it bound, and the field is replaced with it, so later
 			// style settings apply to the bound control.
-			DataGridAnswers = dgEditReqAnswers.Fill( sSearchPhrase, lpwebfrontend.userloggedin.DateFormat );
+			DataGridAnswers = dgEditReqAnswers.Fill( sAnswersSQL, lpwebfrontend.userloggedin.DateFormat );
 
 			// A section with no rows hides its label, separator line and grid rows together, so no
 			// empty header is shown.
@@ -350,8 +349,7 @@ namespace LPWebFrontend
 			dgEditReqInstCodes.PrimaryKeys.Add( "idInstCode", false );
 			dgEditReqInstCodes.DataGridColumns = dgEditReqInstCodesColumns;
 
-			sSearchPhrase = sInstCodesSQL;
-			DataGridInstCodes = dgEditReqInstCodes.Fill( sSearchPhrase, lpwebfrontend.userloggedin.DateFormat );
+			DataGridInstCodes = dgEditReqInstCodes.Fill( sInstCodesSQL, lpwebfrontend.userloggedin.DateFormat );
 
 			if ( dgEditReqInstCodes.RowCount > 0 )
 			{

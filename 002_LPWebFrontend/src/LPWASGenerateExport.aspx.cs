@@ -101,9 +101,8 @@ namespace LPWebFrontend
 					exportpathLinkpart =  exportpathLinkpart + "Reportexport_" + Session["Username"].ToString() + ".csv";
 					exportpathAbosolutep = exportpath + "Reportexport_" + Session["Username"].ToString() + ".csv";
 
-					DataSet ds = lpwebfrontend.dsReport;
 					// ### Modify Dataset for Export ### 
-					lpwebfrontend.Export(lpwebfrontend.GetUpdatedDataSet(ds, Server.MapPath("../pagecontent/WelnoRioModifyData.xml")), exportpathAbosolutep);
+					lpwebfrontend.Export(lpwebfrontend.GetUpdatedDataSet(lpwebfrontend.dsReport, Server.MapPath("../pagecontent/WelnoRioModifyData.xml")), exportpathAbosolutep);
 					tLink = exportpathLinkpart;					
 				}
 				else

@@ -133,11 +133,10 @@ namespace LPWebFrontend
 			// appended.
 			string letzt = "" + ExportFilePath[ExportFilePath.Length-1];
 			string errorcsv = "";
-			string extPath = ExportFilePath;
 			// The error-file link is built from the folder name of the export path. For
 			// "C:\web\export\" the fragments are "C:", "web", "export" and "", so Length-2 gives
 			// "export" and the link becomes "export/errors.csv".
-			string[] extPathFragment = extPath.Split('\\');
+			string[] extPathFragment = ExportFilePath.Split('\\');
 			string extPathFinal = extPathFragment.GetValue(extPathFragment.Length-2).ToString();
 			// A doubled trailing backslash leaves the second-to-last fragment empty too, so the
 			// folder name is one step further back.

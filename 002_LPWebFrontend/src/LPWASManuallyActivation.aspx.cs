@@ -490,7 +490,7 @@ namespace LPWebFrontend
                         // outside the Int32 range. For example, "3000000000" fails, while "-5" and
                         // "0" pass. The parsed value is discarded; AddValueParameters parses the
                         // text again when inserting.
-                        int checkMaxTries = Convert.ToInt32(TextBoxMaxTries.Text, 10);
+                        Convert.ToInt32(TextBoxMaxTries.Text, 10);
                         LPWebFrontend.LogDebug("ManActs: MaxTries is correct");
                     }
                 }
@@ -516,7 +516,7 @@ namespace LPWebFrontend
                 {
                     if (TextBoxCheckLicenceDays.Text != "")
                     {
-                        int checkCheckLicenceDays = Convert.ToInt32(TextBoxCheckLicenceDays.Text, 10);
+                        Convert.ToInt32(TextBoxCheckLicenceDays.Text, 10);
                         LPWebFrontend.LogDebug("ManActs: CheckLicenceDays is correct");
                     }
                 }

@@ -112,8 +112,7 @@ namespace LPWebFrontend
         private string IntegrateSearchInSQL(string sql, string search)
         {
             LPWebFrontend.LogDebug("VnM.IntegrateSearchInSQL called");
-            string cReturn = this.lpwebfrontend.IntegrateSearchInSQL(sql, search);
-            return cReturn;
+            return this.lpwebfrontend.IntegrateSearchInSQL(sql, search);
         }
 
         private void SetSelectedItemID(int iIndex)
@@ -403,8 +402,6 @@ namespace LPWebFrontend
                 this.DropDownListSearchField.Items.Add(itm);
                 for (int i=0; i<aActivationFields.Count; i++)
                 {
-                    string dbfld = this.lpwebfrontend.GetDBFieldName(aActivationFields[i].ToString(), "tblWASActivation").ToLower();                    
-
                     itm = new ListItem();
                     itm.Value = "Activation_"+this.lpwebfrontend.GetDBFieldName(aActivationFields[i].ToString(), "tblWASActivation");
                     itm.Text = aActivationFields[i].ToString();
@@ -422,8 +419,6 @@ namespace LPWebFrontend
                     this.DropDownListSearchField.Items.Add(itm);
                     for (int i=0; i<aRequestFields.Count; i++)
                     {
-                        string dbfld = this.lpwebfrontend.GetDBFieldName(aRequestFields[i].ToString(), "tblWASRequest").ToLower();
-                    
                         itm = new ListItem();
                         itm.Value = "Request_"+this.lpwebfrontend.GetDBFieldName(aRequestFields[i].ToString(), "tblWASRequest");
                         itm.Text = aRequestFields[i].ToString();
@@ -1067,7 +1062,6 @@ namespace LPWebFrontend
 					break;
 				}
 			}
-			this.lpwebfrontend.sSearchCondition = this.lpwebfrontend.sSearchCondition;
         }
 
         private void LinkButtonLogout_Click(object sender, System.EventArgs e)
