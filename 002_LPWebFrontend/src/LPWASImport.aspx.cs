@@ -162,18 +162,18 @@ namespace LPWebFrontend
 					{
 						bool keyexist = false;
 						bool moduleexist = false;
-						string allFields = "";
-						string allFieldsAsValues = "";
+						string values = "";
+						string columns = "";
 						string joinQuery = "";
 						string projectname = DropDownListProjects.SelectedValue;
 						long keytype = 0;
 						// A missing session entry throws here and is reported by the outer catch.
 						string sAktUser = Session["Username"].ToString();
 						ArrayList Sql = new ArrayList();
-						ArrayList SummarFileEntry = new ArrayList();
+						ArrayList DuplicateChecks = new ArrayList();
 						ArrayList Fields = new ArrayList();
 						ArrayList Dropped = new ArrayList();
-						bool firstLine = false;
+						bool headerRead = false;
 						LabelError.Visible = false;
 
 						//Lizenzen anlegen ? !! (Lizenzverwaltung) --> dann wird keytype auf 2 gesetzt
@@ -210,21 +210,21 @@ namespace LPWebFrontend
 						while ((words = reader.GetCSVLine()) != null) 
 						{
 							// Each line is kept in summarentry. Index 0 is the header, so data row
-							// n sits at index n+1 there but at index n in Sql and SummarFileEntry.
+							// n sits at index n+1 there but at index n in Sql and DuplicateChecks.
 							summarentry.Add(words.GetValue(0).ToString());
 							// The reader returns the whole line in the first cell. Columns are
 							// separated by semicolons.
-							String [] words2 = words.GetValue(0).ToString().Split(';');
-							if (firstLine == true) 
+							String [] cells = words.GetValue(0).ToString().Split(';');
+							if (headerRead == true) 
 							{   //safe a sql request in array sql and summary informationen 
-								ArrayList row = new ArrayList(words2);
+								ArrayList row = new ArrayList(cells);
 								for (int i = Dropped.Count - 1; i >= 0; i--)
 									if ((int)Dropped[i] < row.Count) row.RemoveAt((int)Dropped[i]);
-								words2 = (String[])row.ToArray(typeof(String));
+								cells = (String[])row.ToArray(typeof(String));
 								string errString = "";
-								for (int i = 0; i < words2.GetLength(0); i++) 
+								for (int i = 0; i < cells.GetLength(0); i++) 
 								{
-									if (allFields != "") allFields = allFields + ", ";
+									if (values != "") values = values + ", ";
 									// Fields is built from the header, so the column position
 									// picks the validation rule for that value.
 									string aktField = Fields[i].ToString();	
@@ -233,42 +233,42 @@ namespace LPWebFrontend
 										case "entrykey":
 											// keyexist turns true if any row has a key, not only
 											// this one.
-											if (words2.GetValue(i).ToString() != "") keyexist = true;
+											if (cells.GetValue(i).ToString() != "") keyexist = true;
 											else errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "specify.field", aktField) + " ";
 											if (joinQuery != "") joinQuery = joinQuery + " and ";
-											joinQuery = joinQuery + "EntryKey = '" + SqlQuote(words2.GetValue(i).ToString()) + "'";
-											allFields = allFields + "'" + SqlQuote(words2.GetValue(i).ToString()) + "'";
-											if (words2.GetValue(i).ToString().Length > 255) errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "too.long", aktField, "255") + " ";
+											joinQuery = joinQuery + "EntryKey = '" + SqlQuote(cells.GetValue(i).ToString()) + "'";
+											values = values + "'" + SqlQuote(cells.GetValue(i).ToString()) + "'";
+											if (cells.GetValue(i).ToString().Length > 255) errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "too.long", aktField, "255") + " ";
 											break;
 										case "moduleid":
 										case "externalgroup":
 										case "externalid":
 											// moduleexist turns true if any row has a ModuleID.
-											if ((aktField.ToLower() == "moduleid") && (words2.GetValue(i).ToString() != "")) moduleexist = true;
-											if (words2.GetValue(i).ToString().Length > 50) errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "too.long", aktField, "50") + " ";
-											allFields = allFields + "'" + SqlQuote(words2.GetValue(i).ToString()) + "'";
+											if ((aktField.ToLower() == "moduleid") && (cells.GetValue(i).ToString() != "")) moduleexist = true;
+											if (cells.GetValue(i).ToString().Length > 50) errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "too.long", aktField, "50") + " ";
+											values = values + "'" + SqlQuote(cells.GetValue(i).ToString()) + "'";
 											break;
 										case "islocked":
 											// Unrecognised values still write 0, but errString
 											// then keeps the row out of the inserts.
 											int locked = 0; // setting bool vlaue
-											if (SWUtil.isStrYes(words2.GetValue(i).ToString())) locked = 1;
-											else if (SWUtil.isStrNo(words2.GetValue(i).ToString())) locked = 0;
+											if (SWUtil.isStrYes(cells.GetValue(i).ToString())) locked = 1;
+											else if (SWUtil.isStrNo(cells.GetValue(i).ToString())) locked = 0;
 											else errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "wrong.type", aktField, LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 60 )) + " ";
-											allFields += locked;
+											values += locked;
 											break;
 										case "maxtries":
 										case "checklicencedays":
-											if (words2.GetValue(i).ToString().Length > 4) errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "too.long", aktField, "4") + " ";
+											if (cells.GetValue(i).ToString().Length > 4) errString = errString + LPWASLanguageCollection.getErrorText(lpwebfrontend.sLanguage, "too.long", aktField, "4") + " ";
 
-											allFields += SqlNumber(words2.GetValue(i).ToString());
+											values += SqlNumber(cells.GetValue(i).ToString());
 											break;
 										// Values under unknown header columns reject the row.
 										// Empty values are ignored.
 										default:
 											// The column is not in the INSERT list, so the separator just added is taken off again.
-											if (allFields != "") allFields = allFields.Substring(0, allFields.Length - 2);
-											if (words2.GetValue(i).ToString() != "") 
+											if (values != "") values = values.Substring(0, values.Length - 2);
+											if (cells.GetValue(i).ToString() != "") 
 											{
 												errString = errString + LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 153) + " ";
 												LabelError.Text = LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 153);
@@ -279,48 +279,48 @@ namespace LPWebFrontend
 								}
 								// Project and key type are appended last, matching the ",
 								// Projectname, KeyType" suffix of the column list.
-								allFields = allFields + ", '" + SqlQuote(projectname) + "', " + keytype;
+								values = values + ", '" + SqlQuote(projectname) + "', " + keytype;
 								// The duplicate check uses only EntryKey.
-								SummarFileEntry.Add("SELECT * FROM tblWASActivation WHERE " + joinQuery);
+								DuplicateChecks.Add("SELECT * FROM tblWASActivation WHERE " + joinQuery);
 								// Reset per row, because each row has its own key.
 								joinQuery = "";
 								if (errString == "") 
 								{ 
-									Sql.Add("INSERT INTO tblWASActivation (" + allFieldsAsValues + ", Tries, Created, CreatedBy) VALUES (" + allFields + ", 0, getdate(), '" + SqlQuote(sAktUser) + "')");
+									Sql.Add("INSERT INTO tblWASActivation (" + columns + ", Tries, Created, CreatedBy) VALUES (" + values + ", 0, getdate(), '" + SqlQuote(sAktUser) + "')");
 								}
 								else //--- error occured to add error messages to file  
 								{
-									// An empty placeholder keeps Sql aligned with SummarFileEntry
+									// An empty placeholder keeps Sql aligned with DuplicateChecks
 									// and summarentry for rejected rows.
 									Sql.Add("");
 									fileentry.Add(words.GetValue(0).ToString() + ";" + errString);
 								}
 
-								allFields = "";
+								values = "";
 							} 
 							else 
 							{ //first import csv line
 								// ProjectName and KeyType columns in the file are dropped, here and
 								// from every data row. They always come from the page selection instead.
-								for (int i = 0; i < words2.GetLength(0); i++) 
-									if ((words2.GetValue(i).ToString().ToLower() != "projectname") && (words2.GetValue(i).ToString().ToLower() != "keytype"))
+								for (int i = 0; i < cells.GetLength(0); i++) 
+									if ((cells.GetValue(i).ToString().ToLower() != "projectname") && (cells.GetValue(i).ToString().ToLower() != "keytype"))
 								{
 									// Unknown columns stay out of the column list; their values are only checked.
-									if (Array.IndexOf(ImportColumns, words2.GetValue(i).ToString().ToLower()) != -1)
+									if (Array.IndexOf(ImportColumns, cells.GetValue(i).ToString().ToLower()) != -1)
 									{
-										if (allFieldsAsValues != "") allFieldsAsValues = allFieldsAsValues + ", ";
-										allFieldsAsValues += SqlName(words2.GetValue(i).ToString());
+										if (columns != "") columns = columns + ", ";
+										columns += SqlName(cells.GetValue(i).ToString());
 									}
-									Fields.Add(words2.GetValue(i).ToString());
+									Fields.Add(cells.GetValue(i).ToString());
 								}
 									else Dropped.Add(i);
-								allFieldsAsValues += ", Projectname, KeyType";
+								columns += ", Projectname, KeyType";
 								Fields.Add("Projectname");
 								Fields.Add("KeyType");
 							}
 							// Set after every line, so only the very first line is treated as the
 							// header.
-							firstLine = true;
+							headerRead = true;
 						}
 						reader.Dispose();
 						//---
@@ -340,7 +340,7 @@ namespace LPWebFrontend
 								// their error entry is already in fileentry.
 								for (int i = 0; i < Sql.Count; i++) 
 								{				
-									string select = SummarFileEntry[i].ToString();
+									string select = DuplicateChecks[i].ToString();
 									SqlDataAdapter adapter = new SqlDataAdapter(select, connection);
 									DataSet ds = new DataSet();
 									// The adapter opens and closes the connection itself for the
