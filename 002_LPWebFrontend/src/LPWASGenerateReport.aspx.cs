@@ -77,32 +77,30 @@ namespace LPWebFrontend
             try
             {
                 // "reportpath" holds both the .rep templates and the generated PDFs. If the
-                // setting is empty, sDB[sDB.Length-1] throws and the catch block below reports it.
-                string sDB = ConfigurationSettings.AppSettings["reportpath"];
-                string path = "";
+                // setting is empty, path[path.Length-1] throws and the catch block below reports it.
+                string path = ConfigurationSettings.AppSettings["reportpath"];
                 // A trailing backslash is forced so that file names can be appended directly. For
                 // example, "C:\web\reports" becomes "C:\web\reports\".
-                string lastLetter = "" + sDB[sDB.Length-1];
+                string lastLetter = "" + path[path.Length-1];
                 if(lastLetter != "\\")
-                    sDB = sDB + "\\";
+                    path = path + "\\";
 
                 // Takes the last folder name as the web-relative prefix. "C:\web\reports\" splits
                 // into {"C:","web","reports",""}, so Length-2 gives "reports".
-                string[] strarray = sDB.Split('\\');
-                string tmp1 = strarray.GetValue(strarray.Length -2).ToString();
+                string[] strarray = path.Split('\\');
+                string link = strarray.GetValue(strarray.Length -2).ToString();
                 // A setting that already ended in a double backslash leaves an extra empty element
                 // at Length-2. In that case the element one further back is used.
-                if(tmp1 == "")
-                    tmp1 = strarray.GetValue(strarray.Length -3).ToString();
+                if(link == "")
+                    link = strarray.GetValue(strarray.Length -3).ToString();
 
                 // The file name is the report name plus the login name, so each user has one file
                 // per report. A new run overwrites that user's previous PDF of the same report.
-                string username = this.lpwebfrontend.sReportName+"_"+Session["Username"].ToString()+".pdf";
-                // tmp1 uses a forward slash because it is returned to the browser as a URL-style
-                // path. The file on disk uses path+username instead.
-                tmp1 = tmp1+"/"+username;
+                string filename = this.lpwebfrontend.sReportName+"_"+Session["Username"].ToString()+".pdf";
+                // link uses a forward slash because it is returned to the browser as a URL-style
+                // path. The file on disk uses path+filename instead.
+                link = link+"/"+filename;
 
-                path = sDB;
                 string sSQL = "";
 
                 Report report = new Report();
@@ -149,7 +147,7 @@ namespace LPWebFrontend
                         // closed connection itself and closes it again afterwards.
                         SqlConnection conn = new SqlConnection(sConn);
                         // datasource...
-                        DataSet ds2 = this.lpwebfrontend.dsReport;
+                        DataSet dsReport = this.lpwebfrontend.dsReport;
                         // These output switches are set before any area is filled. The template is
                         // rendered straight to a file, with no preview, HTML pages or printing.
                         report.setDHTMLActive(false);
@@ -182,46 +180,46 @@ namespace LPWebFrontend
                         // only the common header filled.
                         if(sReportPath == path + "ReportSuccErrMoved.rep")
                         {
-                            report = this.ReportSuccErrMoved(report, ds2);
+                            report = this.ReportSuccErrMoved(report, dsReport);
                         }
                         else if(sReportPath == path + "ReportLoLicsLicVerChk.rep")
                         {
                             // The same template serves two reports, and the flag records which
                             // localized name picked it.
                             if(this.lpwebfrontend.sReportName.ToLower() == LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 128).ToLower())
-                                report = this.ReportLoLicsLicVerChk(report, ds2, true);
+                                report = this.ReportLoLicsLicVerChk(report, dsReport, true);
                             else
-                                report = this.ReportLoLicsLicVerChk(report, ds2, false);
+                                report = this.ReportLoLicsLicVerChk(report, dsReport, false);
                         }
                         else if(sReportPath == path + "ReportRequests.rep")
                         {
-                            report = this.ReportRequests(report, ds2);
+                            report = this.ReportRequests(report, dsReport);
                         }
                         else if(sReportPath == path + "ReportActivations.rep")
                         {
-                            report = this.ReportActivations(report, ds2);
+                            report = this.ReportActivations(report, dsReport);
                         }
                         else if(sReportPath == path + "ReportAddressList.rep")
                         {
-                            report = this.ReportAddressList(report, ds2);
+                            report = this.ReportAddressList(report, dsReport);
                         }
 
                         // endReport closes the layout. It must come before exportPDF, otherwise
                         // the last page is not finished.
                         report.endReport();
                         System.DateTime dtStart = System.DateTime.Now;
-                        report.exportPDF(path+username);
+                        report.exportPDF(path+filename);
                         System.DateTime dtEnd = System.DateTime.Now;
                         // Whole seconds, so any export shorter than one second truncates to 0. It
                         // is raised to 1 so the rows-per-second division cannot divide by zero.
                         // For example, 500 rows in 0.4 s logs "1 seconds, rows per second 500".
                         int iTimeSpan = (int)(dtEnd - dtStart).TotalSeconds;
                         if(iTimeSpan <= 0) iTimeSpan = 1;
-                        LPWebFrontend.LogDebug("REPORT: generated " + ds2.Tables[0].Rows.Count + " rows in " + 
-                            iTimeSpan + " seconds, rows per second " + ds2.Tables[0].Rows.Count/iTimeSpan);
+                        LPWebFrontend.LogDebug("REPORT: generated " + dsReport.Tables[0].Rows.Count + " rows in " + 
+                            iTimeSpan + " seconds, rows per second " + dsReport.Tables[0].Rows.Count/iTimeSpan);
                         // The browser path is returned only after the export succeeded. All other
                         // paths leave sPath as "".
-                        sPath = tmp1;
+                        sPath = link;
                     }
                     else
                     {
@@ -313,7 +311,7 @@ namespace LPWebFrontend
 
             ///////////////////////////////////////////////////////////////////////////////
             // find columns
-            int icompanyname = 0; int ilastname = 0; int ifirstname = 0; int ifirmtype = 0; 
+            int icompanyname = 0; int ilastname = 0; int ifirstname = 0; int isalutation = 0; 
             int iacademictitle = 0; int ijobtitle = 0; int istreetaddress1 = 0; int istreetaddress2 = 0; int izip = 0; 
             int icity = 0; int istate = 0; int icountry = 0; int iphone1 = 0; int iphone2 = 0;
             int ilanguage = 0; int iwebaddress = 0; int inews_1 = 0; int inews_2 = 0; int inews_3 = 0;
@@ -332,10 +330,10 @@ namespace LPWebFrontend
                                         ilastname = icol; break;
                                 case "firstname":
                                         ifirstname = icol; break;
-                                // The "salutation" column is stored in ifirmtype, which feeds
+                                // The "salutation" column is stored in isalutation, which feeds
                                 // TSalutation.
                                 case "salutation":
-                                        ifirmtype = icol; break;
+                                        isalutation = icol; break;
                                 case "academictitle":
                                         iacademictitle = icol; break;
                                 case "jobtitle":
@@ -403,7 +401,7 @@ namespace LPWebFrontend
                 d1.getItemByName("TCompanyName").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(icompanyname).ToString());
                 d2.getItemByName("TLastName").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(ilastname).ToString());
                 d1.getItemByName("TFirstName").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(ifirstname).ToString());
-                d1.getItemByName("TSalutation").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(ifirmtype).ToString());
+                d1.getItemByName("TSalutation").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(isalutation).ToString());
                 d1.getItemByName("TAcademicTitle").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(iacademictitle).ToString());
                 d2.getItemByName("TJobTitle").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(ijobtitle).ToString());
                 d1.getItemByName("TStreetAddress1").setruntimeValue(ds.Tables[0].Rows[irow].ItemArray.GetValue(istreetaddress1).ToString());
