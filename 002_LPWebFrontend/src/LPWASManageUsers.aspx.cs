@@ -53,8 +53,8 @@ namespace LPWebFrontend
 			lpwebfrontend = (LPWebFrontend) Session["LPWebFrontend"];
 			LabelError.Visible = false;
 			LabelError.Text = "";
-			// logged in yet?
-			bool UserIsLoggedIn = true;
+			// may the user open this page?
+			bool bAccess = true;
 			// Any failure reading the session, such as a missing Username or LPWebFrontend entry,
 			// is treated as a session timeout.
 			try
@@ -64,7 +64,7 @@ namespace LPWebFrontend
 					Server.Transfer("Login.aspx?timeout=true");
 					// Userlevel has no rights to this tool
 				else if(!lpwebfrontend.userloggedin.IsAdmininstrator)
-					UserIsLoggedIn = false;
+					bAccess = false;
 				else// yes. user is logged in.
 					LabelUsernameMenu.Text = Session["Username"].ToString();
 			}
@@ -100,7 +100,7 @@ namespace LPWebFrontend
 
 			// Only administrators get the grid; all others are sent to the tools page with access
 			// denied.
-			if(UserIsLoggedIn)
+			if(bAccess)
 			{
 				if(!IsPostBack)
 				{

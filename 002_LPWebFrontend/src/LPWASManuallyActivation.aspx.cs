@@ -320,10 +320,10 @@ namespace LPWebFrontend
                 {
                     // A positive result is reported to the user with its result text. Loading
                     // still continues with whatever projects were read.
-                    int ok = lpwebfrontend.projects.readFromXML(System.Configuration.ConfigurationSettings.AppSettings["licprotectorwsconfig"]);
-                    if (ok > 0)
+                    int iRet = lpwebfrontend.projects.readFromXML(System.Configuration.ConfigurationSettings.AppSettings["licprotectorwsconfig"]);
+                    if (iRet > 0)
                     {
-                        LabelError.Text = LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 303) + " " + LPWebFrontend.GetRequestResultString(ok.ToString(), 0);
+                        LabelError.Text = LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 303) + " " + LPWebFrontend.GetRequestResultString(iRet.ToString(), 0);
                         LabelError.Visible = true;
                     }
                 }

@@ -207,7 +207,7 @@ namespace LPWebFrontend
                 LpWeb.WebProject wp = lpwebfrontend.projects.getProject(project);
                 string modulenumbers = "";
                 string modulenames = "";
-                string separator = "";
+                string instcodetypes = "";
                 string sModname;
                 string sNewResponse = "";
                 for (int i=0; i < wp.Modules.Count; i++)
@@ -231,17 +231,17 @@ namespace LPWebFrontend
                 DropDownListInstCodeType = lpwebfrontend.ddlInstCodeTypes;
                 DropDownListInstCodeType.Items.Clear();
                 // "0" always comes first, to match the fixed first item that FillCombos adds.
-                separator = "0";
+                instcodetypes = "0";
                 DropDownListInstCodeType.Items.Add("0");
                 for (int i=0; i < wp.InstCodes.Count; i++)
                 {
-                    separator = separator+";"+wp.InstCodes[i].ToString();
+                    instcodetypes = instcodetypes+";"+wp.InstCodes[i].ToString();
                     // The session list holds the same items as the client, the leading "0" too.
                     DropDownListInstCodeType.Items.Add(wp.InstCodes[i].ToString());
                 }
 
                 // add InstCode types
-                sNewResponse = sNewResponse+"#"+separator;
+                sNewResponse = sNewResponse+"#"+instcodetypes;
 
                 return sNewResponse;
             } 

@@ -65,7 +65,7 @@ namespace LPWebFrontend
 		private string CreateXML(string link)
 		{
 			LPWebFrontend.LogDebug("Tools.CreateXML called");
-			string sQLFileText = "";
+			string sXMLFile = "";
 			string sXMLPath = "";
 			int iHeader;
 			int iText;
@@ -97,13 +97,13 @@ namespace LPWebFrontend
 						
 			}
 			
-			sQLFileText = lpwebfrontend.ApplicationPath + "/pagecontent/InfoBox/";
+			sXMLFile = lpwebfrontend.ApplicationPath + "/pagecontent/InfoBox/";
 			sXMLPath = "pagecontent/InfoBox/";
 
-			sQLFileText = Server.MapPath(sQLFileText) + lpwebfrontend.userloggedin.Username + "_" + link + ".xml";
+			sXMLFile = Server.MapPath(sXMLFile) + lpwebfrontend.userloggedin.Username + "_" + link + ".xml";
 			sXMLPath = sXMLPath + lpwebfrontend.userloggedin.Username + "_" + link + ".xml";
 
-			StreamWriter s = new StreamWriter(sQLFileText, false);
+			StreamWriter s = new StreamWriter(sXMLFile, false);
 			s.Write("<?xml version='1.0' encoding='utf-8' ?>");
 			s.WriteLine("<InfoBoxes>");
 			s.WriteLine("<InfoBox>");

@@ -92,7 +92,7 @@ namespace LPWebFrontend {
 			LPWebFrontend.LogAction("Login called for User: " + TextBoxUsername.Text);
 
 			string userTable = "tblUser";
-			bool redirected = true;
+			bool notRedirected = true;
 			Session.Add("LPWebFrontend", lpwebfrontend);
 			if(LPWebFrontend.IsValidString(TextBoxUsername.Text) && LPWebFrontend.IsValidString(TextBoxPassword.Text))
 			{
@@ -140,7 +140,7 @@ namespace LPWebFrontend {
 								Server.Transfer("LPWASChangePassword.aspx");	
 							}else{
 								lpwebfrontend.IsPasswordRequired = false;
-								redirected = false;
+								notRedirected = false;
 								Response.Redirect("LPWASReports.aspx");
 							}
 						}else{
@@ -158,7 +158,7 @@ namespace LPWebFrontend {
 					}
 				}catch(Exception ex)
 				{
-					if(redirected) {	// Do not show exception when redirected!!!! 
+					if(notRedirected) {	// Do not show exception when redirected!!!! 
 						LPWebFrontend.LogError("Error during Login: ", ex);
 						LabelError.Text = ex.Message;
 						LabelError.Visible=true;
