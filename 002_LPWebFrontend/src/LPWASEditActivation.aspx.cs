@@ -395,7 +395,7 @@ namespace LPWebFrontend
 			dgEditActsCheckDeact.ModifyData_SourceXML = Server.MapPath("pagecontent/WelnoRioModifyData.xml");
 
 			dgNewColumns						= new clDataGridColumns();
-			dgNewColumns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 275), ButtonColumnType.LinkButton, 0);
+			dgNewColumns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 275), ButtonColumnType.LinkButton, clConstants.BUTTONCOLUMN_TYPE_SELECT);
 			// Hidden id column that holds the request id in the grid data.
 			dgNewColumns.AddBoundColumn("idWASRequest",	"idWASRequest", 0, false, false);
 			dgNewColumns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 85),	"Projectname");
@@ -445,7 +445,7 @@ namespace LPWebFrontend
 			dgEditActsRequests.ModifyData_SourceXML = Server.MapPath("pagecontent/WelnoRioModifyData.xml");
 
 			dgNewColumns						= new clDataGridColumns();
-			dgNewColumns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 274), ButtonColumnType.LinkButton, 0);
+			dgNewColumns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 274), ButtonColumnType.LinkButton, clConstants.BUTTONCOLUMN_TYPE_SELECT);
 			dgNewColumns.AddBoundColumn("idWASRequest",	"idWASRequest", 0, false, false);
 			dgNewColumns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 85),	"tblWASRequest_Projectname");
 			dgNewColumns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 44),	"LicenceID");

@@ -140,7 +140,7 @@ namespace LPWebFrontend
 			string sSQLStatement = "";
 
 			//create columns collection (and edit button)
-			columns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 271), ButtonColumnType.LinkButton, 0);
+			columns.AddButtonColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 271), ButtonColumnType.LinkButton, WelnoRio.clConstants.BUTTONCOLUMN_TYPE_SELECT);
 			// The idUser column is bound and keyed but hidden; row selection looks it up by its
 			// data column's caption, the column name idUser.
 			columns.AddBoundColumn(LPWASLanguageCollection.getTextForID(lpwebfrontend.sLanguage, 222), "idUser", 0, false, false);

@@ -243,7 +243,7 @@ namespace LPWebFrontend
                     this.dgViewAndModifyActivations.ModifyData_SourceXML = Server.MapPath("pagecontent/WelnoRioModifyData.xml");
 
                     myCols = new WelnoRio.clDataGridColumns();
-                    myCols.AddButtonColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 271), ButtonColumnType.LinkButton, 0, 30);
+                    myCols.AddButtonColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 271), ButtonColumnType.LinkButton, WelnoRio.clConstants.BUTTONCOLUMN_TYPE_SELECT, 30);
                     myCols.AddBoundColumn("idWASActivation", "idWASActivation", 0, false, false);
                     myCols.AddBoundColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 85), "Projectname", 4, false, this.lpwebfrontend.IsFieldVisible(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 85), "tblWASActivation"), 160);					
                     myCols.AddBoundColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 46), "ModuleID", 4, false, this.lpwebfrontend.IsFieldVisible(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 46), "tblWASActivation"), 60);
@@ -289,7 +289,7 @@ namespace LPWebFrontend
                     this.dgViewAndModifyRequests.ModifyData_SourceXML = Server.MapPath("pagecontent/WelnoRioModifyData.xml");
 
                     myCols = new WelnoRio.clDataGridColumns();
-                    myCols.AddButtonColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 274), ButtonColumnType.LinkButton, 0, 30);
+                    myCols.AddButtonColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 274), ButtonColumnType.LinkButton, WelnoRio.clConstants.BUTTONCOLUMN_TYPE_SELECT, 30);
                     myCols.AddBoundColumn("idWASRequest", "idWASRequest", 0, false, false);
                     myCols.AddBoundColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 85), "tblWASRequest_Projectname", 4, false, this.lpwebfrontend.IsFieldVisible(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 85), "tblWASRequest"), 160);
                     myCols.AddBoundColumn(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 44), "LicenceID", 4, false, this.lpwebfrontend.IsFieldVisible(LPWASLanguageCollection.getTextForID(this.lpwebfrontend.sLanguage, 44), "tblWASRequest"), 50);
