@@ -482,12 +482,12 @@ namespace WelnoRio
 
         public void AddSelectButton(string text, ButtonColumnType buttontype)
         {
-            dcColumns.AddButtonColumn(text, buttontype, 0 /*this ist the select button*/);
+            dcColumns.AddButtonColumn(text, buttontype, clConstants.BUTTONCOLUMN_TYPE_SELECT);
         }
 
         public void AddDeleteButton(string text, ButtonColumnType buttontype)
         {
-            dcColumns.AddButtonColumn(text, buttontype, 1 /*this ist the delete button*/);
+            dcColumns.AddButtonColumn(text, buttontype, clConstants.BUTTONCOLUMN_TYPE_DELETE);
         }
 
         public void AddEditButton(string edittext, string canceltext, string updatetext, ButtonColumnType buttontype)

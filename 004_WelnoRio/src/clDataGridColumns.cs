@@ -52,9 +52,9 @@ namespace WelnoRio
 				case "clButtonColumn":
 					// Type 0 is the select column and type 1 the delete column, as in
 					// AddButtonColumn.
-					if((this.List[iIndex] as clButtonColumn).Type == 0)
+					if((this.List[iIndex] as clButtonColumn).Type == clConstants.BUTTONCOLUMN_TYPE_SELECT)
 						bIsButtonSelectInCollection = false;
-					else if((this.List[iIndex] as clButtonColumn).Type == 1)
+					else if((this.List[iIndex] as clButtonColumn).Type == clConstants.BUTTONCOLUMN_TYPE_DELETE)
 						bIsButtonDeleteInCollection = false;
 					break;
 				case "clEditColumn":
@@ -119,7 +119,7 @@ namespace WelnoRio
 			switch (type)
 			{
 				// if it's a clSelectColumn type
-				case 0:
+				case clConstants.BUTTONCOLUMN_TYPE_SELECT:
 					// attempt to guarantee only one 
 					// clSelectColumn exists in the collection, 
 					// and insert it at the first position
@@ -130,7 +130,7 @@ namespace WelnoRio
 						bIsButtonSelectInCollection = true;
 					}
 					break;
-				case 1:
+				case clConstants.BUTTONCOLUMN_TYPE_DELETE:
 					// attempt to guarantee only one 
 					// clDeleteColumn exists in the collection, insert it
 					// after select column, edit column

@@ -156,12 +156,12 @@ namespace WelnoRio.Tests
 		public void ButtonColumnsComeBackAfterClear()
 		{
 			clDataGridColumns columns = new clDataGridColumns();
-			columns.AddButtonColumn("Select", ButtonColumnType.LinkButton, 0);
+			columns.AddButtonColumn("Select", ButtonColumnType.LinkButton, clConstants.BUTTONCOLUMN_TYPE_SELECT);
 			columns.AddEditColumn("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
-			columns.AddButtonColumn("Delete", ButtonColumnType.LinkButton, 1);
+			columns.AddButtonColumn("Delete", ButtonColumnType.LinkButton, clConstants.BUTTONCOLUMN_TYPE_DELETE);
 			columns.Clear();
 			columns.AddBoundColumn("Company", "CompanyName");
-			columns.AddButtonColumn("Delete", ButtonColumnType.LinkButton, 1);
+			columns.AddButtonColumn("Delete", ButtonColumnType.LinkButton, clConstants.BUTTONCOLUMN_TYPE_DELETE);
 			columns.AddEditColumn("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
 			Assert.Equal(3, columns.Count);
 			Assert.IsType<clEditColumn>(columns.Get(0));
@@ -175,7 +175,7 @@ namespace WelnoRio.Tests
 			clDataGridColumns columns = new clDataGridColumns();
 			columns.AddBoundColumn("Company", "CompanyName");
 			columns.AddEditColumn("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
-			columns.AddButtonColumn("Select", ButtonColumnType.LinkButton, 0);
+			columns.AddButtonColumn("Select", ButtonColumnType.LinkButton, clConstants.BUTTONCOLUMN_TYPE_SELECT);
 			Style blue = new Style { ForeColor = Color.Blue }, red = new Style { ForeColor = Color.Red };
 			((clButtonColumn)columns.Get(0)).NormalStyle = blue;
 			((clButtonColumn)columns.Get(0)).SelectedStyle = red;
