@@ -23,11 +23,11 @@ namespace WebSite
 		{
 			clDataGrid dg = new clDataGrid(grid, new SqlConnection(connectionString));
 			clDataGridColumns columns = new clDataGridColumns();
-			columns.AddBoundColumn("Id", "idCustomerInfo", 0, false, false);
-			columns.AddBoundColumn("Company", "CompanyName", 4, true, true, 200);
-			columns.AddBoundColumn("First name", "FirstName", 4, true, true, 120);
-			columns.AddBoundColumn("Last name", "LastName", 4, true, true, 120);
-			columns.AddBoundColumn("City", "City", 4, true, true, 120);
+			columns.AddBoundColumn("Id", "idCustomerInfo", clConstants.DATATYPE_INT, false, false);
+			columns.AddBoundColumn("Company", "CompanyName", clConstants.DATATYPE_STRING, true, true, 200);
+			columns.AddBoundColumn("First name", "FirstName", clConstants.DATATYPE_STRING, true, true, 120);
+			columns.AddBoundColumn("Last name", "LastName", clConstants.DATATYPE_STRING, true, true, 120);
+			columns.AddBoundColumn("City", "City", clConstants.DATATYPE_STRING, true, true, 120);
 			dg.DataGridColumns = columns;
 			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
 			dg.AddDeleteButton("Delete", ButtonColumnType.LinkButton);

@@ -80,7 +80,7 @@ namespace WelnoRio.Tests
 			PostbackGrid grid = new PostbackGrid();
 			clDataGrid dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
 			clDataGridColumns columns = new clDataGridColumns();
-			columns.AddBoundColumn("Entry key", "Entrykey", 4, false, true);
+			columns.AddBoundColumn("Entry key", "Entrykey", clConstants.DATATYPE_STRING, false, true);
 			columns.AddBoundColumn("Locked", "IsLocked", (int)DataType.Bool, true, true);
 			dg.DataGridColumns = columns;
 			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);
@@ -103,7 +103,7 @@ namespace WelnoRio.Tests
 			PostbackGrid grid = new PostbackGrid();
 			clDataGrid dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
 			clDataGridColumns columns = new clDataGridColumns();
-			columns.AddBoundColumn("Article", "Article", 4, false, true);
+			columns.AddBoundColumn("Article", "Article", clConstants.DATATYPE_STRING, false, true);
 			columns.AddBoundColumn("Price", "Price", 0, true, true);
 			dg.DataGridColumns = columns;
 			dg.AddEditButton("Edit", "Cancel", "Update", ButtonColumnType.LinkButton);

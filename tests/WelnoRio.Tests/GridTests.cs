@@ -102,10 +102,10 @@ namespace WelnoRio.Tests
 			dg = new clDataGrid(grid, new SqlConnection(db.ConnectionString));
 			dg.ModifyData_SourceXML = db.Rules;
 			clDataGridColumns columns = new clDataGridColumns();
-			columns.AddBoundColumn("Entry key", "Entrykey", 4, false, true, 270);
-			columns.AddBoundColumn("Tries", "Tries", 4, false, true, 35);
-			columns.AddBoundColumn("Last request", "MaxRequestTime", 4, false, true, 140);
-			columns.AddBoundColumn("Created", "Created", 4, false, true, 140);
+			columns.AddBoundColumn("Entry key", "Entrykey", clConstants.DATATYPE_STRING, false, true, 270);
+			columns.AddBoundColumn("Tries", "Tries", clConstants.DATATYPE_STRING, false, true, 35);
+			columns.AddBoundColumn("Last request", "MaxRequestTime", clConstants.DATATYPE_STRING, false, true, 140);
+			columns.AddBoundColumn("Created", "Created", clConstants.DATATYPE_STRING, false, true, 140);
 			dg.PrimaryKeys.Add("idWASRequest", false);
 			dg.PrimaryKeys.Add("idWASActivation", false);
 			dg.PrimaryKeys.Add("idHistory", false);
