@@ -405,9 +405,7 @@ namespace WelnoRio
 
         private void Item_Command(object source, DataGridCommandEventArgs e)
         {
-            string s = e.CommandName.ToString();
-
-            if (e.CommandName.ToString() != "Edit")
+            if (e.CommandName != "Edit")
                 dgGrid.EditItemIndex = -1;
         }
 
@@ -455,7 +453,6 @@ namespace WelnoRio
                     sqladapter = new SqlDataAdapter(sqlstatement, sqlconn);
 
                     dsGridData.Clear();
-                    dsGridData = null;
                     dsGridData = new DataSet();
 
                     sqladapter.Fill(dsGridData);
@@ -465,9 +462,7 @@ namespace WelnoRio
                         sDateFormat = dateformat;
                     if (CheckPrimaryKeys() != true)
                     {
-                        Exception ex =
-                            new Exception("You have to specify every primary key field " + "of each table named in the sql statement!");
-                        throw ex;
+                        throw new Exception("You have to specify every primary key field " + "of each table named in the sql statement!");
                     }
                 }
                 finally
@@ -607,7 +602,7 @@ namespace WelnoRio
                     if (pagecount == 0)
                         dgGrid.PagerStyle.Visible = false;
                     else
-                        dgGrid.PagerStyle.PageButtonCount = Convert.ToInt32(pagecount.ToString(), 10);
+                        dgGrid.PagerStyle.PageButtonCount = Convert.ToInt32(pagecount);
                 }
             }
             else
@@ -686,7 +681,6 @@ namespace WelnoRio
                 bCheck = true;
             if (bCheck == false)
             {
-                bCheck = false;
                 for (int i = 0; i < dsGridData.Tables[0].Columns.Count; i++)
                 {
                     for (int j = 0; j < alPKs.Count; j++)
@@ -752,7 +746,6 @@ namespace WelnoRio
                 int iColumn;
                 string sKey = "";
                 string sValue = "";
-                string sLowerKey = request.Params.Keys.Get(i).ToLower();
                 if (request.Params.Keys.Get(i).ToLower().IndexOf("welnorio") != -1)
                 {
                     sKey = request.Params.Keys.Get(i);
@@ -862,7 +855,6 @@ namespace WelnoRio
                         bool bValueFound;
                         for (int iColumn = 0; iColumn < dsGridData.Tables[0].Columns.Count; iColumn++)
                         {
-                            string columnName = alName[iColumn].ToString();
                             clMDTableField tableField = modifydata.GetFieldByName(alName[iColumn].ToString());
                             bValueFound = false;
                             if (tableField != null)
@@ -875,7 +867,6 @@ namespace WelnoRio
                                         {
                                             try
                                             {
-                                                String test = dsGridData.Tables[0].Rows[iData].ItemArray.GetValue(iColumn).ToString();
                                                 System.DateTime a = System.Convert.ToDateTime(dsGridData.Tables[0].Rows[iData].ItemArray.GetValue(iColumn));
                                                 items.SetValue(getFormatedDate(a, sDateFormat), iColumn);
                                                 bValueFound = true;
@@ -953,19 +944,17 @@ namespace WelnoRio
                                     else
                                     {
                                         string val = dsGridData.Tables[0].Rows[iData].ItemArray.GetValue(iColumn).ToString();
-                                        int t;
                                         if (val == "")
                                         {
                                             try
                                             {
-                                                t = System.Convert.ToInt32(tableField.Values.Get(iField).DatabaseValue, 10);
+                                                System.Convert.ToInt32(tableField.Values.Get(iField).DatabaseValue, 10);
                                                 val = "0";
                                             }
                                             catch (Exception ex)
                                             {
                                             }
                                         }
-                                        string valtest = tableField.Values.Get(iField).DatabaseValue;
                                         if (val == tableField.Values.Get(iField).DatabaseValue)
                                         {
                                             if (tableField.Values.Get(iField).ModifiedValue == "{FormatedDate}")
@@ -1113,7 +1102,6 @@ namespace WelnoRio
                     bool bValueFound;
                     for (int iColumn = 0; iColumn < dsOrigin.Tables[0].Columns.Count; iColumn++)
                     {
-                        string columnName = dsOrigin.Tables[0].Columns[iColumn].Caption;
                         clMDTableField tableField = modifydata.GetFieldByName(dsOrigin.Tables[0].Columns[iColumn].ColumnName);
                         bValueFound = false;
                         if (tableField != null)
@@ -1207,19 +1195,17 @@ namespace WelnoRio
                                 else
                                 {
                                     string val = dsOrigin.Tables[0].Rows[iData].ItemArray.GetValue(iColumn).ToString();
-                                    int t;
                                     if (val == "")
                                     {
                                         try
                                         {
-                                            t = System.Convert.ToInt32(tableField.Values.Get(iField).DatabaseValue, 10);
+                                            System.Convert.ToInt32(tableField.Values.Get(iField).DatabaseValue, 10);
                                             val = "0";
                                         }
                                         catch (Exception ex)
                                         {
                                         }
                                     }
-                                    string valtest = tableField.Values.Get(iField).DatabaseValue;
                                     if (val == tableField.Values.Get(iField).DatabaseValue)
                                     {
                                         if (tableField.Values.Get(iField).ModifiedValue == "{FormatedDate}")
