@@ -186,7 +186,7 @@ namespace WelnoRio
 					string sParam = "@p" + this.dParams.Count;
 					this.sUpdate += field + "=" + sParam;
 					// A null value is sent as an empty string.
-					this.dParams[sParam] = (object)newvalue ?? "";
+					this.dParams[sParam] = newvalue ?? "";
 				}
 					
 		}
@@ -214,7 +214,7 @@ namespace WelnoRio
 						this.sWhere += " AND ";
 					string sParam = "@p" + this.dParams.Count;
 					this.sWhere += pkfield + "=" + sParam;
-					this.dParams[sParam] = (object)newvalue ?? "";
+					this.dParams[sParam] = newvalue ?? "";
 				}
 		}
 		

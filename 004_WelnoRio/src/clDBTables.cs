@@ -70,7 +70,7 @@ namespace WelnoRio
 		{
 			AddTablename(table.Name);
 			List.Add(table);
-			(List[Count-1] as clDBTable).FillFields("*");
+			table.FillFields("*");
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace WelnoRio
 		{
 			AddTablename(table.Name);
 			List.Add(table);
-			(List[Count-1] as clDBTable).FillFields(fields);
+			table.FillFields(fields);
 		}
 
 		public clDBTable Get(int index)
