@@ -17,11 +17,9 @@ namespace WelnoRio
 		{
 			// this could take an XmlNode, but XmlNodeList is actually the child node tree,
 			// retrieve it by calling node.ChildNodes
-			clMDTableFieldValue f;
 			for(int i=0;i<childnodes.Count;i++)
 			{
-				f = new clMDTableFieldValue(childnodes[i]);
-				this.Add(f);
+				this.Add(new clMDTableFieldValue(childnodes[i]));
 			}
 		}
 

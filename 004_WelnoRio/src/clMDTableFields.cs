@@ -15,12 +15,10 @@ namespace WelnoRio
 		{
 			// this could take an XmlNode, but XmlNodeList is actually the child node tree,
 			// retrieve it by calling node.ChildNodes
-			clMDTableField f;
 			// Every child node becomes a field, in document order.
 			for(int i=0;i<childnodes.Count;i++)
 			{
-				f = new clMDTableField(childnodes[i]);
-				this.Add(f);
+				this.Add(new clMDTableField(childnodes[i]));
 			}
 		}
 

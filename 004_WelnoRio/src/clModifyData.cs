@@ -48,11 +48,9 @@ namespace WelnoRio
 
 				if(nodelist.Count > 0)
 				{
-					clMDTable t;
 					for(int i=0; i<nodelist.Count; i++)
 					{
-						t = new clMDTable(nodelist.Item(i));
-						this.Add(t);
+						this.Add(new clMDTable(nodelist.Item(i)));
 					}
 				}
 			}
