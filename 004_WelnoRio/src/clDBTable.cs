@@ -121,11 +121,11 @@ namespace WelnoRio
 								{
 									SqlConnection con = new SqlConnection(clDBTable.sConnectionString);					
 									// WHERE 0=1 returns no rows, only the column schema.
-									SqlDataAdapter cmd = new SqlDataAdapter("SELECT * FROM " + this.sName + " WHERE 0=1", con);
+									SqlDataAdapter adapter = new SqlDataAdapter("SELECT * FROM " + this.sName + " WHERE 0=1", con);
 									con.Open();
 									
 									DataSet ds = new DataSet( );
-									cmd.Fill(ds);
+									adapter.Fill(ds);
 
 									// loop through fields and append all of them to the table class
 									for(int j=0;j<ds.Tables[0].Columns.Count;j++)
@@ -156,11 +156,11 @@ namespace WelnoRio
 					if(clDBTable.sConnectionString != "")
 					{
 						SqlConnection con = new SqlConnection(clDBTable.sConnectionString);					
-						SqlDataAdapter cmd = new SqlDataAdapter("SELECT * FROM " + this.sName + " WHERE 0=1", con);
+						SqlDataAdapter adapter = new SqlDataAdapter("SELECT * FROM " + this.sName + " WHERE 0=1", con);
 						con.Open();
 
 						DataSet ds = new DataSet( );
-						cmd.Fill(ds);
+						adapter.Fill(ds);
 						
 						for(int i=0;i<ds.Tables[0].Columns.Count;i++)
 						{

@@ -492,7 +492,7 @@ namespace WelnoRio
 
         public static string getFormatedDate(DateTime dtVal, string Format)
         {
-            string dtTmp = "";
+            string sDate = "";
             string tmpSeperator = "";
             if (Format != "")
             {
@@ -504,19 +504,19 @@ namespace WelnoRio
                 tmpList = String2ArrayList(Format, tmpSeperator);
                 for (int i = 0; i < tmpList.Count; i++)
                 {
-                    if (dtTmp != "")
-                        dtTmp = dtTmp + tmpSeperator;
+                    if (sDate != "")
+                        sDate = sDate + tmpSeperator;
 
                     if (tmpList[i].ToString() == "DD" || tmpList[i].ToString() == "TT")
-                        dtTmp = dtTmp + dtVal.Day.ToString();
+                        sDate = sDate + dtVal.Day.ToString();
                     else
                     {
                         if (tmpList[i].ToString() == "MM")
-                            dtTmp = dtTmp + dtVal.Month.ToString();
+                            sDate = sDate + dtVal.Month.ToString();
                         else
                         {
                             if (tmpList[i].ToString() == "YYYY" || tmpList[i].ToString() == "JJJJ")
-                                dtTmp = dtTmp + dtVal.Year.ToString();
+                                sDate = sDate + dtVal.Year.ToString();
                         }
                     }
                 }
@@ -529,9 +529,9 @@ namespace WelnoRio
                     strMinute = "0" + dtVal.Minute;
                 if (dtVal.Second < 10)
                     strSecond = "0" + dtVal.Second;
-                dtTmp = dtTmp + " " + strHour + ":" + strMinute + ":" + strSecond;
+                sDate = sDate + " " + strHour + ":" + strMinute + ":" + strSecond;
             }
-            return (dtTmp);
+            return (sDate);
         }
 
         //-----------------------------------------------------
@@ -779,7 +779,7 @@ namespace WelnoRio
                 if (modifydata == null)
                     modifydata = new clModifyData(sModifySourceXML);
 
-                ArrayList al = new ArrayList();
+                ArrayList alNameReversed = new ArrayList();
                 ArrayList alName = new ArrayList();
 
                 dsModified.Tables.Add();
@@ -799,7 +799,7 @@ namespace WelnoRio
                         if (BColumn != null)
                             if (dsGridData.Tables[0].Columns[iColumn].Caption == BColumn.DataField)
                             { 
-                                al.Add(BColumn.DataField);
+                                alNameReversed.Add(BColumn.DataField);
                                 isColumn = true;
                             }
                     }
@@ -807,8 +807,8 @@ namespace WelnoRio
                         dsGridData.Tables[0].Columns.RemoveAt(iColumn);
                 }                
 
-                for (int i = al.Count - 1; i >= 0; i--)
-                    alName.Add(al[i]);
+                for (int i = alNameReversed.Count - 1; i >= 0; i--)
+                    alName.Add(alNameReversed[i]);
 
                 // creating New Columns
                 for (int iColumn = 0; iColumn < dsGridData.Tables[0].Columns.Count; iColumn++)

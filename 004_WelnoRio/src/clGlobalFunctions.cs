@@ -17,10 +17,10 @@ namespace WelnoRio
 			ArrayList arr = new ArrayList();
 
 			string curstring = basestring;
-			bool recursive;
+			bool partFound;
 			do
 			{
-				recursive = false;
+				partFound = false;
 				string before = "";
 				// If the delimiter is not found, the rest of the string becomes the last item,
 				// unless it is empty.
@@ -36,10 +36,10 @@ namespace WelnoRio
 				if (before != "")
 				{
 					arr.Add(before.Trim());
-					recursive = true;
+					partFound = true;
 				}
 
-			} while (recursive);
+			} while (partFound);
 
 			return arr;
 		}
@@ -112,8 +112,8 @@ namespace WelnoRio
 
 						if (curstr.ToLower().IndexOf(" on ") != -1)
 						{
-							ArrayList one = clGlobalFunctions.Split(curstr, " on ");
-							arr.Add(new clDBTable(one[0].ToString()));
+							ArrayList tableAndCondition = clGlobalFunctions.Split(curstr, " on ");
+							arr.Add(new clDBTable(tableAndCondition[0].ToString()));
 						}
 						else
 							arr.Add(new clDBTable(curstr));
