@@ -21,15 +21,15 @@ namespace SELTANIA.RChart
 		/// Date of the first tick when dates are used
 		/// </summary>
 		public DateTime initialDate;
-		internal int z;
-		internal int ab;
+		internal int axisPosition;
+		internal int scrollOffset;
 		/// <summary>
 		/// Plotter the axis belongs to
 		/// </summary>
 		internal Plotter plot;
 		public bool xscaleOnTop = false;
 		public bool axisFrame = false;
-		internal int aa = 0;
+		internal int visibleLength = 0;
 		public Scale scale;
 		/// <summary>
 		/// Optional date label format.
@@ -163,15 +163,15 @@ namespace SELTANIA.RChart
 		/// <summary>
 		/// Used to draw the axis on the specific plotter rendering
 		/// </summary>
-		internal void ac(Graphics a,Axis b)
+		internal void drawAxis(Graphics g,Axis a)
 		{ 
-			draw(a,b,true);
+			draw(g,a,true);
 		}
 		
 		/// <summary>
-		/// Used to draw the axis lines on the specific plotter rendering
+		/// Used to draw the 3D frame, the zero line and the grid behind the plot
 		/// </summary>
-		internal void fg(Graphics g,Axis a)
+		internal void drawBackLayer(Graphics g,Axis a)
 		{
 			draw(g,a,false);
 		}
@@ -285,21 +285,21 @@ namespace SELTANIA.RChart
 			
 			if (orientation==HORIZONTAL)
 			{
-				// CEROAXIS_SCALE moves the axis to the zero line when there is one; otherwise z is
-				// used.
+				// CEROAXIS_SCALE moves the axis to the zero line when there is one; otherwise
+				// axisPosition is used.
 				if (ceroAxis==CEROAXIS_SCALE && o!=0)
 					l=o;
 				else
-					l=z;
+					l=axisPosition;
 				//horizontal axis
 				if (isAxis)
 				{
 					// isAxis true draws the axis line and labels; false draws the 3D frame, zero
 					// line and grid behind the plot.
 					if (!xscaleOnTop || axisFrame)
-						style.draw(g,x,l,x+aa,l);
+						style.draw(g,x,l,x+visibleLength,l);
 					if (axisFrame || xscaleOnTop) 
-						if (a!=null && depth==0) style.draw(g,x,l-a.aa,x+aa,l-a.aa);
+						if (a!=null && depth==0) style.draw(g,x,l-a.visibleLength,x+visibleLength,l-a.visibleLength);
 				}
 				
 				if (!isAxis)
@@ -309,14 +309,14 @@ namespace SELTANIA.RChart
 					//frame
 					int y0=a.scale.getScreenCoord(a.scale.min);
 					int y1=a.scale.getScreenCoord(a.scale.max);
-					ix[0]=x+depth+ab;
-					iy[0]=l+a.ab-depth;
-					ix[1]=x+aa+depth+ab;
-					iy[1]=l+a.ab-depth;
-					ix[2]=x+aa+ab;
-					iy[2]=l+a.ab;
-					ix[3]=x+ab;
-					iy[3]=l+a.ab;
+					ix[0]=x+depth+scrollOffset;
+					iy[0]=l+a.scrollOffset-depth;
+					ix[1]=x+visibleLength+depth+scrollOffset;
+					iy[1]=l+a.scrollOffset-depth;
+					ix[2]=x+visibleLength+scrollOffset;
+					iy[2]=l+a.scrollOffset;
+					ix[3]=x+scrollOffset;
+					iy[3]=l+a.scrollOffset;
 					if (!rightAxis)
 					{
 						// The 3D frame edges are drawn only when the plotter has depth.
@@ -327,7 +327,7 @@ namespace SELTANIA.RChart
 						if (depth!=0)
 							style.draw(g,ix[3],iy[3],ix[0],iy[0]);
 						if (depth!=0)
-							style.draw(g,ix[0],plot.y-depth+a.ab,ix[1],plot.y-depth+a.ab);
+							style.draw(g,ix[0],plot.y-depth+a.scrollOffset,ix[1],plot.y-depth+a.scrollOffset);
 					}
 				}
 				
@@ -352,13 +352,13 @@ namespace SELTANIA.RChart
 				if (ceroAxis==CEROAXIS_SCALE && o!=0)
 					l=o;
 				else if (rightAxis)
-					l=z;
+					l=axisPosition;
 				else
 					l=x+width;
 				if (isAxis)
 				{
-					style.draw(g,l,y,l,y+aa);
-					if (axisFrame && a!=null && depth==0 && !rightAxis) style.draw(g,l+a.aa,y,l+a.aa,y+aa);
+					style.draw(g,l,y,l,y+visibleLength);
+					if (axisFrame && a!=null && depth==0 && !rightAxis) style.draw(g,l+a.visibleLength,y,l+a.visibleLength,y+visibleLength);
 				}
 				if (!isAxis)
 				{
@@ -370,18 +370,18 @@ namespace SELTANIA.RChart
 					//frame
 					int y0=a.scale.getScreenCoord(a.scale.min);
 					int y1=a.scale.getScreenCoord(a.scale.max);
-					ix[0]=l+a.ab+depth;
-					iy[0]=y-depth+ab;
-					ix[1]=l+a.ab+depth;
-					iy[1]=y+aa-depth+ab;
-					ix[2]=l+a.ab;
-					iy[2]=y+aa+ab;
-					ix[3]=l+a.ab;
-					iy[3]=y+ab;
+					ix[0]=l+a.scrollOffset+depth;
+					iy[0]=y-depth+scrollOffset;
+					ix[1]=l+a.scrollOffset+depth;
+					iy[1]=y+visibleLength-depth+scrollOffset;
+					ix[2]=l+a.scrollOffset;
+					iy[2]=y+visibleLength+scrollOffset;
+					ix[3]=l+a.scrollOffset;
+					iy[3]=y+scrollOffset;
 					//Right frame, horizontal ...
-					ix2[0]=l+a.aa+depth+a.ab;
+					ix2[0]=l+a.visibleLength+depth+a.scrollOffset;
 					iy2[0]=iy[0];
-					ix2[1]=l+a.aa+depth+a.ab;
+					ix2[1]=l+a.visibleLength+depth+a.scrollOffset;
 					iy2[1]=iy[1];
 					ix2[2]=ix[1];
 					iy2[2]=iy[1];
@@ -485,23 +485,23 @@ namespace SELTANIA.RChart
 							if (!foutOfRange)
 							if (orientation==HORIZONTAL)
 							{
-								// Ticks outside the visible axis span after shifting by ab are not
-								// drawn.
-								if (h-ab>=x && h-ab<=aa+x)
+								// Ticks outside the visible axis span after shifting by scrollOffset are
+								// not drawn.
+								if (h-scrollOffset>=x && h-scrollOffset<=visibleLength+x)
 								
 									if (!xscaleOnTop)
-										style.draw(g,h-ab,l,h-ab,l+d);
+										style.draw(g,h-scrollOffset,l,h-scrollOffset,l+d);
 									else
-										style.draw(g,h-ab,l-a.aa,h-ab,l-a.aa-d);
+										style.draw(g,h-scrollOffset,l-a.visibleLength,h-scrollOffset,l-a.visibleLength-d);
 							}else
 							if (rightAxis)
 							{
-								if (h-ab>=y && h-ab<=aa+y)
-									style.draw(g,l,h-ab,l+d,h-ab);
+								if (h-scrollOffset>=y && h-scrollOffset<=visibleLength+y)
+									style.draw(g,l,h-scrollOffset,l+d,h-scrollOffset);
 							}
 							else
-								if (h-ab>=y && h-ab<=aa+y)
-								style.draw(g,l-d,h-ab,l,h-ab);
+								if (h-scrollOffset>=y && h-scrollOffset<=visibleLength+y)
+								style.draw(g,l-d,h-scrollOffset,l,h-scrollOffset);
 				
 							//AXIS DESCRIPTIONS
 							if (i==0)
@@ -531,17 +531,17 @@ namespace SELTANIA.RChart
 								bool hasDrawn=false;
 								if (verticalLabels && orientation==HORIZONTAL)
 								{
-									if (h-ab>=x && h-ab<=aa+x)
+									if (h-scrollOffset>=x && h-scrollOffset<=visibleLength+x)
 									{
 										if (!xscaleOnTop)
 										{
 										// Rotation is applied through a replaced transform that is
 										// put back right after the string is drawn.
 										Matrix mm=new Matrix(1,0,0,1,1,1);
-											mm.RotateAt(270,new Point(h-ab,z+d));
+											mm.RotateAt(270,new Point(h-scrollOffset,axisPosition+d));
 											Matrix mx=g.Transform;
 											g.Transform=mm;
-											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,h-ab-(g.MeasureString(sprint,DescFont).Width),z+d-(g.MeasureString(sprint,DescFont).Height)/2);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,h-scrollOffset-(g.MeasureString(sprint,DescFont).Width),axisPosition+d-(g.MeasureString(sprint,DescFont).Height)/2);
 											g.Transform=mx;
 											mm.Dispose(); mx.Dispose();
 											hasDrawn=true;
@@ -549,10 +549,10 @@ namespace SELTANIA.RChart
 										else
 										{
 											Matrix mm=new Matrix(1,0,0,1,1,1);
-											mm.RotateAt(270,new Point(h-ab,(int)(z-bigTickPixels-a.aa-(g.MeasureString(sprint,DescFont).Width)-2)));
+											mm.RotateAt(270,new Point(h-scrollOffset,(int)(axisPosition-bigTickPixels-a.visibleLength-(g.MeasureString(sprint,DescFont).Width)-2)));
 											Matrix mx=g.Transform;
 											g.Transform=mm;
-											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,h-ab-(g.MeasureString(sprint,DescFont).Width),z-bigTickPixels-a.aa-(g.MeasureString(sprint,DescFont).Width)-2);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,h-scrollOffset-(g.MeasureString(sprint,DescFont).Width),axisPosition-bigTickPixels-a.visibleLength-(g.MeasureString(sprint,DescFont).Width)-2);
 											g.Transform=mx;
 											mm.Dispose(); mx.Dispose();
 											hasDrawn=true;
@@ -562,21 +562,21 @@ namespace SELTANIA.RChart
 								//rotated
 								if (verticalLabels && orientation==VERTICAL)
 								{
-									if (h-ab>=y && h-ab<=aa+y)
+									if (h-scrollOffset>=y && h-scrollOffset<=visibleLength+y)
 									{
 										int ci=0;
 										int cj=0;
 										if (rightAxis)
-											ci=z+d+1;
+											ci=axisPosition+d+1;
 										else
 											ci=(int)(x+width-d-(g.MeasureString(sprint,DescFont).Height));
 										cj=(int)(h-(g.MeasureString(sprint,DescFont).Width/2));
 										Matrix mm=new Matrix(1,0,0,1,1,1);
-										mm.RotateAt(270,new Point(ci,cj-ab));
+										mm.RotateAt(270,new Point(ci,cj-scrollOffset));
 										Matrix mx=g.Transform;
 										g.Transform=mm;
 
-										using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,ci-(g.MeasureString(sprint,DescFont).Width),(cj-ab-(g.MeasureString(sprint,DescFont).Height)/2));
+										using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(sprint,DescFont,sb,ci-(g.MeasureString(sprint,DescFont).Width),(cj-scrollOffset-(g.MeasureString(sprint,DescFont).Height)/2));
 										g.Transform=mx;
 										mm.Dispose(); mx.Dispose();
 										hasDrawn=true;
@@ -595,22 +595,22 @@ namespace SELTANIA.RChart
 						
 										int ci=0;
 										if (rightAxis)
-											ci=z+d+1;
+											ci=axisPosition+d+1;
 										else
 											ci=(int)(x+width-d-wl);
 										int cj=(int)(h);
-										if (cj-ab>=y && cj-ab<=aa+y)
+										if (cj-scrollOffset>=y && cj-scrollOffset<=visibleLength+y)
 										{
-											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci,cj-ab);
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci,cj-scrollOffset);
 											for (int kii=1;kii<ss.GetLength(0);kii++)
 											{
 												wl=(int)g.MeasureString(ss[kii],DescFont).Width;
 												if (rightAxis)
-													ci=z+d+1;
+													ci=axisPosition+d+1;
 												else
 													ci=(int)(x+width-d-wl);
-												if (cj-ab>=y && cj-ab<=aa+y)
-													using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci,cj-ab+(hl)*kii);
+												if (cj-scrollOffset>=y && cj-scrollOffset<=visibleLength+y)
+													using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci,cj-scrollOffset+(hl)*kii);
 											}
 										}
 									}else
@@ -621,17 +621,17 @@ namespace SELTANIA.RChart
 										int wl=(int)g.MeasureString(ss[0],DescFont).Width;
 										int hl=(int)g.MeasureString(ss[0],DescFont).Height;
 										int ci=(int)(h-wl/2);
-										int cj=(int)(z+d);
+										int cj=(int)(axisPosition+d);
 										if (xscaleOnTop)
-											cj=cj-a.aa-(ss.GetLength(0)*hl)-hl-bigTickPixels;
-										if (h-ab>=x && h-ab<=aa+x)
-										using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci-ab,cj);
+											cj=cj-a.visibleLength-(ss.GetLength(0)*hl)-hl-bigTickPixels;
+										if (h-scrollOffset>=x && h-scrollOffset<=visibleLength+x)
+										using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci-scrollOffset,cj);
 										for (int kii=1;kii<ss.GetLength(0);kii++)
 										{
 											wl=(int)g.MeasureString(ss[kii],DescFont).Width;
 											ci=(int)(h-wl/2);
-										    if (h-ab>=x && h-ab<=aa+x)
-											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci-ab,cj+(hl)*kii);
+										    if (h-scrollOffset>=x && h-scrollOffset<=visibleLength+x)
+											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci-scrollOffset,cj+(hl)*kii);
 										}
 									}
 								}

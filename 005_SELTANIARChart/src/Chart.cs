@@ -113,15 +113,15 @@ namespace SELTANIA.RChart
 			if (YLabel != null) { YLabel.x = 0; YLabel.y = top; YLabel.width = left * 2 / 5; YLabel.height = ph; }
 			if (XAxis != null)
 			{
-				XAxis.x = left; XAxis.width = pw + ew - depth; XAxis.aa = pw - depth;
-				XAxis.y = XAxis.z = top + ph; XAxis.ab = offsetX; XAxis.plot = first();
+				XAxis.x = left; XAxis.width = pw + ew - depth; XAxis.visibleLength = pw - depth;
+				XAxis.y = XAxis.axisPosition = top + ph; XAxis.scrollOffset = offsetX; XAxis.plot = first();
 			}
 			foreach (Axis a in new Axis[] { YAxis, Y2Axis })
 				if (a != null)
 				{
-					a.x = left * 2 / 5; a.width = left - a.x; a.z = left + pw - depth;
-					a.y = top + depth; a.height = ph + eh - depth; a.aa = ph - depth;
-					a.ab = offsetY; a.plot = first();
+					a.x = left * 2 / 5; a.width = left - a.x; a.axisPosition = left + pw - depth;
+					a.y = top + depth; a.height = ph + eh - depth; a.visibleLength = ph - depth;
+					a.scrollOffset = offsetY; a.plot = first();
 				}
 		}
 
@@ -141,16 +141,16 @@ namespace SELTANIA.RChart
 			first().plotBackground(g, first().ah, first().ai, offsetX, offsetY);
 			if (axes)
 			{
-				XAxis.fg(g, YAxis);
-				YAxis.fg(g, XAxis);
+				XAxis.drawBackLayer(g, YAxis);
+				YAxis.drawBackLayer(g, XAxis);
 			}
 			foreach (Plotter p in Plotters) p.plot(g);
 			g.Restore(st);
 			if (axes)
 			{
-				XAxis.ac(g, YAxis);
-				YAxis.ac(g, XAxis);
-				if (Y2Axis != null) Y2Axis.ac(g, XAxis);
+				XAxis.drawAxis(g, YAxis);
+				YAxis.drawAxis(g, XAxis);
+				if (Y2Axis != null) Y2Axis.drawAxis(g, XAxis);
 			}
 			if (title != null) title.draw(g);
 			if (XLabel != null && axes) XLabel.draw(g);
