@@ -100,7 +100,7 @@ namespace SELTANIA.RChart
 			foreach (Plotter p in Plotters)
 			{
 				p.x = left; p.y = top + depth; p.width = pw + ew - depth; p.height = ph + eh - depth;
-				p.ah = pw + ew; p.ai = ph + eh;
+				p.backWidth = pw + ew; p.backHeight = ph + eh;
 				foreach (Scale s in new Scale[] { p.XScale, p.YScale, p.Y2Scale })
 					if (s != null)
 					{
@@ -138,7 +138,7 @@ namespace SELTANIA.RChart
 			System.Drawing.Drawing2D.GraphicsState st = g.Save();
 			if (virtualWidth > width || virtualHeight > height) g.SetClip(view);
 			g.TranslateTransform(-offsetX, -offsetY);
-			first().plotBackground(g, first().ah, first().ai, offsetX, offsetY);
+			first().plotBackground(g, first().backWidth, first().backHeight, offsetX, offsetY);
 			if (axes)
 			{
 				XAxis.drawBackLayer(g, YAxis);

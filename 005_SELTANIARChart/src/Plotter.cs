@@ -40,12 +40,12 @@ namespace SELTANIA.RChart
 		/// <summary>
 		/// Width of the 3D background
 		/// </summary>
-		internal int ah = 0;
+		internal int backWidth = 0;
 
 		/// <summary>
 		/// Height of the 3D background
 		/// </summary>
-		internal int ai = 0;
+		internal int backHeight = 0;
 		
 		/// <summary>
 		/// The 3D depth for vertical axis in combined charts
@@ -90,8 +90,8 @@ namespace SELTANIA.RChart
 		/// types of plotters in the backg.draw calls
 		/// </summary>
 		public void plotBackground(Graphics g,int bw,int bh,int offsetX,int offsetY){
-			// 3D plotters fill a six-sided outline using depth, ah and ai; others fill a plain
-			// rectangle.
+			// 3D plotters fill a six-sided outline using depth, backWidth and backHeight; others
+			// fill a plain rectangle.
 			if (back!=null)
 			{
 				bool is3d=false;
@@ -105,14 +105,14 @@ namespace SELTANIA.RChart
 					iy[0]=y+offsetY;
 					ix[1]=x+offsetX+depth;
 					iy[1]=y+offsetY-depth;
-					ix[2]=x+offsetX+ah;
+					ix[2]=x+offsetX+backWidth;
 					iy[2]=y+offsetY-depth;
-					ix[3]=x+offsetX+ah;
-					iy[3]=y+offsetY+ai-depth-depth;
-					ix[4]=x+offsetX+ah-depth;
-					iy[4]=y+offsetY+ai-depth;
+					ix[3]=x+offsetX+backWidth;
+					iy[3]=y+offsetY+backHeight-depth-depth;
+					ix[4]=x+offsetX+backWidth-depth;
+					iy[4]=y+offsetY+backHeight-depth;
 					ix[5]=x+offsetX;
-					iy[5]=y+offsetY+ai-depth;
+					iy[5]=y+offsetY+backHeight-depth;
 					back.drawPolygon(g,ix,iy,6);
 				}else
 				{
