@@ -60,7 +60,7 @@ namespace SELTANIA.RChart
 					px[c + 1] = px[0]; py[c + 1] = bottom;
 					l.fillStyle.drawPolygon(g, px, py, c + 2);
 				}
-				if (c > 1 && l.style != null) l.style.dr(g, px, py, c);
+				if (c > 1 && l.style != null) l.style.drawPolyline(g, px, py, c);
 				start = i + 1;
 			}
 			MaxMinDataSerie m = s as MaxMinDataSerie;
@@ -120,7 +120,7 @@ namespace SELTANIA.RChart
 				int yc = ys.getScreenCoord(close);
 				FillStyle box = new FillStyle(close >= v ? m.positiveValueColor : m.negativeValueColor);
 				box.draw(g, x - w, Math.Min(y, yc), x + w, Math.Max(y, yc));
-				m.maxminStyle.gb(g, x - w, Math.Min(y, yc), x + w, Math.Max(y, yc));
+				m.maxminStyle.drawRectangle(g, x - w, Math.Min(y, yc), x + w, Math.Max(y, yc));
 			}
 			else if (m.drawLineEnd)
 			{

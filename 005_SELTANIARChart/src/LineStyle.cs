@@ -78,7 +78,7 @@ namespace SELTANIA.RChart
     }
 
 
-    internal void dr(Graphics g,int[] x,int[] y,int c)
+    internal void drawPolyline(Graphics g,int[] x,int[] y,int c)
     {
 	for(int i=1;i<c;i++) 
 	    draw(g,x[i-1],y[i-1],x[i],y[i]);
@@ -88,7 +88,7 @@ namespace SELTANIA.RChart
     /// Thick lines are drawn as several one-pixel-offset copies alternating on each side, e.g.
     /// width 4 draws offsets 0, +1, -1, +2. The compositing mode is restored before every return.
     /// </summary>
-    internal void dr(Graphics g,int x1,int y1,int x2,int y2)
+    internal void drawSimpleLine(Graphics g,int x1,int y1,int x2,int y2)
     {
 	System.Drawing.Drawing2D.CompositingMode cmOld=g.CompositingMode;
 	g.CompositingMode=System.Drawing.Drawing2D.CompositingMode.SourceOver;
@@ -153,16 +153,16 @@ namespace SELTANIA.RChart
 
     /// <summary>
     /// Dashed and dotted lines are cut into pieces of lineWidth pixels separated by lineGap pixels
-    /// along the segment; each piece goes through dr so that thickness still applies.
+    /// along the segment; each piece goes through drawSimpleLine so that thickness still applies.
     /// </summary>
-    internal void ga(Graphics g,int x1,int y1,int x2,int y2)
+    internal void drawLineWithStyle(Graphics g,int x1,int y1,int x2,int y2)
     {
 	Pen p=new Pen(color,lWidth);
 	if(lineType==LINE_DASHED) p.DashStyle=System.Drawing.Drawing2D.DashStyle.Dash;
 	if(lineType==LINE_DOTS) p.DashStyle=System.Drawing.Drawing2D.DashStyle.Dot;
 
 if(lineType==LINE_NORMAL)
-	    dr(g,x1,y1,x2,y2);
+	    drawSimpleLine(g,x1,y1,x2,y2);
 	else
 	{
 
@@ -213,13 +213,13 @@ if(lineType==LINE_NORMAL)
 		
 		if(sy<System.Math.Abs(elx)) elx=sy*dx;
 		if(sx<System.Math.Abs(ely)) ely=sx*dy;
-		dr(g,x1+lx,y1+ly,x1+elx,y1+ely);
+		drawSimpleLine(g,x1+lx,y1+ly,x1+elx,y1+ely);
 		    c=c+lineGap+lineWidth;
 	    }
 	}
     }
 
-    internal void gb(Graphics g,int x1,int y1,int x2,int y2)
+    internal void drawRectangle(Graphics g,int x1,int y1,int x2,int y2)
     {
 	draw(g,x1,y1,x1,y2);
 	draw(g,x1,y1,x2,y1);
@@ -231,7 +231,7 @@ if(lineType==LINE_NORMAL)
 
     internal void draw(Graphics g,int x1,int y1,int x2,int y2)
     {
-	ga(g,x1,y1,x2,y2);
+	drawLineWithStyle(g,x1,y1,x2,y2);
     }
   }
 }
