@@ -9,7 +9,7 @@ namespace SELTANIA.RChart
   {
     
     public bool verticalBars=true;
-    public int barWidth=0; private int ds=-1;
+    public int barWidth=0; private int configuredBarWidth=-1;
     public int interBarSpace=0;
     public double InterGroupSpace=0.1;
     public bool cumulative=false;
@@ -22,7 +22,7 @@ namespace SELTANIA.RChart
 
     public bool barAtAxis=false;
 
-    private int[] dt=null;
+    private int[] stackedLabelY=null;
 
     public BarPlotter()
     {
@@ -33,7 +33,7 @@ namespace SELTANIA.RChart
     /// top-right, top-left, so raised and lowered borders light the same sides whichever way the
     /// bar was built.
     /// </summary>
-    private void du(int[] x,int[] y,int[] sx,int[] sy)
+    private void getOutLine(int[] x,int[] y,int[] sx,int[] sy)
     {
 	int sminx=x[0];
 	int smaxx=x[0];
@@ -121,14 +121,14 @@ namespace SELTANIA.RChart
 
 	// The label-position buffer is reset only when the first serie is drawn, so later series in a
 	// stacked chart can avoid overlapping earlier labels.
-	if(serieNumberOriginal==0) dt=new int[s.getSize()];
+	if(serieNumberOriginal==0) stackedLabelY=new int[s.getSize()];
 
 	widthForGroup=System.Math.Abs(scaleX.getScreenCoord(scaleX.min+1)-scaleX.getScreenCoord(scaleX.min));
 	if(widthForGroup<0) widthForGroup*=-1;
-	// The first configured barWidth is remembered in ds; a zero width is recomputed on every call
-	// from the current scale instead of keeping the last result.
-	if(ds==-1) ds=barWidth;
-	barWidth=ds;
+	// The first configured barWidth is remembered in configuredBarWidth; a zero width is
+	// recomputed on every call from the current scale instead of keeping the last result.
+	if(configuredBarWidth==-1) configuredBarWidth=barWidth;
+	barWidth=configuredBarWidth;
 
 	
 
@@ -298,7 +298,7 @@ namespace SELTANIA.RChart
 	    //this is for the border shadows
 	    //we draw the third point with two lines, the second point has to be raised
 
-	    du(sxa,sya,sxa3d,sya3d);
+	    getOutLine(sxa,sya,sxa3d,sya3d);
 	
 	    if(bds.borderType==BarDataSerie.BORDER_RAISED)
 	    {
@@ -350,12 +350,12 @@ namespace SELTANIA.RChart
 		    if(!drawNegative)
 		    {
 			int vert=(int)(barY-4-g.MeasureString(lab,bds.valueFont).Height);
-			if(dt.GetLength(0)>ilin && cumulative)
+			if(stackedLabelY.GetLength(0)>ilin && cumulative)
 			{
 			    // Stacked labels are pushed below any label already placed on that bar by an
 			    // earlier serie, so they do not overlap.
-			    if(serieNumberOriginal>0 && vert<dt[ilin]) vert=dt[ilin]; 
-			    if(lab.Trim().Length>0) dt[ilin]=vert;
+			    if(serieNumberOriginal>0 && vert<stackedLabelY[ilin]) vert=stackedLabelY[ilin]; 
+			    if(lab.Trim().Length>0) stackedLabelY[ilin]=vert;
 			}
 			g.DrawString(lab,bds.valueFont,new SolidBrush(bds.valueColor),(float)(screenY+extraOffset+labx),(float)vert);
 		    }
