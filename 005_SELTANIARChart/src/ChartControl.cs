@@ -138,10 +138,11 @@ public class ChartControl:Control,ChartListener,EventListener
 
 	protected override void OnPaint(PaintEventArgs e)
 	{
-		// ChkR must run before painting so that size, zoom and virtual area match the current
-		// control before chart.paint uses them. Before buildChart or setChart there is no chart.
+		// checkResize must run before painting so that size, zoom and virtual area match the
+		// current control before chart.paint uses them. Before buildChart or setChart there is no
+		// chart.
 		if (chart==null) return;
-		ChkR();
+		checkResize();
 		chart.paint(e.Graphics);
 	}
 
@@ -149,7 +150,7 @@ public class ChartControl:Control,ChartListener,EventListener
 	/// Relayout happens only when width, height or zoom changed since the last paint; resetChart
 	/// zeroes these fields to force the next paint to relayout.
 	/// </summary>
-	private void ChkR() {
+	private void checkResize() {
 		chart.repaintAll=true;
 		if (lastwidth!=this.Width || lastheight!=this.Height || lastzoom!=currentZoom)
 		{
@@ -223,17 +224,17 @@ public class ChartControl:Control,ChartListener,EventListener
 		if (loader.getParameter("CHART_MAX_ZOOM","").Length>0) maxZoom=loader.getIntParam("CHART_MAX_ZOOM",200,ref r);
 		if (loader.getParameter("CHART_MIN_ZOOM","").Length>0) minZoom=loader.getIntParam("CHART_MIN_ZOOM",50,ref r);
 		if (loader.getParameter("CHART_ZOOM_INC","").Length>0) zoomIncrement=loader.getIntParam("CHART_ZOOM_INC",250,ref r);
-		// The listener is set before ChkR so paintUserExit can draw tips on this chart.
+		// The listener is set before checkResize so paintUserExit can draw tips on this chart.
 		chart.setChartListener(this);
-		ChkR();
+		checkResize();
 		if (loader.interactive) linkControlPanels();
 		return chart;
 	}
 	private void linkControlPanels() {
 		removeControlPanels();
 		chart.withScroll=true;
-		// The chart's virtual size is captured here as the 100% size that ChkR scales by the zoom
-		// factor.
+		// The chart's virtual size is captured here as the 100% size that checkResize scales by the
+		// zoom factor.
 		maxVirtualHeight=chart.virtualHeight;
 		maxVirtualWidth=chart.virtualWidth;
 		if (maxVirtualWidth>0) this.Controls.Add(hscrollbar);			
