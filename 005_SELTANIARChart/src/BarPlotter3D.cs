@@ -64,24 +64,23 @@ public class BarPlotter3D : Plotter
 
     /// <summary>
     /// Turns the four corner points into their bounding rectangle, written in screen order: [0] min
-    /// x/max y, [1] max x/max y, [2] max x/min y, [3] min x/min y. The names are misleading: _yo
-    /// ends up as the largest y and _yd as the smallest.
+    /// x/max y, [1] max x/max y, [2] max x/min y, [3] min x/min y.
     /// </summary>
     private void getOutLine(int[] xo, int[] yo, int[] xd, int[] yd)
     {
-      int _xo=xo[0],_xd=xo[0],_yo=yo[0],_yd=yo[0];
+      int minX=xo[0],maxX=xo[0],maxY=yo[0],minY=yo[0];
       // Only four points are read, so both input arrays must have at least four entries.
       for (int i=1;i<4;i++)
       {
-        if (xo[i]<_xo) _xo=xo[i];
-        if (yo[i]<_yd) _yd=yo[i];
-        if (xo[i]>_xd) _xd=xo[i];
-        if (yo[i]>_yo) _yo=yo[i];
+        if (xo[i]<minX) minX=xo[i];
+        if (yo[i]<minY) minY=yo[i];
+        if (xo[i]>maxX) maxX=xo[i];
+        if (yo[i]>maxY) maxY=yo[i];
       }
-      xd[0]=_xo; yd[0]=_yo;
-      xd[1]=_xd; yd[1]=_yo;
-      xd[2]=_xd; yd[2]=_yd;
-      xd[3]=_xo; yd[3]=_yd;
+      xd[0]=minX; yd[0]=maxY;
+      xd[1]=maxX; yd[1]=maxY;
+      xd[2]=maxX; yd[2]=minY;
+      xd[3]=minX; yd[3]=minY;
     }
     
     /// <summary>
