@@ -188,7 +188,7 @@ namespace SELTANIA.RChart
             if (s.secondYAxis && Y2Scale != null) YScale = Y2Scale;
 
 			double [,] segment_of_line = new double [2, Size];
-			bool [] thislineisclipped = new bool [Size];
+			bool [] pointIsGap = new bool [Size];
 			
 			// Loop pass three
 			for (int pass = 0; pass < 3; pass++)
@@ -286,7 +286,7 @@ namespace SELTANIA.RChart
 
 					// Records which points are gaps; when fixedLimits is off, any segment that
 					// touches a gap is skipped.
-					thislineisclipped[i] = cIsNull;
+					pointIsGap[i] = cIsNull;
 
 					// points, their hot areas and values sit on the series' ribbon, shifted back by its depth
 					x = XScale.getScreenCoord(val_x) + move + extra;
@@ -338,7 +338,7 @@ namespace SELTANIA.RChart
 				if (pass == 0 || pass == 1)
 				    if (serie.style != null) {
 					    // Clipping can change how many points there are, so the indices used
-					    // afterward no longer match thislineisclipped. Those flags are read only
+					    // afterward no longer match pointIsGap. Those flags are read only
 					    // when fixedLimits is off.
 					    if ( fixedLimits )
 						    segment_of_line = clipLines(segment_of_line, YScale.max, YScale.min);
@@ -347,7 +347,7 @@ namespace SELTANIA.RChart
 
 					    for (i = 0; i < segment_of_line.GetLength(1); i++) {
 						    cIsNull = false;
-						    if ((!fixedLimits) && (thislineisclipped[i]))
+						    if ((!fixedLimits) && (pointIsGap[i]))
 							    cIsNull = true;
 
 						    if (!cIsNull) {
@@ -358,7 +358,7 @@ namespace SELTANIA.RChart
 
 					    for (i = 1; i < segment_of_line.GetLength(1); i++) {
 						    cIsNull = false;
-						    if ((!fixedLimits) && ((thislineisclipped[i]) || (thislineisclipped[i-1]))) 
+						    if ((!fixedLimits) && ((pointIsGap[i]) || (pointIsGap[i-1]))) 
 							    cIsNull = true;
 						
 						    if (!cIsNull) {

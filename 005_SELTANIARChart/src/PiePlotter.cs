@@ -50,7 +50,7 @@ namespace SELTANIA.RChart
 
     int findMaxLenTextWriting(Graphics g,string t,Font font)
     {
-	string[] valArray=akTextSplit(t);
+	string[] valArray=splitText(t);
 	    
 	int maxLen=0;
 	for(int i=0;i<valArray.GetLength(0);i++)
@@ -67,7 +67,7 @@ namespace SELTANIA.RChart
     /// </summary>
     void drawTextWriting(Graphics g,string t,int x,int y,Font font,Color color)
     {
-	string[] valArray=akTextSplit(t);
+	string[] valArray=splitText(t);
 
 	int maxLen=findMaxLenTextWriting(g,t,font);
 	
@@ -108,7 +108,7 @@ namespace SELTANIA.RChart
     /// Splits on the two-character sequence backslash plus n, not on a real newline, keeping at
     /// most 100 pieces.
     /// </summary>
-    string[] akTextSplit(string s)
+    string[] splitText(string s)
     {
 	string[] valArray=new string[100];
 	int valIind=0;

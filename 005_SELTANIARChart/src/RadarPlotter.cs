@@ -282,7 +282,7 @@ namespace SELTANIA.RChart
                 // Ring spacing uses integer percent, so for example ticks 3 gives 33% steps and
                 // the last ring falls short of the edge. Grid labels use only the range of factor
                 // 0.
-                int tick20 = (int) (100 / ticks);
+                int tickPercent = (int) (100 / ticks);
 
                 double tickAmount = (max - min) / ticks;
 
@@ -291,7 +291,7 @@ namespace SELTANIA.RChart
                 double vsofar = min;
                 for (j = 0; j < ticks; j++)
                 {
-                    sofar+= tick20;
+                    sofar+= tickPercent;
                     vsofar += tickAmount;
 
                     for (i=0; i < nFactors; i++)
