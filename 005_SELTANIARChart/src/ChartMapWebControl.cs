@@ -17,7 +17,7 @@ namespace SELTANIA.RChart
 	public class ChartMapWebControl : WebControl
 	{
 		string paramFileName="";
-		string[] params_=new string[0];
+		string[] parameters=new string[0];
 		string mapName="CHARTMAP";
 		ChartLoader cl=new ChartLoader();
 		
@@ -87,12 +87,12 @@ namespace SELTANIA.RChart
 				ChartWebControl.defaultParameters(cl);
 			// Entries without "=" or with it first are ignored; the value is everything after the
 			// first "=".
-			if (params_!=null)
-				for (int i=0;i<params_.GetLength(0);i++)
+			if (parameters!=null)
+				for (int i=0;i<parameters.GetLength(0);i++)
 				{
-					int j=params_[i].IndexOf("=");
+					int j=parameters[i].IndexOf("=");
 					if (j>0)
-						cl.setParameter(params_[i].Substring(0,j),params_[i].Substring(j+1));
+						cl.setParameter(parameters[i].Substring(0,j),parameters[i].Substring(j+1));
 
 				}
 				

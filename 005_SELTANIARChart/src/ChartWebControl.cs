@@ -104,7 +104,7 @@ public class ChartWebControl:WebControl
 		get { return imageRetainTime; }
 		set { imageRetainTime=value; }
 	}
-	string[] mapTags=new String[0];
+	string[] parameters=new String[0];
 
 	string mapName="CHARTMAP";
 
@@ -163,15 +163,15 @@ public class ChartWebControl:WebControl
 		if (localDir.CompareTo("")!=0) fName=localDir+"\\"+fName;
 		FileInfo g=new System.IO.FileInfo(fName);
 		// Parameters are loaded from the file when one is set, otherwise demo defaults are used.
-		// Each mapTags entry in name=value form then overrides a parameter; entries without '=' or
-		// with it at the start are skipped.
+		// Each entry of parameters in name=value form then overrides a parameter; entries without
+		// '=' or with it at the start are skipped.
 		if (paramsFile.Length>0) loader.loadFromFile(paramsFile,true);
 		else defaultParameters(loader);
-		if (mapTags!=null) {
-			for (int i=0;i<mapTags.GetLength(0);i++) {
-				int j=mapTags[i].IndexOf("=");
+		if (parameters!=null) {
+			for (int i=0;i<parameters.GetLength(0);i++) {
+				int j=parameters[i].IndexOf("=");
 				if (j>0)
-					loader.setParameter(mapTags[i].Substring(0,j),mapTags[i].Substring(j+1));
+					loader.setParameter(parameters[i].Substring(0,j),parameters[i].Substring(j+1));
 			}
 		}
 
