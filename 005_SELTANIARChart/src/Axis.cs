@@ -258,7 +258,6 @@ namespace SELTANIA.RChart
 				t=Math.Abs(r/autoNumberOfTicks);
 
 				int nt=0;
-				double mhtt=t;
 				if (ticks_preferred_Interval!=null && ticks_preferred_Interval.GetLength(0)>0)
 				{
 					for (int ni=0;ni<ticks_preferred_Interval.GetLength(0);ni++)
@@ -272,8 +271,7 @@ namespace SELTANIA.RChart
 						if (Math.Abs(hnt-autoNumberOfTicks)<Math.Abs(nt-autoNumberOfTicks))
 						{
 							nt=hnt;
-							mhtt=ticks_preferred_Interval[ni];
-							t=mhtt;
+							t=ticks_preferred_Interval[ni];
 						}
 					}
 				}
@@ -307,8 +305,6 @@ namespace SELTANIA.RChart
 					int[] ix=new int[4];
 					int[] iy=new int[4];
 					//frame
-					int y0=a.scale.getScreenCoord(a.scale.min);
-					int y1=a.scale.getScreenCoord(a.scale.max);
 					ix[0]=x+depth+scrollOffset;
 					iy[0]=l+a.scrollOffset-depth;
 					ix[1]=x+visibleLength+depth+scrollOffset;
@@ -368,8 +364,6 @@ namespace SELTANIA.RChart
 					int[] iy2=new int[4];
 					
 					//frame
-					int y0=a.scale.getScreenCoord(a.scale.min);
-					int y1=a.scale.getScreenCoord(a.scale.max);
 					ix[0]=l+a.scrollOffset+depth;
 					iy[0]=y-depth+scrollOffset;
 					ix[1]=l+a.scrollOffset+depth;

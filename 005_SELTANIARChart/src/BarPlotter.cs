@@ -73,7 +73,6 @@ namespace SELTANIA.RChart
 	int elementsNumber;
 	int screenY;
 
-	LineStyle borderLine=new LineStyle(1,Color.Black,LineStyle.LINE_NORMAL);
 	LineStyle border2Line=new LineStyle(1,Color.White,LineStyle.LINE_NORMAL);
 	LineStyle base3DLine=new LineStyle(1,Color.DarkGray,LineStyle.LINE_NORMAL);
 

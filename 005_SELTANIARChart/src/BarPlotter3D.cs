@@ -93,8 +93,6 @@ public class BarPlotter3D : Plotter
       int nelems;
       LineStyle border;
       LineStyle border2;
-      LineStyle border_default = new LineStyle(1,Color.Black,LineStyle.LINE_NORMAL);
-      LineStyle borderRaised = new LineStyle(1,Color.White,LineStyle.LINE_NORMAL);
       LineStyle borderLowered = new LineStyle(1,Color.DarkGray,LineStyle.LINE_NORMAL);
       int d=Series.size(); //we draw 'd' bars per group
       FillStyle bar_color=null;

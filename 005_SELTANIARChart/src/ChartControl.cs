@@ -276,7 +276,6 @@ public class ChartControl:Control,ChartListener,EventListener
 						loader.tips[i].size()>c.selectedSeriePoint
 						) {
 						string[] arr=ChartLoader.convertList((string) loader.tips[i].elementAt(c.selectedSeriePoint),"\\n");
-						string s=""+(int) c.currentValueY;
 						// The box is one line high plus 4 pixels per text line, and as wide as the
 						// widest line plus 4. It is drawn upward from the cursor so it sits above
 						// the pointer.

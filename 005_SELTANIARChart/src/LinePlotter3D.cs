@@ -161,7 +161,6 @@ namespace SELTANIA.RChart
 			FillStyle fillS;
 			FillStyle sideFill;
 			FillStyle fillSN;
-			FillStyle fillSS;
 
 			// Primero dibujamos solo el fill para que todas las lineas queden arriba
 			bool cIsNull = false;

@@ -395,55 +395,35 @@ namespace SELTANIA.RChart
 			Polygon hot=(Polygon)s.hotAreas.elementAt(ilin);
 			hot.addPoint(ox+xoff,plotCY+plot3DCY+cheight/2+yoff);
 
-			int grdx=1;
-			int grdy=1;
-
 			double a6=0.01745277777777778d*(dblXAncho[ilin]+dblYAncho[ilin]);
 			double seno6=Math.Sin(a6);
 			double coseno6=Math.Cos(a6);
 			int yy=(int)(seno6*(cheight/2));
 			int xx=(int)(coseno6*(cwidth/2));
-			xx*=grdx;
-			yy*=grdy;
 
 			hot.addPoint(ox+xx+xoff,plotCY+plot3DCY+cheight/2+yy+yoff);
-
-			grdx=1;
-			grdy=1;
 
 			a6=0.01745277777777778d*(dblXAncho[ilin]+dblYAncho[ilin]*2/3);
 			seno6=Math.Sin(a6);
 			coseno6=Math.Cos(a6);
 			yy=(int)(seno6*(cheight/2));
 			xx=(int)(coseno6*(cwidth/2));
-			xx*=grdx;
-			yy*=grdy;
 
 			hot.addPoint(ox+xx+xoff,plotCY+plot3DCY+cheight/2+yy+yoff);
-
-			grdx=1;
-			grdy=1;
 
 			a6=0.01745277777777778d*(dblXAncho[ilin]+dblYAncho[ilin]/3);
 			seno6=Math.Sin(a6);
 			coseno6=Math.Cos(a6);
 			yy=(int)(seno6*(cheight/2));
 			xx=(int)(coseno6*(cwidth/2));
-			xx*=grdx;
-			yy*=grdy;
 
 			hot.addPoint(ox+xx+xoff,plotCY+plot3DCY+cheight/2+yy+yoff);
-
-			grdx=1;
-			grdy=1;
 
 			a6=0.01745277777777778d*(dblXAncho[ilin]+0);
 			seno6=Math.Sin(a6);
 			coseno6=Math.Cos(a6);
 			yy=(int)(seno6*(cheight/2));
 			xx=(int)(coseno6*(cwidth/2));
-			xx*=grdx;
-			yy*=grdy;
 
 			hot.addPoint(ox+xx+xoff,plotCY+plot3DCY+cheight/2+yy+yoff);
 
@@ -471,9 +451,6 @@ namespace SELTANIA.RChart
 				lab=strReplace(lab,"#LABEL#",(string)pds.itemsLabel.elementAt(ilin));
 			}
 
-			int grdx=1;
-			int grdy=1;
-
 			double a=dblXAncho[ilin]+dblYAncho[ilin]/2;
 
 			int xx=0;
@@ -484,9 +461,6 @@ namespace SELTANIA.RChart
 			    double coseno8=Math.Cos(grad3);
 			    yy=(int)(seno8*(cheight/2)*pds.textDistanceToCenter);
 			    xx=(int)(coseno8*(cwidth/2)*pds.textDistanceToCenter);
-			    xx*=grdx;
-
-			    yy*=grdy;
 
 			int ei=5;
 			// Labels on the left half are shifted left by their full width, and labels in the
@@ -517,16 +491,12 @@ namespace SELTANIA.RChart
 
 
 			int xoo=0; int yoo=0;
-			grdx=1;
-			grdy=1;
 			a=dblXAncho[ilin]+dblYAncho[ilin]/2;
 			grad3=0.01745277777777778d*a;
 			seno8=Math.Sin(grad3);
 			coseno8=Math.Cos(grad3);
 			yy=(int)(seno8*(cheight/2));
 			xx=(int)(coseno8*(cwidth/2));
-			xx*=grdx;
-			yy*=grdy;
 
 			xoo=ox+xx+xoff;
 			yoo=plotCY+plot3DCY+cheight/2+yy+yoff;
