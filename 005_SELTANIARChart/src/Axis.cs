@@ -591,8 +591,8 @@ namespace SELTANIA.RChart
 										if (rightAxis)
 											ci=axisPosition+d+1;
 										else
-											ci=(int)(x+width-d-wl);
-										int cj=(int)(h);
+											ci=x+width-d-wl;
+										int cj=h;
 										if (cj-scrollOffset>=y && cj-scrollOffset<=visibleLength+y)
 										{
 											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[0],DescFont,sb,ci,cj-scrollOffset);
@@ -602,7 +602,7 @@ namespace SELTANIA.RChart
 												if (rightAxis)
 													ci=axisPosition+d+1;
 												else
-													ci=(int)(x+width-d-wl);
+													ci=x+width-d-wl;
 												if (cj-scrollOffset>=y && cj-scrollOffset<=visibleLength+y)
 													using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci,cj-scrollOffset+(hl)*kii);
 											}
@@ -614,8 +614,8 @@ namespace SELTANIA.RChart
 										//check if it has multiline using \n or wordwrap
 										int wl=(int)g.MeasureString(ss[0],DescFont).Width;
 										int hl=(int)g.MeasureString(ss[0],DescFont).Height;
-										int ci=(int)(h-wl/2);
-										int cj=(int)(axisPosition+d);
+										int ci=h-wl/2;
+										int cj=axisPosition+d;
 										if (xscaleOnTop)
 											cj=cj-a.visibleLength-(ss.GetLength(0)*hl)-hl-bigTickPixels;
 										if (h-scrollOffset>=x && h-scrollOffset<=visibleLength+x)
@@ -623,7 +623,7 @@ namespace SELTANIA.RChart
 										for (int kii=1;kii<ss.GetLength(0);kii++)
 										{
 											wl=(int)g.MeasureString(ss[kii],DescFont).Width;
-											ci=(int)(h-wl/2);
+											ci=h-wl/2;
 										    if (h-scrollOffset>=x && h-scrollOffset<=visibleLength+x)
 											using (SolidBrush sb=new SolidBrush(DescColor)) g.DrawString(ss[kii],DescFont,sb,ci-scrollOffset,cj+(hl)*kii);
 										}

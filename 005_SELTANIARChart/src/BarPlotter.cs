@@ -356,10 +356,10 @@ namespace SELTANIA.RChart
 			    if(serieNumberOriginal>0 && vert<stackedLabelY[ilin]) vert=stackedLabelY[ilin]; 
 			    if(lab.Trim().Length>0) stackedLabelY[ilin]=vert;
 			}
-			g.DrawString(lab,bds.valueFont,new SolidBrush(bds.valueColor),(float)(screenY+extraOffset+labx),(float)vert);
+			g.DrawString(lab,bds.valueFont,new SolidBrush(bds.valueColor),screenY+extraOffset+labx,vert);
 		    }
 		    else
-			g.DrawString(lab,bds.valueFont,new SolidBrush(bds.valueColor),(float)(screenY+extraOffset+labx),barY+4);
+			g.DrawString(lab,bds.valueFont,new SolidBrush(bds.valueColor),screenY+extraOffset+labx,barY+4);
 		}
 		else
 		{

@@ -289,8 +289,8 @@ public class ChartControl:Control,ChartListener,EventListener
 						for (int j=0;j<arr.GetLength(0);j++)
 						using (System.Drawing.SolidBrush b=new System.Drawing.SolidBrush(loader.tipFontColor))
 						g.DrawString(arr[j],loader.tipFont,b,
-							(float)(c.currentX+2),
-							(float)(c.currentY+2-h*(arr.GetLength(0)-j))); 
+							c.currentX+2,
+							c.currentY+2-h*(arr.GetLength(0)-j)); 
 						}
 						// When a tip was drawn, the position readout is skipped.
 						return;
@@ -308,8 +308,8 @@ public class ChartControl:Control,ChartListener,EventListener
 				using (System.Drawing.SolidBrush b=new System.Drawing.SolidBrush(loader.tipFontColor))
 				g.DrawString(s,loader.tipFont,
 					b,
-					(float)(c.currentX+2),
-					(float)(c.currentY+2-h)); 
+					c.currentX+2,
+					c.currentY+2-h); 
 			}
 					
 		}

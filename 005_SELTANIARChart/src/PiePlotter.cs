@@ -465,7 +465,7 @@ namespace SELTANIA.RChart
 			int ei=5;
 			// Labels on the left half are shifted left by their full width, and labels in the
 			// lower half up by one text height, so the text sits outside the slice.
-			if(coseno8<0) ei=(int)(this.findMaxLenTextWriting(g,lab,pds.valueFont)+5)*-1;
+			if(coseno8<0) ei=(this.findMaxLenTextWriting(g,lab,pds.valueFont)+5)*-1;
 			int ej=5;
 			if(seno8<0) ej=(int)((5+g.MeasureString("X",pds.valueFont).Height)*-1);
 

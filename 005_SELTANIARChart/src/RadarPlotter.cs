@@ -69,7 +69,7 @@ namespace SELTANIA.RChart
 
             // For example, a 400x300 area with modifier 0.9 gives a 270 pixel diameter, centred in
             // the area.
-            radius = (int) ((double)radius * this.radiusModifier);
+            radius = (int) (radius * this.radiusModifier);
 
             int topLeftX = (this.width - radius) / 2;
             int topLeftY = (this.height - radius) / 2;
@@ -164,8 +164,8 @@ namespace SELTANIA.RChart
                         g.DrawString(factorNames[i], 
                                 factorFont, 
                                 sb,
-                                (float) (centerX + endx - off2),
-                                (float) (centerY + endy) );
+                                centerX + endx - off2,
+                                centerY + endy );
                     }
                 }
                 
@@ -244,7 +244,7 @@ namespace SELTANIA.RChart
                         for (int xx = 1; xx < pointColors.GetLength(0); xx++)
                             if ( pointColorScale.GetLength(0) >= xx ) {
                                 if (pointColorScale[xx - 1] <= v) //if the color starts BEFORE or ON the point then it counts
-                                    c = (Color) pointColors[xx];
+                                    c = pointColors[xx];
                                 else {
                                     break;
                                 }
@@ -282,7 +282,7 @@ namespace SELTANIA.RChart
                 // Ring spacing uses integer percent, so for example ticks 3 gives 33% steps and
                 // the last ring falls short of the edge. Grid labels use only the range of factor
                 // 0.
-                int tickPercent = (int) (100 / ticks);
+                int tickPercent = 100 / ticks;
 
                 double tickAmount = (max - min) / ticks;
 

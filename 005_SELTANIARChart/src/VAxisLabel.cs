@@ -41,7 +41,7 @@ namespace SELTANIA.RChart
 				int h=(int) g.MeasureString("X",font).Height;
 				// The line step is the height of "X" plus 20%; the stacked letters are centred
 				// vertically when they fit, and drawing starts one step down.
-				h=(int) ((double) h+((double) h*0.2));
+				h=(int) (h+h*0.2);
 				int th=h*title.Length;
 				int sy=0;
 				if (th<height) sy=(height-th)/2;
