@@ -116,15 +116,6 @@ namespace SELTANIA.RChart
 		}
 		
 		/// <summary>
-		/// The shade of a colour for the side wall of a 3D slice: the colour darkened, as the other
-		/// 3D plotters shade their sides; applied twice it gives a deeper shade.
-		/// </summary>
-		public static System.Drawing.Color invertColors(System.Drawing.Color c)
-		{
-			return ColorHelper.darker(c);
-		}
-
-		/// <summary>
 		/// Transforms a double to string using valueFormat
 		/// </summary>
 		/// <param name="d"></param>

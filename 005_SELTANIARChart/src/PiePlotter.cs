@@ -302,11 +302,11 @@ namespace SELTANIA.RChart
 		    if(auxs==null) auxs=new FillStyle(Color.White);
 
 
-		    LineStyle oborder=new LineStyle(1,DataSerie.invertColors(auxs.color),LineStyle.LINE_NORMAL);
+		    LineStyle oborder=new LineStyle(1,ColorHelper.darker(auxs.color),LineStyle.LINE_NORMAL);
 
 		    if(z>2)
 		    {
-			auxs=new FillStyle(DataSerie.invertColors(DataSerie.invertColors(auxs.color)));
+			auxs=new FillStyle(ColorHelper.darker(ColorHelper.darker(auxs.color)));
 		    }
 
 		    if(!separate)
