@@ -148,11 +148,11 @@ namespace SELTANIA.RReport
             // Gives the largest prefix length that fits widthpixel. The width of "X" is only a
             // starting guess, and at least 2 chars are assumed, so very narrow fields still move
             // forward.
-            if (g.MeasureString(s, FontType).Width <= (float)(widthpixel)) return s.Length;
+            if (g.MeasureString(s, FontType).Width <= widthpixel) return s.Length;
             charsPerLine = (int)((double)(widthpixel) / g.MeasureString("X", FontType).Width);
             if (charsPerLine < 2) charsPerLine = 2;
             for (i = charsPerLine; i < s.Length; i++)
-                if (g.MeasureString(s.Substring(0, i), FontType).Width > (float)(widthpixel)) return i - 1;
+                if (g.MeasureString(s.Substring(0, i), FontType).Width > widthpixel) return i - 1;
             return s.Length;
         }
 
@@ -172,7 +172,6 @@ namespace SELTANIA.RReport
             Value = tostring(Value);
             if (Value is String)
             {
-                s = (String)Value;
                 s = "";
                 linHelp = (String)Value;
                 fontHeight = (int)m.MeasureString(linHelp, FontType).Height;

@@ -39,8 +39,6 @@ namespace SELTANIA.RReport
                 pwp.DashStyle = DashStyle.Dash;
             if (Style.getType() == RLineStyle.LINE_DOTS)
                 pwp.DashStyle = DashStyle.Dot;
-            String c = null;
-            if (c == null) c = "";
             lineWidth = Style.getWidth();
             if (lineWidth < 1) lineWidth = 1;
             g.DrawLine(pwp, x1, y1, x2, y2);
@@ -92,12 +90,6 @@ namespace SELTANIA.RReport
 
         internal void drawLineWithStyle(System.Drawing.Graphics g, int x1, int y1, int x2, int y2)
         {
-            Pen pwp = new Pen(color, Style.getWidth());
-
-            if (Style.getType() == RLineStyle.LINE_DASHED)
-                pwp.DashStyle = DashStyle.Dash;
-            if (Style.getType() == RLineStyle.LINE_DOTS)
-                pwp.DashStyle = DashStyle.Dot;
             if (Style.getType() == RLineStyle.LINE_NORMAL)
                 drawSimpleLine(g, x1, y1, x2, y2);
             else

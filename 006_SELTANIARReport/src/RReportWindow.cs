@@ -119,7 +119,7 @@ namespace SELTANIA.RReport
             ResourceManager resources = new ResourceManager("Images", System.Reflection.Assembly.GetExecutingAssembly());
             System.Drawing.Image iconimage = (System.Drawing.Image)resources.GetObject("onep.gif");
 
-            Icon = System.Drawing.Icon.FromHandle(((Bitmap)(Image)iconimage).GetHicon());
+            Icon = System.Drawing.Icon.FromHandle(((Bitmap)iconimage).GetHicon());
             btnOnePage.Image = (System.Drawing.Image)resources.GetObject("onep.gif");
             btnTwoPages.Image = (System.Drawing.Image)resources.GetObject("twop.gif");
             btnPrint.Image = (System.Drawing.Image)resources.GetObject("print.gif");
