@@ -20,7 +20,7 @@ namespace SELTANIA.RReport
         public static int VERTICAL = 2;
         public RLineStyle Style = new RLineStyle(1, Color.Black, RLineStyle.LINE_NORMAL);
         public Color color = Color.Black;
-        public int lineDirection = 0;
+        public int lineDirection = USERDEFINED;
 
         /// <summary>
         /// Lines are constant content.

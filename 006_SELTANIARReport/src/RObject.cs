@@ -22,7 +22,7 @@ namespace SELTANIA.RReport
         public int widthpixel = 0;
         public int heightpixel = 0;
         /// <summary>Pixels per centimetre used by the last conversion.</summary>
-        public double resolution = 96 / 2.54;
+        public double resolution = Report.RES;
         public bool constant = false;
         public Object defaultValue = null;
         public Object runtimeValue = null;
