@@ -33,15 +33,15 @@ namespace SELTANIA.RReport
             // SourceOver is forced while drawing; every path puts the caller's mode back.
             g.CompositingMode = CompositingMode.SourceOver;
             int lineWidth = 1;
-            Pen pwp = new Pen(color, Style.Width);
+            Pen pen = new Pen(color, Style.Width);
 
             if (Style.getType() == RLineStyle.LINE_DASHED)
-                pwp.DashStyle = DashStyle.Dash;
+                pen.DashStyle = DashStyle.Dash;
             if (Style.getType() == RLineStyle.LINE_DOTS)
-                pwp.DashStyle = DashStyle.Dot;
+                pen.DashStyle = DashStyle.Dot;
             lineWidth = Style.getWidth();
             if (lineWidth < 1) lineWidth = 1;
-            g.DrawLine(pwp, x1, y1, x2, y2);
+            g.DrawLine(pen, x1, y1, x2, y2);
             if (lineWidth == 1)
                 g.CompositingMode = oldMode;
             else
@@ -77,7 +77,7 @@ namespace SELTANIA.RReport
                     {
                         if (xy == 1) lineNumber++;
 
-                        g.DrawLine(pwp, x1 + xy * xadd * lineNumber,
+                        g.DrawLine(pen, x1 + xy * xadd * lineNumber,
                                     y1 + xy * yadd * lineNumber,
                                     x2 + xy * xadd * lineNumber,
                                     y2 + xy * yadd * lineNumber);
@@ -139,18 +139,18 @@ namespace SELTANIA.RReport
 
         public override void print(System.Drawing.Graphics g, double px, double py, Object Value)
         {
-            int A;
-            int B;
-            A = heightpixel;
-            B = widthpixel;
+            int dy;
+            int dx;
+            dy = heightpixel;
+            dx = widthpixel;
             // HORIZONTAL removes the vertical part and VERTICAL removes the horizontal part; any
             // other direction draws the box diagonal.
-            if (lineDirection == HORIZONTAL) A = 0;
-            if (lineDirection == VERTICAL) B = 0;
+            if (lineDirection == HORIZONTAL) dy = 0;
+            if (lineDirection == VERTICAL) dx = 0;
             if (lineDirection == USERDEFINED2)
-                drawLineWithStyle(g, (int)px, (int)py + A, (int)px + B, (int)py);
+                drawLineWithStyle(g, (int)px, (int)py + dy, (int)px + dx, (int)py);
             else
-                drawLineWithStyle(g, (int)px, (int)py, (int)px + B, (int)py + A);
+                drawLineWithStyle(g, (int)px, (int)py, (int)px + dx, (int)py + dy);
         }
 
         public override void importLine(String key, String val)
