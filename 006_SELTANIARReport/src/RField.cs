@@ -159,13 +159,13 @@ namespace SELTANIA.RReport
         protected void printInternal(System.Drawing.Graphics g, double px, double py, Object Value, bool paint)
         {
             int fontHeight;
-            int pos2;
+            int textWidth;
             int hMargin = 0;
             String s;
             String linHelp;
             int lineNum = 0;
-            int fWidth;
-            Vector V = new Vector();
+            int charsPerLine;
+            Vector lineList = new Vector();
             System.Drawing.Graphics m = measure != null ? measure : g;
 
             lines = null;
@@ -176,17 +176,17 @@ namespace SELTANIA.RReport
                 linHelp = (String)Value;
                 fontHeight = (int)m.MeasureString(linHelp, FontType).Height;
                 lineFeedSize = fontHeight;
-                fWidth = calculateCharsPerLine(m, linHelp);
-                pos2 = (int)m.MeasureString(linHelp, FontType).Width;
-                // Text that already fits needs no wrapping; fWidth 0 means "no width limit".
-                if (widthpixel >= pos2) fWidth = 0;
+                charsPerLine = calculateCharsPerLine(m, linHelp);
+                textWidth = (int)m.MeasureString(linHelp, FontType).Width;
+                // Text that already fits needs no wrapping; charsPerLine 0 means "no width limit".
+                if (widthpixel >= textWidth) charsPerLine = 0;
                 bool linefeed = false;
-                int maxlen = fWidth;
+                int maxlen = charsPerLine;
                 if (linHelp.IndexOf("\n") >= 0)
                 {
                     // A newline breaks the line only when it falls within the width that fits;
                     // further away, the width break wins.
-                    if (linHelp.IndexOf("\n") <= fWidth || fWidth==0)
+                    if (linHelp.IndexOf("\n") <= charsPerLine || charsPerLine==0)
                     {
                         linefeed = true;
                         maxlen = linHelp.IndexOf("\n") + 1;
@@ -194,10 +194,10 @@ namespace SELTANIA.RReport
                 }
                 // Single-line fields get a width longer than the text, so the loop prints
                 // everything on one line.
-                if (!multiLine) fWidth = linHelp.Length + 1;
+                if (!multiLine) charsPerLine = linHelp.Length + 1;
                 while (true)
                 {
-                    if ((linHelp.Length > fWidth && fWidth > 0) || linefeed)
+                    if ((linHelp.Length > charsPerLine && charsPerLine > 0) || linefeed)
                     {
                         s = linHelp.Substring(0, maxlen);
                         if (linefeed)
@@ -212,32 +212,32 @@ namespace SELTANIA.RReport
                             if (s.LastIndexOf(" ") > 0) s = s.Substring(0, s.LastIndexOf(" ") + 1);
                             linHelp = linHelp.Substring(s.Length);
                         }
-                        fWidth = calculateCharsPerLine(m, linHelp);
+                        charsPerLine = calculateCharsPerLine(m, linHelp);
                         linefeed = false;
-                        maxlen = fWidth;
+                        maxlen = charsPerLine;
                         if (linHelp.IndexOf("\n") >= 0)
                         {
-                            if (linHelp.IndexOf("\n") <= fWidth || fWidth == 0)
+                            if (linHelp.IndexOf("\n") <= charsPerLine || charsPerLine == 0)
                             {
                                 maxlen = linHelp.IndexOf("\n") + 1;
                                 linefeed = true;
                             }
                         }
-                        if (!multiLine) fWidth = linHelp.Length + 1;
+                        if (!multiLine) charsPerLine = linHelp.Length + 1;
                     }
                     else
                     {
                         s = linHelp;
                         linHelp = "";
                     }
-                    pos2 = (int)m.MeasureString(s, FontType).Width;
-                    if (widthpixel >= pos2)
+                    textWidth = (int)m.MeasureString(s, FontType).Width;
+                    if (widthpixel >= textWidth)
                     {
                         // Centred by default; right alignment leaves a 4-pixel gap, and left
                         // alignment or overflowing text starts 4 pixels in.
-                        hMargin = (widthpixel - pos2) / 2;
+                        hMargin = (widthpixel - textWidth) / 2;
 
-                        if (Align == RObject.ALIGN_RIGHT) hMargin = widthpixel - pos2 - 4;
+                        if (Align == RObject.ALIGN_RIGHT) hMargin = widthpixel - textWidth - 4;
                         if (Align == RObject.ALIGN_LEFT) hMargin = 4;
                     }
                     else
@@ -245,7 +245,7 @@ namespace SELTANIA.RReport
                         hMargin = 4;
                     }
                     lineNum++;
-                    V.addElement(s);
+                    lineList.addElement(s);
                     if (paint)
                     {
                         if (rotation == 0)
@@ -273,9 +273,9 @@ namespace SELTANIA.RReport
                     heightpixel = fontHeight * (lineNum + 1);
                 // lines keeps the wrapped text of the last layout, whether it was painted or only
                 // measured.
-                lines = new string[V.size()];
+                lines = new string[lineList.size()];
                 int i;
-                for (i = 0; i < V.size(); i++) lines[i] = (String)V.elementAt(i);
+                for (i = 0; i < lineList.size(); i++) lines[i] = (String)lineList.elementAt(i);
             }
         }
 
