@@ -10,7 +10,7 @@ using Rep = SELTANIA.RReport.Report;
 
 namespace Report.Tests
 {
-    public class PreviewTests
+    public class OutputTests
     {
         // Runs the steps inside the modal loop of ShowNow, then leaves it through the Exit button.
         static void RunShown(RReportWindow win, Action<Control, Control> steps)
