@@ -127,8 +127,7 @@ namespace SELTANIA.RReport
                 else
                 if (src.IndexOf("file://") == 0)
                 {
-                    String path = src;
-                    path = path.Substring(7);
+                    String path = src.Substring(7);
                     aux = Image.FromFile(path);
                 }
                 else
